@@ -1,0 +1,34 @@
+using TORRAREL.Domain.License;
+using TORRAREL.Domain.Notification;
+
+namespace TORRAREL.UI.Services
+{
+    public static class LicenseUiRules
+    {
+        /// <summary>
+        /// Recurring licences never get expiry notices. After that, expiry outranks the week
+        /// warning, and non-trial valid licences with more than 7 days left get none.
+        /// </summary>
+        public static NotifyType GetNotificationType(LicenseState status, int remainingDays, bool isTrial, bool isRecurring)
+        {
+            if (isRecurring)
+                return NotifyType.NONE;
+
+            if (status == LicenseState.Expired)
+                return isTrial ? NotifyType.TRIAL_LICENSE_EXPIRED : NotifyType.LICENSE_EXPIRED;
+
+            if (status == LicenseState.Valid)
+            {
+                // A value of 7 or less, including zero or negative with a state still Valid, gives
+                // the week warning.
+                if (remainingDays <= 7)
+                    return isTrial ? NotifyType.TRIAL_LICENSE_EXPIRES_WEEK : NotifyType.LICENSE_EXPIRES_WEEK;
+
+                if (isTrial)
+                    return NotifyType.TRIAL_LICENSE_EXPIRES_COUNTDOWN;
+            }
+
+            return NotifyType.NONE;
+        }
+    }
+}

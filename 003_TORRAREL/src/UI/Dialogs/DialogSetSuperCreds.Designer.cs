@@ -1,0 +1,463 @@
+namespace UI.Dialogs
+{
+    using System;
+    using System.Drawing;
+    using System.Windows.Forms;
+
+    using Domain.Configuration;
+    using Domain.Localization;
+    using Domain.Rebrands;
+
+    using global::Common.Extensions;
+    using global::Common.Logging;
+
+    using UI.Common;
+    using UI.Properties;
+    using UI.Services;
+
+    public class DialogSetSuperCreds : Form
+    {
+        #region Component Vars
+
+        private System.ComponentModel.IContainer components = null;
+
+        private Label LabelMessage;
+
+        private Button ButtonCancel;
+
+        private Button ButtonOK;
+
+        private GroupBox GroupLogin;
+
+        private TextBox TextPassword;
+
+        private TextBox TextUsername;
+
+        private Label LabelPassword;
+
+        private Label LabelUsername;
+
+        private Label LabelTitle;
+
+        private PictureBox PicBoxProxy;
+
+        private Button ButtonExit;
+
+        private Label LabelWarning;
+
+        private TextBox TextPasswordConf;
+
+        private Label LabelPasswordConf;
+
+            #endregion
+
+        private ITranslator translator = new Translator(RebrandManager.Paths.LanguageFilesDir);
+
+        public DialogSetSuperCreds()
+        {
+            this.InitializeComponent();
+            this.BackColor = UIConstants.Dialog.DEFAULT_INFO_COLOR;
+            this.StartPosition = FormStartPosition.CenterScreen;
+            this.ButtonOK.DialogResult = DialogResult.OK;
+            this.AcceptButton = this.ButtonOK;
+            this.CancelButton = this.ButtonCancel;
+            this.ButtonOK.Select();
+            this.ButtonOK.Focus();
+            this.Icon = RebrandManager.Design.Icon;
+            this.BackColor = RebrandManager.Design.FormColor;
+            this.ActiveControl = this.TextUsername;
+
+            if (AppConfig.Settings.Theme)
+            {
+                // Exit Button
+                this.ButtonExit.ForeColor = RebrandManager.Design.TextColor;
+
+                // Label Title
+                this.LabelTitle.ForeColor = RebrandManager.Design.TextColor;
+
+                // Label Message
+                this.LabelMessage.ForeColor = RebrandManager.Design.TextColor;
+
+                // Main Group Box
+                this.GroupLogin.ForeColor = RebrandManager.Design.TextColor;
+
+                // Label Username
+                this.LabelUsername.ForeColor = RebrandManager.Design.TextColor;
+
+                // Label Password
+                this.LabelPassword.ForeColor = RebrandManager.Design.TextColor;
+
+                // Label Password Conf
+                this.LabelPasswordConf.ForeColor = RebrandManager.Design.TextColor;
+
+                // Text Username
+                this.TextUsername.ForeColor = RebrandManager.Design.TextColor;
+
+                // Text Password
+                this.TextPassword.ForeColor = RebrandManager.Design.TextColor;
+
+                // Text Password Conf
+                this.TextPasswordConf.ForeColor = RebrandManager.Design.TextColor;
+
+                // OK Button
+                this.ButtonOK.ForeColor = RebrandManager.Design.TextColor;
+
+                // Cancel Button
+                this.ButtonCancel.ForeColor = RebrandManager.Design.TextColor;
+
+                // Exit Button
+                this.ButtonExit.BackColor = RebrandManager.Design.FormColor;
+
+                // Textbox Username
+                this.TextUsername.BackColor = RebrandManager.Design.FormColor;
+
+                // Textbox Password
+                this.TextPassword.BackColor = RebrandManager.Design.FormColor;
+
+                // Textbox Password Conf
+                this.TextPasswordConf.BackColor = RebrandManager.Design.FormColor;
+
+                // OK Button
+                this.ButtonOK.BackColor = RebrandManager.Design.FormColor;
+
+                // Cancel Button
+                this.ButtonCancel.BackColor = RebrandManager.Design.FormColor;
+                this.ButtonExit.FlatAppearance.MouseOverBackColor = RebrandManager.Design.LightButtonColor;
+            }
+
+
+            this.ApplyLocalization(this);
+        }
+
+        #region Forms Control Methods
+
+        private void ButtonOK_Click(object sender, EventArgs e)
+        {
+            if (!Validate())
+            {
+                this.DialogResult = DialogResult.OK;
+            }
+
+            if (this.TextUsername.Text.IsNullOrEmpty() || this.TextPassword.Text.IsNullOrEmpty())
+            {
+                this.ShowValidationMessage("Username or password cannot be empty");
+                return;
+            }
+
+            if (this.TextPassword.Text != this.TextPasswordConf.Text)
+            {
+                this.ShowValidationMessage("Password and password confirmation do not match");
+                return;
+            }
+
+            UI.Services.MonoController.Init();
+            UI.Services.MonoController.StSv(this.TextUsername.Text + ":" + this.TextPassword.Text);
+
+            Logger.Info("Supervisor credentials has ben set.");
+        }
+
+        private void ButtonCancel_Click(object sender, EventArgs e)
+        {
+            Logger.Info("User clicked cancel button on proxy authentication required dialog.");
+            if (!Validate())
+            {
+                this.DialogResult = DialogResult.Cancel;
+            }
+
+            this.Close();
+        }
+
+        private void DialogSupervisor_FormClosing(object sender, FormClosingEventArgs e)
+        {
+            if (!Validate())
+            {
+                this.DialogResult = DialogResult.Cancel;
+            }
+        }
+
+        private void DialogSupervisor_Paint(object sender, PaintEventArgs e)
+        {
+            ControlPaint.DrawBorder(
+                            e.Graphics,
+                            this.ClientRectangle,
+                            RebrandManager.Design.BorderColor,
+                            1,
+                            ButtonBorderStyle.Solid,
+                            RebrandManager.Design.BorderColor,
+                            1,
+                            ButtonBorderStyle.Solid,
+                            RebrandManager.Design.BorderColor,
+                            1,
+                            ButtonBorderStyle.Solid,
+                            RebrandManager.Design.BorderColor,
+                            1,
+                            ButtonBorderStyle.Solid);
+        }
+
+        private void ButtonExit_Click(object sender, EventArgs e)
+        {
+            this.Close();
+        }
+
+        #endregion
+
+        /// <summary>
+        /// Shows the validation message.
+        /// </summary>
+        /// <param name="message">The message.</param>
+        private void ShowValidationMessage(string message)
+        {
+            this.LabelWarning.Visible = true;
+
+            this.LabelWarning.Text = this.translator.Translate(message);
+
+            this.LabelWarning.Font = new Font(this.LabelWarning.Font, FontStyle.Bold);
+            this.LabelWarning.ForeColor = Color.White;
+
+            this.DialogResult = DialogResult.None;
+        }
+
+        private void ApplyLocalization(Control parentControl)
+        {
+            foreach (Control c in parentControl.Controls)
+            {
+                this.ApplyLocalization(c);
+                c.Text = this.translator.Translate(c.Text);
+            }
+        }
+
+        #region Windows Designer Generated Code
+
+        /// <summary>
+        /// Clean up any resources being used.
+        /// </summary>
+        /// <param name="disposing"><c>true</c> if managed resources should be disposed; otherwise, <c>false</c>.</param>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        /// <summary>
+        /// Required method for Designer support - do not modify
+        /// the contents of this method with the code editor.
+        /// </summary>
+        private void InitializeComponent()
+        {
+            this.LabelMessage = new System.Windows.Forms.Label();
+            this.ButtonCancel = new System.Windows.Forms.Button();
+            this.ButtonOK = new System.Windows.Forms.Button();
+            this.GroupLogin = new System.Windows.Forms.GroupBox();
+            this.TextPasswordConf = new System.Windows.Forms.TextBox();
+            this.LabelPasswordConf = new System.Windows.Forms.Label();
+            this.TextPassword = new System.Windows.Forms.TextBox();
+            this.TextUsername = new System.Windows.Forms.TextBox();
+            this.LabelPassword = new System.Windows.Forms.Label();
+            this.LabelUsername = new System.Windows.Forms.Label();
+            this.LabelTitle = new System.Windows.Forms.Label();
+            this.PicBoxProxy = new System.Windows.Forms.PictureBox();
+            this.ButtonExit = new System.Windows.Forms.Button();
+            this.LabelWarning = new System.Windows.Forms.Label();
+            this.GroupLogin.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.PicBoxProxy)).BeginInit();
+            this.SuspendLayout();
+            // 
+            // LabelMessage
+            // 
+            this.LabelMessage.Font = new System.Drawing.Font("Lato", 8.25F, System.Drawing.FontStyle.Bold);
+            this.LabelMessage.ForeColor = System.Drawing.Color.Black;
+            this.LabelMessage.Location = new System.Drawing.Point(70, 55);
+            this.LabelMessage.Name = "LabelMessage";
+            this.LabelMessage.Size = new System.Drawing.Size(345, 35);
+            this.LabelMessage.TabIndex = 0;
+            this.LabelMessage.Text = "Please set a supervisor username and password.";
+            // 
+            // ButtonCancel
+            // 
+            this.ButtonCancel.Cursor = System.Windows.Forms.Cursors.Hand;
+            this.ButtonCancel.DialogResult = System.Windows.Forms.DialogResult.Cancel;
+            this.ButtonCancel.FlatAppearance.BorderColor = System.Drawing.SystemColors.ScrollBar;
+            this.ButtonCancel.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
+            this.ButtonCancel.Font = new System.Drawing.Font("Lato", 8.25F, System.Drawing.FontStyle.Bold);
+            this.ButtonCancel.ForeColor = System.Drawing.Color.Black;
+            this.ButtonCancel.Location = new System.Drawing.Point(320, 227);
+            this.ButtonCancel.Name = "ButtonCancel";
+            this.ButtonCancel.Size = new System.Drawing.Size(90, 30);
+            this.ButtonCancel.TabIndex = 5;
+            this.ButtonCancel.Text = "Cancel";
+            this.ButtonCancel.UseVisualStyleBackColor = true;
+            this.ButtonCancel.Click += new System.EventHandler(this.ButtonCancel_Click);
+            // 
+            // ButtonOK
+            // 
+            this.ButtonOK.Cursor = System.Windows.Forms.Cursors.Hand;
+            this.ButtonOK.FlatAppearance.BorderColor = System.Drawing.SystemColors.ScrollBar;
+            this.ButtonOK.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
+            this.ButtonOK.Font = new System.Drawing.Font("Lato", 8.25F, System.Drawing.FontStyle.Bold);
+            this.ButtonOK.ForeColor = System.Drawing.Color.Black;
+            this.ButtonOK.Location = new System.Drawing.Point(225, 227);
+            this.ButtonOK.Name = "ButtonOK";
+            this.ButtonOK.Size = new System.Drawing.Size(90, 30);
+            this.ButtonOK.TabIndex = 6;
+            this.ButtonOK.Text = "OK";
+            this.ButtonOK.UseVisualStyleBackColor = true;
+            this.ButtonOK.Click += new System.EventHandler(this.ButtonOK_Click);
+            // 
+            // GroupLogin
+            // 
+            this.GroupLogin.Controls.Add(this.TextPasswordConf);
+            this.GroupLogin.Controls.Add(this.LabelPasswordConf);
+            this.GroupLogin.Controls.Add(this.TextPassword);
+            this.GroupLogin.Controls.Add(this.TextUsername);
+            this.GroupLogin.Controls.Add(this.LabelPassword);
+            this.GroupLogin.Controls.Add(this.LabelUsername);
+            this.GroupLogin.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
+            this.GroupLogin.Font = new System.Drawing.Font("Lato", 8.25F, System.Drawing.FontStyle.Bold);
+            this.GroupLogin.ForeColor = System.Drawing.Color.Black;
+            this.GroupLogin.Location = new System.Drawing.Point(70, 100);
+            this.GroupLogin.Name = "GroupLogin";
+            this.GroupLogin.Size = new System.Drawing.Size(340, 115);
+            this.GroupLogin.TabIndex = 7;
+            this.GroupLogin.TabStop = false;
+            this.GroupLogin.Text = "Set Credentials";
+            // 
+            // TextPasswordConf
+            // 
+            this.TextPasswordConf.Location = new System.Drawing.Point(140, 80);
+            this.TextPasswordConf.Name = "TextPasswordConf";
+            this.TextPasswordConf.PasswordChar = '•';
+            this.TextPasswordConf.Size = new System.Drawing.Size(170, 21);
+            this.TextPasswordConf.TabIndex = 10;
+            // 
+            // LabelPasswordConf
+            // 
+            this.LabelPasswordConf.Font = new System.Drawing.Font("Lato", 8.25F, System.Drawing.FontStyle.Bold);
+            this.LabelPasswordConf.ForeColor = System.Drawing.Color.Black;
+            this.LabelPasswordConf.Location = new System.Drawing.Point(30, 80);
+            this.LabelPasswordConf.Name = "LabelPasswordConf";
+            this.LabelPasswordConf.Size = new System.Drawing.Size(100, 20);
+            this.LabelPasswordConf.TabIndex = 9;
+            this.LabelPasswordConf.Text = "Confirm Password";
+            this.LabelPasswordConf.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
+            // 
+            // TextPassword
+            // 
+            this.TextPassword.Location = new System.Drawing.Point(140, 50);
+            this.TextPassword.Name = "TextPassword";
+            this.TextPassword.PasswordChar = '•';
+            this.TextPassword.Size = new System.Drawing.Size(170, 21);
+            this.TextPassword.TabIndex = 8;
+            // 
+            // TextUsername
+            // 
+            this.TextUsername.Location = new System.Drawing.Point(140, 20);
+            this.TextUsername.Name = "TextUsername";
+            this.TextUsername.Size = new System.Drawing.Size(170, 21);
+            this.TextUsername.TabIndex = 7;
+            // 
+            // LabelPassword
+            // 
+            this.LabelPassword.Font = new System.Drawing.Font("Lato", 8.25F, System.Drawing.FontStyle.Bold);
+            this.LabelPassword.ForeColor = System.Drawing.Color.Black;
+            this.LabelPassword.Location = new System.Drawing.Point(30, 50);
+            this.LabelPassword.Name = "LabelPassword";
+            this.LabelPassword.Size = new System.Drawing.Size(85, 20);
+            this.LabelPassword.TabIndex = 6;
+            this.LabelPassword.Text = "Password";
+            this.LabelPassword.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
+            // 
+            // LabelUsername
+            // 
+            this.LabelUsername.Font = new System.Drawing.Font("Lato", 8.25F, System.Drawing.FontStyle.Bold);
+            this.LabelUsername.ForeColor = System.Drawing.Color.Black;
+            this.LabelUsername.Location = new System.Drawing.Point(30, 20);
+            this.LabelUsername.Name = "LabelUsername";
+            this.LabelUsername.Size = new System.Drawing.Size(85, 20);
+            this.LabelUsername.TabIndex = 5;
+            this.LabelUsername.Text = "Username";
+            this.LabelUsername.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
+            // 
+            // LabelTitle
+            // 
+            this.LabelTitle.Font = new System.Drawing.Font("Lato", 11.25F, System.Drawing.FontStyle.Bold);
+            this.LabelTitle.ForeColor = System.Drawing.Color.Black;
+            this.LabelTitle.Location = new System.Drawing.Point(70, 30);
+            this.LabelTitle.Name = "LabelTitle";
+            this.LabelTitle.Size = new System.Drawing.Size(345, 20);
+            this.LabelTitle.TabIndex = 13;
+            this.LabelTitle.Text = "Set Supervisor Credentials";
+            // 
+            // PicBoxProxy
+            // 
+            this.PicBoxProxy.Image = global::UI.Properties.Resources.imgInfo;
+            this.PicBoxProxy.Location = new System.Drawing.Point(15, 30);
+            this.PicBoxProxy.Name = "PicBoxProxy";
+            this.PicBoxProxy.Size = new System.Drawing.Size(42, 42);
+            this.PicBoxProxy.SizeMode = System.Windows.Forms.PictureBoxSizeMode.AutoSize;
+            this.PicBoxProxy.TabIndex = 14;
+            this.PicBoxProxy.TabStop = false;
+            // 
+            // ButtonExit
+            // 
+            this.ButtonExit.Cursor = System.Windows.Forms.Cursors.Hand;
+            this.ButtonExit.FlatAppearance.BorderSize = 0;
+            this.ButtonExit.FlatAppearance.MouseOverBackColor = System.Drawing.Color.WhiteSmoke;
+            this.ButtonExit.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
+            this.ButtonExit.Font = new System.Drawing.Font("Microsoft Sans Serif", 11.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.ButtonExit.Location = new System.Drawing.Point(395, 4);
+            this.ButtonExit.Name = "ButtonExit";
+            this.ButtonExit.Size = new System.Drawing.Size(25, 25);
+            this.ButtonExit.TabIndex = 66;
+            this.ButtonExit.Text = "X";
+            this.ButtonExit.TextAlign = System.Drawing.ContentAlignment.TopLeft;
+            this.ButtonExit.UseVisualStyleBackColor = true;
+            this.ButtonExit.Click += new System.EventHandler(this.ButtonExit_Click);
+            // 
+            // LabelWarning
+            // 
+            this.LabelWarning.AutoSize = true;
+            this.LabelWarning.Font = new System.Drawing.Font("Lato", 8.25F, System.Drawing.FontStyle.Bold);
+            this.LabelWarning.ForeColor = System.Drawing.Color.Black;
+            this.LabelWarning.Location = new System.Drawing.Point(70, 80);
+            this.LabelWarning.Name = "LabelWarning";
+            this.LabelWarning.Size = new System.Drawing.Size(76, 13);
+            this.LabelWarning.TabIndex = 8;
+            this.LabelWarning.Text = "LabelWarning";
+            this.LabelWarning.Visible = false;
+            // 
+            // DialogSetSuperCreds
+            // 
+            this.AcceptButton = this.ButtonOK;
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.BackColor = System.Drawing.Color.White;
+            this.ClientSize = new System.Drawing.Size(425, 270);
+            this.Controls.Add(this.ButtonExit);
+            this.Controls.Add(this.PicBoxProxy);
+            this.Controls.Add(this.LabelTitle);
+            this.Controls.Add(this.LabelWarning);
+            this.Controls.Add(this.GroupLogin);
+            this.Controls.Add(this.ButtonOK);
+            this.Controls.Add(this.ButtonCancel);
+            this.Controls.Add(this.LabelMessage);
+            this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.None;
+            this.MaximumSize = new System.Drawing.Size(425, 270);
+            this.MinimumSize = new System.Drawing.Size(425, 270);
+            this.Name = "DialogSetSuperCreds";
+            this.SizeGripStyle = System.Windows.Forms.SizeGripStyle.Hide;
+            this.Text = "Authentication Required";
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.DialogSupervisor_FormClosing);
+            this.Paint += new System.Windows.Forms.PaintEventHandler(this.DialogSupervisor_Paint);
+            this.GroupLogin.ResumeLayout(false);
+            this.GroupLogin.PerformLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.PicBoxProxy)).EndInit();
+            this.ResumeLayout(false);
+            this.PerformLayout();
+
+        }
+        #endregion
+    }
+}

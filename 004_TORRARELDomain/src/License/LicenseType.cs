@@ -1,0 +1,11 @@
+namespace TORRAREL.Domain.License
+{
+    public enum LicenseType
+    {
+        Unknown = 0,
+        Regular,
+        Subscription,
+        Recurring,
+        Trial,
+    }
+}

@@ -1,0 +1,8 @@
+namespace TORRAREL.Domain.Models
+{
+    public enum DetectionAction
+    {
+        Quarantine = 0,
+        Delete,
+    }
+}

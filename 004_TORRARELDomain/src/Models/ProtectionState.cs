@@ -1,0 +1,9 @@
+namespace TORRAREL.Domain.Models
+{
+    public enum ProtectionState
+    {
+        PCClean = 0,
+        ActionRequired,
+        ScanRequired,
+    }
+}

@@ -1,0 +1,12 @@
+namespace TORRAREL.Domain.Notification
+{
+    public enum MsgType
+    {
+        Unknown = -1,
+        Success,
+        Information,
+        Warning,
+        Error,
+        Custom
+    }
+}
