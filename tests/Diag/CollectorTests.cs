@@ -1,0 +1,93 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
+using Xunit;
+
+namespace TORRAREL.Tests.Diag
+{
+    /// <summary>
+    /// Runs each built log collector under a temporary HOME holding the files it gathers, and reads
+    /// the zip it leaves on that HOME's desktop.
+    /// </summary>
+    public class CollectorTests
+    {
+        static readonly string REPO = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", ".."));
+
+        static string[] Collect(string fileName, string[] args, Action<string, string> makeFiles)
+        {
+            var home = Path.Combine(Path.GetTempPath(), "diag-" + Guid.NewGuid().ToString("N"));
+            var temp = Path.Combine(home, "tmp");
+            var localAppData = Path.Combine(home, ".local", "share");
+            Directory.CreateDirectory(temp);
+            Directory.CreateDirectory(localAppData);
+            Directory.CreateDirectory(Path.Combine(home, "Desktop"));
+            makeFiles(localAppData, temp);
+
+            var psi = new ProcessStartInfo(fileName, string.Join(" ", args.Select(a => "\"" + a + "\"")))
+            {
+                UseShellExecute = false,
+                RedirectStandardOutput = true,
+            };
+            psi.EnvironmentVariables["HOME"] = home;
+            psi.EnvironmentVariables["TMPDIR"] = temp;
+            psi.EnvironmentVariables["XDG_DATA_HOME"] = localAppData;
+            psi.EnvironmentVariables["XDG_CONFIG_HOME"] = Path.Combine(home, ".config");
+            psi.EnvironmentVariables["MONO_IOMAP"] = "all";
+            using (var process = Process.Start(psi))
+            {
+                process.StandardOutput.ReadToEnd();
+                process.WaitForExit();
+                Assert.Equal(0, process.ExitCode);
+            }
+
+            using (var zip = ZipFile.OpenRead(Path.Combine(home, "Desktop", "TORRAREL-logs.zip")))
+            {
+                return zip.Entries.Select(e => e.FullName).OrderBy(n => n, StringComparer.Ordinal).ToArray();
+            }
+        }
+
+        static void Write(string path, DateTime time)
+        {
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            File.WriteAllText(path, path);
+            File.SetLastWriteTime(path, time);
+        }
+
+        [Fact]
+        public void TorrarelCollectorZipsLogsRegistryAndNewestThreeReports()
+        {
+            var exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "TORRAREL.Diag.exe");
+            var entries = Collect("mono", new[] { exe }, (local, temp) =>
+            {
+                var app = Path.Combine(local, "Watchdog Anti-Malware");
+                Write(Path.Combine(app, "app.log"), DateTime.Now);
+                Write(Path.Combine(app, "lm_glb.reg"), DateTime.Now);
+                Write(Path.Combine(local, "WAMSDK", "TORRAREL.trace"), DateTime.Now);
+                for (int i = 1; i <= 4; i++) Write(Path.Combine(app, "reports", "r" + i + ".json"), DateTime.Now.AddHours(i));
+                Write(Path.Combine(temp, "Setup Log 2026-01-01 #001.txt"), DateTime.Now);
+            });
+
+            Assert.Equal(new[] { "Setup Log 2026-01-01 #001.txt", "TORRAREL.trace", "app.log", "lm_glb.reg", "r2.json", "r3.json", "r4.json" }, entries);
+        }
+
+        [Fact]
+        public void PribetixCollectorZipsTheTorrarelTableUnderDotnet()
+        {
+            var dll = Directory.GetFiles(Path.Combine(REPO, "006_PRIBETIXDiag", "bin"), "PRIBETIX.Diag.dll", SearchOption.AllDirectories).First();
+            // Under .NET on Linux the code's backslash paths are plain file names beside the folder.
+            var entries = Collect("dotnet", new[] { dll }, (local, temp) =>
+            {
+                Write(local + @"\Watchdog Anti-Malware\app.log", DateTime.Now);
+                Write(local + @"\WAMSDK\TORRAREL_Setup.trace", DateTime.Now);
+                var reports = local + @"\Watchdog Anti-Malware\reports";
+                for (int i = 1; i <= 4; i++) Write(Path.Combine(reports, "r" + i + ".json"), DateTime.Now.AddHours(i));
+                for (int i = 1; i <= 4; i++) Write(Path.Combine(temp, "Setup Log 2026-01-0" + i + ".txt"), DateTime.Now.AddHours(i));
+            });
+
+            Assert.Equal(new[] { "Setup Log 2026-01-02.txt", "Setup Log 2026-01-03.txt", "Setup Log 2026-01-04.txt", "r2.json", "r3.json", "r4.json",
+                @"share\WAMSDK\TORRAREL_Setup.trace", @"share\Watchdog Anti-Malware\app.log" }.OrderBy(n => n, StringComparer.Ordinal).ToArray(), entries);
+        }
+    }
+}
