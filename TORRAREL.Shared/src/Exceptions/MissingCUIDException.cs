@@ -1,0 +1,23 @@
+using System;
+
+namespace TORRAREL.Shared.Exceptions
+{
+    /// <summary>
+    /// The engine's client id (CUID) is missing where it is required.
+    /// </summary>
+    [Serializable]
+    public class MissingCUIDException : Exception
+    {
+        public MissingCUIDException() : base("CUID is missing.")
+        {
+        }
+
+        public MissingCUIDException(string message) : base(message)
+        {
+        }
+
+        public MissingCUIDException(string message, Exception innerException) : base(message, innerException)
+        {
+        }
+    }
+}
