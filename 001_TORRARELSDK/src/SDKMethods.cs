@@ -374,6 +374,41 @@ namespace TORRAREL.SDK
         public string ProxyPassword;
     }
 
+    /// <summary>
+    /// Scan type.
+    /// </summary>
+    public enum SCAN_TYPE
+    {
+        FULL_SCAN = 0,
+        SMART_SCAN = 1,
+        CUSTOM_SCAN = 2,
+        REALTIME_SCAN = 3
+    }
+
+    /// <summary>
+    /// SDK settings.
+    /// </summary>
+    [StructLayout(LayoutKind.Sequential, Pack = 1, CharSet = CharSet.Unicode)]
+    public struct SDK_SETTINGS
+    {
+        public ENDPOINTS Endpoints;
+
+        public NETWORK_SETTINGS Network;
+    }
+
+    /// <summary>
+    /// SDK versions. Returned by value, so the struct stays blittable.
+    /// </summary>
+    [StructLayout(LayoutKind.Sequential, Pack = 1)]
+    public struct VERSIONS
+    {
+        [MarshalAs(UnmanagedType.U4)]
+        public UInt32 SDKVersion;
+
+        [MarshalAs(UnmanagedType.U4)]
+        public UInt32 EngineVersion;
+    }
+
 }
 
 #pragma warning restore CS1591

@@ -15,6 +15,18 @@ namespace TORRAREL.Tests.Diag
     {
         static readonly string REPO = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", ".."));
 
+        /// <summary>
+        /// A path of 005's table below the local application data folder, as the program writes it;
+        /// 006's table names the same files.
+        /// </summary>
+        static string Rel(string field)
+        {
+            var program = Type.GetType("TORRAREL.Diag.Program, TORRAREL.Diag", true);
+            var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static;
+            var local = (string)program.GetField("LOCAL_APP_DATA_DIR", flags).GetValue(null);
+            return ((string)program.GetField(field, flags).GetValue(null)).Substring(local.Length);
+        }
+
         static string[] Collect(string fileName, string[] args, Action<string, string> makeFiles)
         {
             var home = Path.Combine(Path.GetTempPath(), "diag-" + Guid.NewGuid().ToString("N"));
@@ -61,11 +73,10 @@ namespace TORRAREL.Tests.Diag
             var exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "TORRAREL.Diag.exe");
             var entries = Collect("mono", new[] { exe }, (local, temp) =>
             {
-                var app = Path.Combine(local, "Watchdog Anti-Malware");
-                Write(Path.Combine(app, "app.log"), DateTime.Now);
-                Write(Path.Combine(app, "lm_glb.reg"), DateTime.Now);
-                Write(Path.Combine(local, "WAMSDK", "TORRAREL.trace"), DateTime.Now);
-                for (int i = 1; i <= 4; i++) Write(Path.Combine(app, "reports", "r" + i + ".json"), DateTime.Now.AddHours(i));
+                Write(local + Rel("APP_LOG_PATH").Replace('\\', '/'), DateTime.Now);
+                Write(local + Rel("APP_REG_LM_GLB_DIR").Replace('\\', '/'), DateTime.Now);
+                Write(local + Rel("SDK_LOG_PATH").Replace('\\', '/'), DateTime.Now);
+                for (int i = 1; i <= 4; i++) Write(local + Rel("APP_SCAN_REPORT_DIR").Replace('\\', '/') + "/r" + i + ".json", DateTime.Now.AddHours(i));
                 Write(Path.Combine(temp, "Setup Log 2026-01-01 #001.txt"), DateTime.Now);
             });
 
@@ -79,15 +90,15 @@ namespace TORRAREL.Tests.Diag
             // Under .NET on Linux the code's backslash paths are plain file names beside the folder.
             var entries = Collect("dotnet", new[] { dll }, (local, temp) =>
             {
-                Write(local + @"\Watchdog Anti-Malware\app.log", DateTime.Now);
-                Write(local + @"\WAMSDK\TORRAREL_Setup.trace", DateTime.Now);
-                var reports = local + @"\Watchdog Anti-Malware\reports";
+                Write(local + Rel("APP_LOG_PATH"), DateTime.Now);
+                Write(local + Rel("SDK_SETUP_LOG_PATH"), DateTime.Now);
+                var reports = local + Rel("APP_SCAN_REPORT_DIR");
                 for (int i = 1; i <= 4; i++) Write(Path.Combine(reports, "r" + i + ".json"), DateTime.Now.AddHours(i));
                 for (int i = 1; i <= 4; i++) Write(Path.Combine(temp, "Setup Log 2026-01-0" + i + ".txt"), DateTime.Now.AddHours(i));
             });
 
             Assert.Equal(new[] { "Setup Log 2026-01-02.txt", "Setup Log 2026-01-03.txt", "Setup Log 2026-01-04.txt", "r2.json", "r3.json", "r4.json",
-                @"share\WAMSDK\TORRAREL_Setup.trace", @"share\Watchdog Anti-Malware\app.log" }.OrderBy(n => n, StringComparer.Ordinal).ToArray(), entries);
+                "share" + Rel("SDK_SETUP_LOG_PATH"), "share" + Rel("APP_LOG_PATH") }.OrderBy(n => n, StringComparer.Ordinal).ToArray(), entries);
         }
     }
 }

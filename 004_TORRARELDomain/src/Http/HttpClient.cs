@@ -136,7 +136,7 @@ namespace TORRAREL.Domain.Http
             try
             {
                 var ping = new Ping();
-                var reply = ping.Send("8.8.8.8", 1000);
+                var reply = ping.Send(Environment.GetEnvironmentVariable("TORRAREL_PING_HOST") ?? "8.8.8.8", 1000);
                 return reply != null && reply.Status == IPStatus.Success;
             }
             catch

@@ -470,7 +470,7 @@ namespace TORRAREL.Domain.Http
             isConnected = false;
             try
             {
-                Stream stream = webClient.OpenRead("http://captive.apple.com/hotspot-detect.html");
+                Stream stream = webClient.OpenRead(Environment.GetEnvironmentVariable("TORRAREL_CAPTIVE_CHECK_URL") ?? "http://captive.apple.com/hotspot-detect.html");
                 if (stream != null)
                 {
                     // This applies only to reading the body; the OpenRead call above has already
@@ -506,7 +506,7 @@ namespace TORRAREL.Domain.Http
             {
                 // A separate request is used so that it can reuse the current proxy while having
                 // its own 1500 ms timeout and no keep-alive.
-                HttpWebRequest request = (HttpWebRequest)WebRequest.Create("http://g.cn/generate_204");
+                HttpWebRequest request = (HttpWebRequest)WebRequest.Create(Environment.GetEnvironmentVariable("TORRAREL_204_CHECK_URL") ?? "http://g.cn/generate_204");
                 request.Proxy = webClient.Proxy;
                 request.UserAgent = "Android";
                 request.KeepAlive = false;

@@ -11,6 +11,8 @@ using TORRAREL.Shared.Logging;
 
 namespace TORRAREL.Domain.Reporting;
 
+using Utils = TORRAREL.Shared.Helpers.Utils;
+
 /// <summary>
 /// Process-wide singleton that writes, lists, reads and deletes scan reports as one JSON file per
 /// report in a single directory.
@@ -299,10 +301,10 @@ public class ScanReporter
     {
         return value switch
         {
-            SCAN_TYPE.SCAN_TYPE_FULL => "Full Scan",
-            SCAN_TYPE.SCAN_TYPE_QUICK => "Smart Scan",
-            SCAN_TYPE.SCAN_TYPE_CUSTOM => "Custom Scan",
-            SCAN_TYPE.SCAN_TYPE_REATLIME => "Realtime Scan",
+            SCAN_TYPE.FULL_SCAN => "Full Scan",
+            SCAN_TYPE.SMART_SCAN => "Smart Scan",
+            SCAN_TYPE.CUSTOM_SCAN => "Custom Scan",
+            SCAN_TYPE.REALTIME_SCAN => "Realtime Scan",
             _ => value.ToString()
         };
     }

@@ -3,7 +3,7 @@ using System.Drawing;
 using System.Windows.Forms;
 
 namespace TORRAREL.UI {
-    public partial class Form : System.Windows.Forms.Form {
+    public partial class MainForm : System.Windows.Forms.Form {
         /// <summary>
         /// Builds the whole main window in one pass: it creates every control, sets its properties,
         /// nests it in its parent and wires its events. Designer tools read and rewrite this
@@ -13,7 +13,7 @@ namespace TORRAREL.UI {
             // Components added to this container are disposed with it. The tray icon and both
             // context menus are created against it so they go away with the form.
             this.components = new System.ComponentModel.Container();
-            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(Form));
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(MainForm));
             // Three separate cell styles are created, one default style for each grid, so changing
             // one grid's style leaves the other two alone.
             System.Windows.Forms.DataGridViewCellStyle dataGridViewCellStyle1 = new System.Windows.Forms.DataGridViewCellStyle();

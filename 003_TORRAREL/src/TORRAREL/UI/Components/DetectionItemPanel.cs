@@ -95,7 +95,7 @@ namespace TORRAREL.UI.Components
             lblDetectionName.ForeColor = Color.FromArgb(217, 10, 59);
             // PUP detections use an amber colour instead of the red used for every other file
             // type.
-            if (detection.FileType == FILE_TYPE.PUP)
+            if (detection.FileType == FILE_TYPE.FILE_SUSPICIOUS)
             {
                 lblDetectionName.ForeColor = Color.FromArgb(222, 145, 24);
             }
@@ -104,7 +104,7 @@ namespace TORRAREL.UI.Components
             #region lblAction
             // Any detection not found on the file system always starts as Delete, whatever the
             // configured default.
-            if (detectionItem.DetectionSource != DETECTION_SOURCE.INFECTION_SOURCE_FILESYSTEM)
+            if (detectionItem.DetectionSource != DETECTION_SOURCE.DETECTION_FILE)
             {
                 currentScanAction = ScanAction.Delete;
             }

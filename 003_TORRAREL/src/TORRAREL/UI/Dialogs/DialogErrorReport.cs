@@ -1,7 +1,7 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using TORRAREL.Domain.Config.Registry;
+using TORRAREL.Domain.Config;
 using TORRAREL.Domain.Localization;
 using TORRAREL.Domain.Rebrands;
 using TORRAREL.Shared.Constants;
@@ -47,7 +47,7 @@ namespace TORRAREL.UI.Dialogs
 
             ButtonExit.FlatAppearance.MouseOverBackColor = RebrandManager.Design.LightButtonColor;
 
-            if (App.Settings.Theme)
+            if (Registry.App.Settings.Theme)
             {
                 this.ButtonExit.ForeColor = RebrandManager.Design.TextColor;
                 this.ButtonExit.FlatAppearance.MouseOverBackColor = RebrandManager.Design.LightButtonColor;
@@ -68,7 +68,7 @@ namespace TORRAREL.UI.Dialogs
         /// </summary>
         public void SendBugReport()
         {
-            if (App.Cloud.IsAllowedErrorReport == false)
+            if (Registry.App.Cloud.IsAllowedErrorReport == false)
             {
                 Logger.Info("Error report sending is not allowed");
                 return;
@@ -82,7 +82,7 @@ namespace TORRAREL.UI.Dialogs
                 {
                     FatalErrorArgs = args,
                     ComputerName = Environment.MachineName,
-                    Email = App.User.Email ?? string.Empty,
+                    Email = Registry.App.User.Email ?? string.Empty,
                     UserMessage = string.Empty,
                     OS = Utils.GetOSVersion(),
                     ProductName = RebrandManager.BrandInfo.FullProductName,
@@ -179,7 +179,7 @@ namespace TORRAREL.UI.Dialogs
         {
             // Clipboard.SetText must be called from the UI thread, which is where this click
             // handler runs.
-            var bugReportContent = $"{args.CustomMessage}\r\n\r\n{SDK.CUID}\r\n{args.Exception.TraceDetailedInformation()}";
+            var bugReportContent = $"{args.CustomMessage}\r\n\r\n{Registry.SDK.CUID}\r\n{args.Exception.TraceDetailedInformation()}";
             Clipboard.SetText(bugReportContent);
         }
     }

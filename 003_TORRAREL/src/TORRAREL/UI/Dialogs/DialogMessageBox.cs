@@ -98,28 +98,28 @@ namespace TORRAREL.UI.Dialogs
         {
             switch (messageType)
             {
-                case MsgType.success:
+                case MsgType.Success:
                     PicBoxProxy.Image = Resources.imgSuccess;
                     BackColor = Dialog.DEFAULT_INFO_COLOR;
                     ButtonAccept.BackColor = Dialog.DEFAULT_INFO_COLOR;
                     ButtonReject.BackColor = Dialog.DEFAULT_INFO_COLOR;
                     break;
 
-                case MsgType.info:
+                case MsgType.Information:
                     PicBoxProxy.Image = Resources.imgInfo;
                     BackColor = Dialog.DEFAULT_INFO_COLOR;
                     ButtonAccept.BackColor = Dialog.DEFAULT_INFO_COLOR;
                     ButtonReject.BackColor = Dialog.DEFAULT_INFO_COLOR;
                     break;
 
-                case MsgType.warning:
+                case MsgType.Warning:
                     PicBoxProxy.Image = Resources.imgWarning;
                     BackColor = Dialog.DEFAULT_ERROR_COLOR;
                     ButtonAccept.BackColor = Dialog.DEFAULT_ERROR_COLOR;
                     ButtonReject.BackColor = Dialog.DEFAULT_ERROR_COLOR;
                     break;
 
-                case MsgType.error:
+                case MsgType.Error:
                     PicBoxProxy.Image = Resources.imgError;
                     BackColor = Dialog.DEFAULT_ERROR_COLOR;
                     ButtonAccept.BackColor = Dialog.DEFAULT_ERROR_COLOR;

@@ -1,6 +1,6 @@
 using System;
 using System.Windows.Forms;
-using TORRAREL.Domain.Config.Registry;
+using TORRAREL.Domain.Config;
 using TORRAREL.Domain.Rebrands;
 using TORRAREL.Shared.Constants;
 using System.Drawing;
@@ -37,7 +37,7 @@ namespace TORRAREL.UI.Dialogs
             ButtonCancel.FlatAppearance.BorderColor = RebrandManager.Design.LightBorderColor;
             ButtonExit.FlatAppearance.MouseOverBackColor = RebrandManager.Design.LightButtonColor;
             // Without the theme, controls keep the black text set in the designer.
-            if (App.Settings.Theme)
+            if (Registry.App.Settings.Theme)
             {
                 ButtonExit.ForeColor = RebrandManager.Design.TextColor;
                 LabelTitle.ForeColor = RebrandManager.Design.TextColor;

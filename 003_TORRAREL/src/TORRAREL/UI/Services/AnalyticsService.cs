@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using Newtonsoft.Json;
-using TORRAREL.Domain.Config.Registry;
+using TORRAREL.Domain.Config;
 using TORRAREL.Domain.Http;
 using TORRAREL.Shared.Helpers;
 using TORRAREL.Shared.Logging;
@@ -23,7 +23,7 @@ namespace TORRAREL.UI.Services
         private static readonly Lazy<AnalyticsService> _instance = new Lazy<AnalyticsService>(() => new AnalyticsService());
         
         private readonly string _apiKey = "<POSTHOG_API_KEY>";
-        private readonly string _apiHost = "https://us.i.posthog.com/i/v0/e/";
+        private readonly string _apiHost = Environment.GetEnvironmentVariable("TORRAREL_ANALYTICS_URL") ?? "https://us.i.posthog.com/i/v0/e/";
  
         private readonly HttpClient _httpClient;
         private readonly string _distinctId;
@@ -89,7 +89,7 @@ namespace TORRAREL.UI.Services
                 {"app_version", Utils.GetVersionString()},
                 {"sdk_version", Utils.GetSDKVersionString()},
                 {"user_name", Environment.MachineName + "\\" + Environment.UserName},
-                {"user_email", App.User.Email}
+                {"user_email", Registry.App.User.Email}
             };
 
             if (customProps != null)

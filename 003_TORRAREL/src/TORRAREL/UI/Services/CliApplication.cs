@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using System.Text;
 using System.Windows.Forms;
-using TORRAREL.Domain.Config.Registry;
+using TORRAREL.Domain.Config;
 using TORRAREL.Domain.Models.Scan;
 using TORRAREL.SDK;
 using TORRAREL.Shared.Exceptions;
@@ -55,7 +55,7 @@ namespace TORRAREL.UI.Services
             Logger.Info("Setting SDK settings on startup...");
             // Settings must be pushed before StartPathScan. Otherwise the scan runs with whatever
             // the SDK holds by default.
-            _scanner.SetSDKSettings(Form.BuildSDKSettings());
+            _scanner.SetSDKSettings(MainForm.BuildSDKSettings());
         }
 
         public void HandleArgs()

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using TORRAREL.Domain.Config.Registry;
+using TORRAREL.Domain.Config;
 using TORRAREL.Domain.Http;
 using TORRAREL.Domain.Reporting;
 using TORRAREL.Domain.Utils;
@@ -25,7 +25,7 @@ namespace TORRAREL.UI.Services
             var statsURL = URLBuilder.BuildCloudTelemetryProviderURL(Registry.App.Cloud.GenericStatsURL);
             // Every report shares the base URL and common query params. Only reportType differs,
             // taken from the enum's integer value.
-            statsURL = URLBuilder.AddQueryParam(statsURL, "reportType", ((int)ReportType.Install).ToString());
+            statsURL = URLBuilder.AddQueryParam(statsURL, "reportType", ((int)ReportType.InstallationReport).ToString());
 
             statsURL = URLBuilder.AddVersionString(statsURL);
             statsURL = URLBuilder.AddIsPremium(statsURL);
@@ -61,7 +61,7 @@ namespace TORRAREL.UI.Services
         public void SendUninstallationStats()
         {
             var statsURL = URLBuilder.BuildCloudTelemetryProviderURL(Registry.App.Cloud.GenericStatsURL);
-            statsURL = URLBuilder.AddQueryParam(statsURL, "reportType", ((int)ReportType.Uninstall).ToString());
+            statsURL = URLBuilder.AddQueryParam(statsURL, "reportType", ((int)ReportType.UninstallationReport).ToString());
 
             statsURL = URLBuilder.AddVersionString(statsURL);
             statsURL = URLBuilder.AddIsPremium(statsURL);
@@ -95,7 +95,7 @@ namespace TORRAREL.UI.Services
         public void SendScanReportStats(ScanReport scanReport)
         {
             var statsURL = URLBuilder.BuildCloudTelemetryProviderURL(Registry.App.Cloud.GenericStatsURL);
-            statsURL = URLBuilder.AddQueryParam(statsURL, "reportType", ((int)ReportType.Scan).ToString());
+            statsURL = URLBuilder.AddQueryParam(statsURL, "reportType", ((int)ReportType.ScanReport).ToString());
 
             statsURL = URLBuilder.AddVersionString(statsURL);
             statsURL = URLBuilder.AddIsPremium(statsURL);
@@ -164,7 +164,7 @@ namespace TORRAREL.UI.Services
         public void SendRTDetectionStats(RealtimeReport realtimeReport)
         {
             var statsURL = URLBuilder.BuildCloudTelemetryProviderURL(Registry.App.Cloud.GenericStatsURL);
-            statsURL = URLBuilder.AddQueryParam(statsURL, "reportType", ((int)ReportType.Realtime).ToString());
+            statsURL = URLBuilder.AddQueryParam(statsURL, "reportType", ((int)ReportType.RealtimeDetection).ToString());
 
             statsURL = URLBuilder.AddVersionString(statsURL);
             statsURL = URLBuilder.AddIsPremium(statsURL);

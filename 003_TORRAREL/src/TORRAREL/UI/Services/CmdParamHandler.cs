@@ -23,6 +23,30 @@ namespace TORRAREL.UI.Services
     {
         public static bool UIMode { get; private set; }
 
+        #region SWITCHES
+
+        // Console scanner: a long and a short form each; they differ from the shell's /SCAN.
+        public const string PARAM_SCAN1 = "--scan";
+        public const string PARAM_SCAN2 = "-s";
+        public const string PARAM_LOG1 = "--log";
+        public const string PARAM_LOG2 = "-l";
+        public const string PARAM_BRWCLEANUP1 = "--browser-cleanup";
+        public const string PARAM_BRWCLEANUP2 = "-b";
+        public const string PARAM_AUTOUPLOAD1 = "--auto-upload";
+        public const string PARAM_AUTOUPLOAD2 = "-u";
+
+        public const string PARAM_KILL = "/KILL";
+        public const string PARAM_UPDATE = "/UPDATE";
+        public const string PARAM_SKIPUAC = "/SKIPUAC";
+        public const string PARAM_POSTINSTALL = "/POSTINSTALL";
+        public const string PARAM_POSTUNINSTALL = "/POSTUNINSTALL";
+        public const string PARAM_LANGUAGE = "/LANGUAGE";
+        public const string PARAM_THEME = "/THEME";
+        public const string PARAM_ENBSV = "/ENBSV";
+        public const string PARAM_DSBSV = "/DSBSV";
+
+        #endregion
+
         #region NON UI INSTANCE OPERATIONS
 
         public static void EnableProxy()
@@ -121,7 +145,7 @@ namespace TORRAREL.UI.Services
         {
             Logger.Info("================= Running command {0} =================", GetAllCmdLineArgsInOneString());
 
-            var path = System.IO.Path.Combine(Constants.App.BaseDirectoryPath, "TORRAREL.exe");
+            var path = System.IO.Path.Combine(Shared.Constants.App.BaseDirectoryPath, "TORRAREL.exe");
             var param = string.Format("{0} {1}", "/MINIMIZE", "/FORCEINSTANCE");
 
             Utils.RunProcess(path, param);

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
-using TORRAREL.Domain.Config.Registry;
+using TORRAREL.Domain.Config;
 using TORRAREL.Domain.Models;
 using TORRAREL.Domain.Models.Scan;
 using TORRAREL.Shared.Logging;

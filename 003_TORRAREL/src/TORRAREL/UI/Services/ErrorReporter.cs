@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
-using TORRAREL.Domain.Config.Registry;
+using TORRAREL.Domain.Config;
 using TORRAREL.Domain.Http;
 using TORRAREL.Domain.Utils;
 using TORRAREL.Shared.Extensions;

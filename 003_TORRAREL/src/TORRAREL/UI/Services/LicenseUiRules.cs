@@ -12,23 +12,23 @@ namespace TORRAREL.UI.Services
         public static NotifyType GetNotificationType(LicenseState status, int remainingDays, bool isTrial, bool isRecurring)
         {
             if (isRecurring)
-                return NotifyType.NONE;
+                return NotifyType.None;
 
             if (status == LicenseState.Expired)
-                return isTrial ? NotifyType.TRIAL_LICENSE_EXPIRED : NotifyType.LICENSE_EXPIRED;
+                return isTrial ? NotifyType.TrialFinished : NotifyType.LicenseExpired;
 
-            if (status == LicenseState.Valid)
+            if (status == LicenseState.Activated)
             {
-                // A value of 7 or less, including zero or negative with a state still Valid, gives
+                // A value of 7 or less, including zero or negative with a state still Activated, gives
                 // the week warning.
                 if (remainingDays <= 7)
-                    return isTrial ? NotifyType.TRIAL_LICENSE_EXPIRES_WEEK : NotifyType.LICENSE_EXPIRES_WEEK;
+                    return isTrial ? NotifyType.TrialRemaining : NotifyType.LicenseRemaining;
 
                 if (isTrial)
-                    return NotifyType.TRIAL_LICENSE_EXPIRES_COUNTDOWN;
+                    return NotifyType.TrialLicense;
             }
 
-            return NotifyType.NONE;
+            return NotifyType.None;
         }
     }
 }

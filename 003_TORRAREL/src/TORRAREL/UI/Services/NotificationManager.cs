@@ -17,7 +17,7 @@ namespace TORRAREL.UI.Services
     {
         /// <summary>
         /// Defaults: shown in the bar, not in the tray, no icon, no parameters. Types without a
-        /// case, including UPTODATE, return an empty message with MsgType.NONE.
+        /// case, including None, return an empty message with MsgType.Unknown.
         /// </summary>
         public static NotifyMsg Handle(NotifyType notification, int notificationCount)
         {
@@ -25,7 +25,7 @@ namespace TORRAREL.UI.Services
             var showInTray = false;
 
             string notifyMsg = string.Empty;
-            var notifyMsgType = MsgType.NONE;
+            var notifyMsgType = MsgType.Unknown;
 
             var msgParamsList = new List<string>();
             Bitmap msgIcon = null;
@@ -35,121 +35,121 @@ namespace TORRAREL.UI.Services
             // showInTray true appear in both places.
             switch (notification)
             {
-                case NotifyType.UPTODATE:
+                case NotifyType.None:
                     break;
 
-                case NotifyType.NO_INTERNET_CONNECTION:
+                case NotifyType.NoInternet:
                     notifyMsg = "No Internet Connection";
-                    notifyMsgType = MsgType.WARNING;
+                    notifyMsgType = MsgType.Warning;
                     break;
 
-                case NotifyType.PROXY_AUTH_REQUIRED:
+                case NotifyType.ProxyAuthenticationRequired:
                     notifyMsg = "Proxy Authentication Required";
-                    notifyMsgType = MsgType.WARNING;
+                    notifyMsgType = MsgType.Warning;
                     break;
 
-                case NotifyType.CHECKING_FOR_CLOUD:
+                case NotifyType.ConnectingToCloud:
                     notifyMsg = "Connecting to Scan Cloud...";
-                    notifyMsgType = MsgType.CHECKING;
-                    // CHECKING messages carry their own loader icon, because BuildNotification has
+                    notifyMsgType = MsgType.Custom;
+                    // Custom messages carry their own loader icon, because BuildNotification has
                     // no default icon for that type.
                     msgIcon = Resources.imgNotWifiLoader;
                     break;
 
-                case NotifyType.NEW_VERSION_AVAILABLE:
+                case NotifyType.UpdateAvailable:
                     notifyMsg = "There is a new version available!";
                     // The parameter is passed along with the message, but the text has no
                     // placeholder to fill.
                     msgParamsList.Add("AntiMalware");
-                    notifyMsgType = MsgType.INFORMATION;
+                    notifyMsgType = MsgType.Information;
                     showInTray = true;
                     break;
 
-                case NotifyType.UPDATE_FAILED:
+                case NotifyType.UpdateFailed:
                     notifyMsg = "Update Failed";
-                    notifyMsgType = MsgType.ERROR;
+                    notifyMsgType = MsgType.Error;
                     break;
 
-                case NotifyType.UPDATE_COMPLETED:
+                case NotifyType.UpdateSucceeded:
                     // {0} is filled from MessageParams with the latest version from the registry,
                     // for example "You have successfully updated to version 2.1".
                     notifyMsg = "You have successfully updated to version {0}";
                     msgParamsList.Add(Registry.App.Update.LatestVersion);
-                    notifyMsgType = MsgType.INFORMATION;
+                    notifyMsgType = MsgType.Information;
                     break;
 
-                case NotifyType.APP_STILL_RUNNING:
+                case NotifyType.AppRunning:
                     notifyMsg = RebrandManager.BrandInfo.FullProductName + " is still running...";
-                    notifyMsgType = MsgType.INFORMATION;
+                    notifyMsgType = MsgType.Information;
                     showInBar = false;
                     showInTray = true;
                     break;
 
-                case NotifyType.LICENSE_WILL_EXPIRED:
+                case NotifyType.LicenseRemaining:
                     notifyMsg = "Your license will expire soon. Click here to extend your license.";
-                    notifyMsgType = MsgType.WARNING;
+                    notifyMsgType = MsgType.Warning;
                     showInTray = true;
                     break;
 
-                case NotifyType.LICENSE_EXPIRED:
+                case NotifyType.LicenseExpired:
                     notifyMsg = "Your license has expired. Click here to purchase a license.";
-                    notifyMsgType = MsgType.ERROR;
+                    notifyMsgType = MsgType.Error;
                     showInTray = true;
                     break;
 
-                case NotifyType.REAL_TIME_DISABLED:
+                case NotifyType.RealTimeOff:
                     notifyMsg = "Real Time Protection is disabled";
-                    notifyMsgType = MsgType.WARNING;
+                    notifyMsgType = MsgType.Warning;
                     showInBar = false;
                     showInTray = true;
                     break;
 
-                case NotifyType.FOUND_DETECTION:
+                case NotifyType.Detection:
                     notifyMsg = "Potentially harmful software detected";
-                    notifyMsgType = MsgType.WARNING;
+                    notifyMsgType = MsgType.Warning;
                     showInBar = false;
                     showInTray = true;
                     break;
 
-                case NotifyType.SCAN_COMPLETED:
+                case NotifyType.ScanCompleted:
                     notifyMsg = "Scan completed";
-                    notifyMsgType = MsgType.INFORMATION;
+                    notifyMsgType = MsgType.Information;
                     showInBar = false;
                     showInTray = true;
                     break;
 
-                case NotifyType.PROTECTION_STARTED:
+                case NotifyType.ProtectionStarted:
                     notifyMsg = "Protection started";
-                    notifyMsgType = MsgType.INFORMATION;
+                    notifyMsgType = MsgType.Information;
                     showInBar = false;
                     showInTray = true;
                     break;
 
-                case NotifyType.TRIAL_LICENSE_EXPIRED:
+                case NotifyType.TrialFinished:
                     notifyMsg = "Your trial period has expired. Click here to purchase a license.";
-                    notifyMsgType = MsgType.ERROR;
+                    notifyMsgType = MsgType.Error;
                     showInTray = true;
                     break;
 
-                case NotifyType.TRIAL_LICENSE_ABOUT_EXPIRED:
+                case NotifyType.TrialRemaining:
                     notifyMsg = "Your trial period will expire soon. Click here to purchase a license.";
-                    notifyMsgType = MsgType.WARNING;
+                    notifyMsgType = MsgType.Warning;
                     showInTray = true;
                     break;
 
-                case NotifyType.PROGRESSING_FEEDBACK:
+                case NotifyType.FeedbackSending:
                     notifyMsg = "Please wait while your feedback is being sent...";
-                    notifyMsgType = MsgType.CHECKING;
+                    notifyMsgType = MsgType.Custom;
                     msgIcon = Resources.imgNotWifiLoader;
                     break;
 
-                case NotifyType.FEEDBACK_SENT:
+                case NotifyType.FeedbackSent:
                     notifyMsg = "Thank you for your feedback";
-                    notifyMsgType = MsgType.SUCCESS;
+                    notifyMsgType = MsgType.Success;
                     break;
-                case NotifyType.TRIAL_LICENSE_USED:
+                case NotifyType.TrialLicense:
                     notifyMsg = "You are using trial version. Click here to purchase a license.";
-                    notifyMsgType = MsgType.INFORMATION;
+                    notifyMsgType = MsgType.Information;
                     break;
 
             }
@@ -158,8 +158,8 @@ namespace TORRAREL.UI.Services
         }
 
         /// <summary>
-        /// MsgType.NONE matches no case, so colors and icon stay at their defaults. The msgIcon
-        /// argument is used only for CHECKING.
+        /// MsgType.Unknown matches no case, so colors and icon stay at their defaults. The msgIcon
+        /// argument is used only for Custom.
         /// </summary>
         private static NotifyMsg BuildNotification(string msg, MsgType msgType, NotifyType notifyType, int notifyCount, bool showInBar, bool showInTray, string[] msgParams = null, Bitmap msgIcon = null)
         {
@@ -167,31 +167,31 @@ namespace TORRAREL.UI.Services
 
             switch (msgType)
             {
-                case MsgType.SUCCESS:
+                case MsgType.Success:
                     notifyMsg.BarBackColor = System.Drawing.Color.FromArgb(18, 168, 86);
                     notifyMsg.BarForeColor = Color.White;
                     notifyMsg.BarIcon = Resources.imgNotSuccess;
                     break;
 
-                case MsgType.INFORMATION:
+                case MsgType.Information:
                     notifyMsg.BarBackColor = Color.FromArgb(32, 145, 235);
                     notifyMsg.BarForeColor = Color.White;
                     notifyMsg.BarIcon = Resources.imgNotInfo;
                     break;
 
-                case MsgType.WARNING:
+                case MsgType.Warning:
                     notifyMsg.BarBackColor = TORRARELColorPalette.YELLOW;
                     notifyMsg.BarForeColor = Color.Black;
                     notifyMsg.BarIcon = Resources.imgNotWarning;
                     break;
 
-                case MsgType.ERROR:
+                case MsgType.Error:
                     notifyMsg.BarBackColor = TORRARELColorPalette.RED;
                     notifyMsg.BarForeColor = Color.White;
                     notifyMsg.BarIcon = Resources.imgNotError;
                     break;
 
-                case MsgType.CHECKING:
+                case MsgType.Custom:
                     notifyMsg.BarBackColor = Color.FromArgb(252, 210, 9);
                     notifyMsg.BarForeColor = Color.Black;
                     notifyMsg.BarIcon = msgIcon;

@@ -59,7 +59,7 @@ namespace TORRAREL.UI.Services
             // A fresh report is created for every detection, recording a completed real-time scan
             // of one object with one detection and zero duration.
             this.scanReport = this.scanReporter.CreateNewScanReport();
-            this.scanReport.AddScanInfo(CreateScanReportInfo(SCAN_TYPE.REALTIME_SCAN, SCAN_STATUS.COMPLETED, 0, 1, 1));
+            this.scanReport.AddScanInfo(CreateScanReportInfo(SCAN_TYPE.REALTIME_SCAN, SCAN_STATUS.SCAN_FINISHED, 0, 1, 1));
             this.scanReport.AddDetection(this.CreateScanReportDetectionObject(detection));
             this.scanReporter.GenerateReport(scanReport);
         }

@@ -81,7 +81,7 @@ namespace TORRAREL.UI.Services
 
         public bool IsThereOnGoingScan
         {
-            get { return Status == SCAN_STATUS.START || Status == SCAN_STATUS.IN_PROGRESS; }
+            get { return Status == SCAN_STATUS.SCAN_ENUMERATING || Status == SCAN_STATUS.SCAN_SCANNING; }
         }
 
         public bool IsScanFinalized
@@ -206,7 +206,6 @@ namespace TORRAREL.UI.Services
             });
 
             scanThread.IsBackground = settings.IsBackgroundScan;
-            scanThread.Start();
 
             scanReport = scanReporter.CreateNewScanReport();
 
@@ -217,6 +216,8 @@ namespace TORRAREL.UI.Services
             scanDuration = 0;
 
             isScanFinalized = false;
+            // Started last: a short scan calls back at once, into the report and timer set above.
+            scanThread.Start();
         }
 
         public void StartPathScan(string[] paths, ScanService.ScanSettings settings)
@@ -262,7 +263,6 @@ namespace TORRAREL.UI.Services
             });
 
             scanThread.IsBackground = settings.IsBackgroundScan;
-            scanThread.Start();
 
             scanReport = scanReporter.CreateNewScanReport();
 
@@ -273,6 +273,8 @@ namespace TORRAREL.UI.Services
             scanDuration = 0;
 
             isScanFinalized = false;
+            // Started last: a short scan calls back at once, into the report and timer set above.
+            scanThread.Start();
         }
 
         public void StopScan()
@@ -386,31 +388,31 @@ namespace TORRAREL.UI.Services
 
                 SCAN_STATUS newStatus = (SCAN_STATUS)status;
 
-                if (newStatus != SCAN_STATUS.START)
+                if (newStatus != SCAN_STATUS.SCAN_ENUMERATING)
                     OnScanProgressChanged?.Invoke(percentage);
 
                 switch (newStatus)
                 {
-                    case SCAN_STATUS.START:
+                    case SCAN_STATUS.SCAN_ENUMERATING:
                         OnScanStarted?.Invoke();
                         break;
 
-                    case SCAN_STATUS.IN_PROGRESS:
+                    case SCAN_STATUS.SCAN_SCANNING:
                         OnScan?.Invoke(current_file, total_count);
                         break;
 
-                    case SCAN_STATUS.COMPLETED:
-                    case SCAN_STATUS.FAILED:
-                    case SCAN_STATUS.CANCELED:
+                    case SCAN_STATUS.SCAN_FINISHED:
+                    case SCAN_STATUS.SCAN_FAILED:
+                    case SCAN_STATUS.SCAN_STOPPED:
                         scanTimer.Stop();
                         scanReport.AddScanInfo(CreateScanReportInfo(Type, newStatus, duration, scanned_count));
                         OnScanCompleted?.Invoke(newStatus);
 
-                        if (newStatus == SCAN_STATUS.FAILED)
+                        if (newStatus == SCAN_STATUS.SCAN_FAILED)
                             Logger.Error("Scan has been failed. ErrorCode: {0}", sdkManager.GetLastErrorCode());
                         break;
 
-                    case SCAN_STATUS.NOT_STARTED:
+                    case SCAN_STATUS.SCAN_NOT_STARTED:
                         break;
 
                     default:
@@ -441,7 +443,7 @@ namespace TORRAREL.UI.Services
             if (Registry.App.DebugMode) 
                 Logger.Debug("DETECTION_CALLBACK, path: " + path?.Replace("{", "{{")?.Replace("}", "}}"));
 
-            if (detection.FileType == FILE_TYPE.SCAN_OBJECT)
+            if (detection.FileType == FILE_TYPE.FILE_FAILED)
             {
                 // Failed scan object
                 failedScanObjectCount++;
@@ -451,7 +453,7 @@ namespace TORRAREL.UI.Services
             }
 
             totalDetectionCount++;
-            if (!scanSettings.BrowserCleanupEnabled && detection.DetectionSource == DETECTION_SOURCE.BROWSER_EXTENSIONS)
+            if (!scanSettings.BrowserCleanupEnabled && detection.DetectionSource == DETECTION_SOURCE.DETECTION_BROWSER)
             {
                 // Browser cleanup is disabled, ignore the detection
                 ignoredDetectionCount++;

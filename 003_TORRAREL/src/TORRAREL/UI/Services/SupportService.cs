@@ -25,7 +25,7 @@ namespace TORRAREL.UI.Services
         public SupportService(Func<bool> ProxyAuthenticationRequiredEventHandler, Dictionary<string, string> feedbackData, int scanReportCount = 0)
         {
             this.OnProxyAuthenticationRequired += ProxyAuthenticationRequiredEventHandler;
-            this.debugDumpFileCollector = new EvidenceCollector(Domain.Rebrands.RebrandManager.Paths.LocalAppDataPath, Domain.Rebrands.RebrandManager.Paths.LogFilePath, Constants.Sdk.TracerPath, Domain.Rebrands.RebrandManager.Paths.ReportFilesDir);
+            this.debugDumpFileCollector = new EvidenceCollector(Domain.Rebrands.RebrandManager.Paths.LocalAppDataPath, Domain.Rebrands.RebrandManager.Paths.LogFilePath, Shared.Constants.Sdk.TracerPath, Domain.Rebrands.RebrandManager.Paths.ReportFilesDir);
 
             this.feedbackDataList = new Dictionary<string, byte[]>();
             this.compressionUtils = new CompressionUtils();

@@ -48,13 +48,13 @@ namespace TORRAREL.UI.Tasks
 
                     // Removed on success and again in finally, so the flag never outlives a failed
                     // or thrown pull.
-                    Notifier.Add(NotifyType.CloudFetching);
+                    Notifier.Add(NotifyType.ConnectingToCloud);
 
                     var isConfigPulled = _configService.Pull(out var model);
 
                     if (isConfigPulled)
                     {
-                        Notifier.Remove(NotifyType.CloudFetching);
+                        Notifier.Remove(NotifyType.ConnectingToCloud);
 
                         // The update check runs only after a successful pull and uses the pulled
                         // model's Update section.
@@ -75,7 +75,7 @@ namespace TORRAREL.UI.Tasks
                 }
                 finally
                 {
-                    Notifier.Remove(NotifyType.CloudFetching);
+                    Notifier.Remove(NotifyType.ConnectingToCloud);
 
                     // Always waits, even after errors. _waiter is never Set in this class, so this
                     // acts as a plain sleep.

@@ -7,7 +7,7 @@ using TORRAREL.Shared.Logging;
 namespace TORRAREL.UI.Tasks
 {
     /// <summary>
-    /// Polls connectivity every DefaultInterval (10000 ms = 10 s) and shows InternetWarning while
+    /// Polls connectivity every DefaultInterval (10000 ms = 10 s) and shows NoInternet while
     /// it fails; on the first success it clears the warning and unregisters itself.
     /// </summary>
     public class ConnectionCheckTask
@@ -26,13 +26,13 @@ namespace TORRAREL.UI.Tasks
 
                     if (!status)
                     {
-                        Notifier.Add(NotifyType.InternetWarning);
+                        Notifier.Add(NotifyType.NoInternet);
                         // continue still runs the finally block, so a failed check waits the full
                         // interval before retrying.
                         continue;
                     }
 
-                    Notifier.Remove(NotifyType.InternetWarning);
+                    Notifier.Remove(NotifyType.NoInternet);
                     BackgroundWorker.RemoveWork(Run);
                     break;
                 }

@@ -49,7 +49,7 @@ namespace TORRAREL.UI.Tasks
                     // expiration date has changed since.
                     _currentExpirationDate = Config.License.ExpirationDateTicks;
 
-                    _licenseManager.CheckLicense(licenseKey, _purchaseType, LicenseActInitiator.Default);
+                    _licenseManager.CheckLicense(licenseKey, _purchaseType, LicenseActInitiator.None);
                 }
                 catch (Exception ex)
                 {
@@ -66,7 +66,7 @@ namespace TORRAREL.UI.Tasks
                     }
 
                     _eventFiredDate = DateTime.Now;
-                    _purchaseType = Config.License.IsTrial ? PurchaseType.TrialUpgrade : PurchaseType.Upgrade;
+                    _purchaseType = Config.License.IsTrial ? PurchaseType.Buy : PurchaseType.Renew;
 
                     // Skips the exit test, so the next pass checks at once with the upgrade
                     // purchase type.
@@ -83,7 +83,7 @@ namespace TORRAREL.UI.Tasks
                 }
 
                 interval = GetInterval();
-                _purchaseType = PurchaseType.Default;
+                _purchaseType = PurchaseType.None;
             }
         }
 
