@@ -10,7 +10,7 @@ namespace TORRAREL.Tests.Domain
     /// </summary>
     internal static class Isolated
     {
-        private static readonly object Gate = new object();
+        internal static readonly object Gate = new object();
 
         public static string NewDir()
         {
