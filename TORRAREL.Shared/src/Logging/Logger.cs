@@ -19,12 +19,6 @@ namespace TORRAREL.Shared.Logging
         private static bool debugEnabled;
 
         /// <summary>
-        /// Raised after <see cref="ErrorAndSend"/> and <see cref="Fatal"/> have written their line, so
-        /// that the program can send an error report.
-        /// </summary>
-        public static event EventHandler<FatalErrorArgs> ErrorReported;
-
-        /// <summary>
         /// Sets the log file that every later line is appended to; its folder is created.
         /// </summary>
         /// <param name="path">Log file path.</param>
@@ -81,29 +75,12 @@ namespace TORRAREL.Shared.Logging
 
         public static void Fatal(Exception exception, string format, params object[] args)
         {
-            var message = Write("FATAL", exception, format, args);
-            Report(message, exception);
+            Write("FATAL", exception, format, args);
         }
 
-        /// <summary>
-        /// Logs an error and hands it on to <see cref="ErrorReported"/> to be sent.
-        /// </summary>
         public static void ErrorAndSend(Exception exception, string format, params object[] args)
         {
-            var message = Write("ERROR", exception, format, args);
-            Report(message, exception);
-        }
-
-        private static void Report(string message, Exception exception)
-        {
-            try
-            {
-                ErrorReported?.Invoke(null, new FatalErrorArgs(message, exception));
-            }
-            catch (Exception ex)
-            {
-                Write("ERROR", ex, "Error report handler failed");
-            }
+            Write("ERROR", exception, format, args);
         }
 
         private static string Write(string level, Exception exception, string format, params object[] args)
