@@ -146,9 +146,10 @@ namespace TORRAREL.Tests.MainWindow
 
         /// <summary>
         /// Starts the window on fresh engine state, quick-scan folder and application data, runs the
-        /// scenario on the test thread and rethrows what it failed with.
+        /// scenario on the test thread and rethrows what it failed with. configure sets up the
+        /// stand-in; Store, when set, is the registry store the start uses instead of a fresh one.
         /// </summary>
-        private static void Run(Action<Window> scenario)
+        internal static void Run(Action<Window> scenario, Action<TORRAREL.StandIn.StandInSettings> configure = null)
         {
             var root = Isolated.NewDir();
             var names = new[] { "WAMSDK_STATE_DIR", "WAMSDK_QUICK_PATHS", "XDG_DATA_HOME" };
@@ -157,7 +158,7 @@ namespace TORRAREL.Tests.MainWindow
                 Environment.SetEnvironmentVariable(names[i], Directory.CreateDirectory(Path.Combine(root, names[i])).FullName);
             try
             {
-                using (var run = new StandInRun())
+                using (var run = new StandInRun(configure))
                 {
                     var failure = (string)RunLeftLoaded(run.Url(""), scenario, root, run.Settings.DataDir)[0];
                     if (failure != null)
@@ -182,7 +183,7 @@ namespace TORRAREL.Tests.MainWindow
             lock (Isolated.Gate)
             {
                 var previous = Environment.GetEnvironmentVariable("MONO_REGISTRY_PATH");
-                Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Isolated.NewDir());
+                Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Store ?? Isolated.NewDir());
                 try
                 {
                     var domain = AppDomain.CreateDomain("window-" + Guid.NewGuid().ToString("N"), null, AppDomain.CurrentDomain.SetupInformation);
@@ -196,6 +197,8 @@ namespace TORRAREL.Tests.MainWindow
                 }
             }
         }
+
+        internal static string Store;
 
         private static void InWindow()
         {

@@ -94,6 +94,22 @@ namespace TORRAREL.UI
         }
 
         /// <summary>
+        /// SafeUpdateUI for the services' sinks, which their threads may still raise once the window
+        /// is closed: then there is nothing left to update.
+        /// </summary>
+        private void UpdateUI(Action<MainForm> call)
+        {
+            try
+            {
+                if (!IsDisposed && IsHandleCreated)
+                    this.SafeUpdateUI(call);
+            }
+            catch (InvalidOperationException) when (IsDisposed || !IsHandleCreated)
+            {
+            }
+        }
+
+        /// <summary>
         /// Fills the settings, about, update, licence, supervisor and debug controls from Registry.
         /// </summary>
         private void LoadSettingsPages()
@@ -342,7 +358,7 @@ namespace TORRAREL.UI
         /// </summary>
         private void LicenseHandler_LicenseCheckCompleted(object sender, LicenseCheckResultArgs e)
         {
-            this.SafeUpdateUI(form =>
+            UpdateUI(form =>
             {
                 PicBoxLicenseCheckLoader.Visible = false;
                 ButtonLicenseActivate.Enabled = true;
@@ -549,7 +565,7 @@ namespace TORRAREL.UI
 
         private void ConfigService_ConfigPullCompleted(object sender, EventArgs e)
         {
-            this.SafeUpdateUI(form =>
+            UpdateUI(form =>
             {
                 LabelUpdateLatestVerVal.Text = Registry.App.Update.LatestVersion ?? Utils.GetVersionString();
                 LabelUpdateLastVal.Text = DateTime.Now.ToString();
@@ -560,7 +576,7 @@ namespace TORRAREL.UI
 
         private void UpdateHandler_UpdateAvailable(object sender, UpdateAvailableArgs e)
         {
-            this.SafeUpdateUI(form =>
+            UpdateUI(form =>
             {
                 ShowUpdateState(translator.Translate("A new version is available"), true);
                 Notifier.Remove(NotifyType.UpdateFailed);
@@ -570,7 +586,7 @@ namespace TORRAREL.UI
 
         private void UpdateHandler_UpdateNotAvailable(object sender, EventArgs e)
         {
-            this.SafeUpdateUI(form =>
+            UpdateUI(form =>
             {
                 ShowUpdateState(translator.Translate("Up to date"), false);
                 Notifier.Remove(NotifyType.UpdateAvailable);
@@ -580,7 +596,7 @@ namespace TORRAREL.UI
 
         private void UpdateHandler_UpdateFailed(object sender, UpdateFailedArgs e)
         {
-            this.SafeUpdateUI(form =>
+            UpdateUI(form =>
             {
                 ShowUpdateState(translator.Translate(e.IsVerificationError ? "Update failed: the update file could not be verified" : "Update failed"), false);
                 Notifier.Remove(NotifyType.UpdateAvailable);
@@ -610,7 +626,7 @@ namespace TORRAREL.UI
             new Thread(() =>
             {
                 var exitCode = updateHandler.Update(true);
-                this.SafeUpdateUI(form =>
+                UpdateUI(form =>
                 {
                     PicBoxUpdateLoader.Visible = false;
                     if (exitCode != 0)
@@ -704,7 +720,7 @@ namespace TORRAREL.UI
                     Logger.Error(ex, "An error occurred while sending feedback.");
                 }
 
-                this.SafeUpdateUI(form =>
+                UpdateUI(form =>
                 {
                     ButtonSupportSend.Enabled = true;
                     Notifier.Remove(NotifyType.FeedbackSending);
@@ -781,7 +797,7 @@ namespace TORRAREL.UI
         /// </summary>
         private void RTHandler_RTDetection(object sender, Detection detection)
         {
-            this.SafeUpdateUI(form => ShowRealtimeDialog(detection.DetectionName, detection.FilePath));
+            UpdateUI(form => ShowRealtimeDialog(detection.DetectionName, detection.FilePath));
             Notifier.Add(NotifyType.Detection, false);
 
             var report = new RealtimeReport();
@@ -822,7 +838,7 @@ namespace TORRAREL.UI
 
         private void Notifier_NotificationListChanged(object sender, NotifyListModifiedArgs e)
         {
-            this.SafeUpdateUI(form =>
+            UpdateUI(form =>
             {
                 if (e.Action == NotifyListModifiedAct.Add)
                 {
