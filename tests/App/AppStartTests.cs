@@ -49,6 +49,9 @@ namespace TORRAREL.Tests.AppStart
                 try
                 {
                     var window = x.Find(RebrandManager.BrandInfo.ProductName);
+                    // The window is named before it is mapped.
+                    for (var i = 0; i < 100 && !x.IsViewable(x.Find("Scan Now", window)); i++)
+                        System.Threading.Thread.Sleep(100);
                     Assert.True(x.IsViewable(x.Find("Scan Now", window)));
 
                     // The exit button (on the window itself, beside the page's notification "X") hides the
