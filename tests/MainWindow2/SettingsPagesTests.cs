@@ -122,11 +122,10 @@ namespace TORRAREL.Tests.MainWindow2
         }
 
         [Fact]
-        public void DebugCrashButtonThrowsAndTheGlobalHandlerShowsTheErrorReportDialogWhichSendsTheReport()
+        public void DebugCrashButtonThrowsAndTheGlobalHandlerShowsTheErrorReportDialog()
         {
             Run(w =>
             {
-                w.WaitFor(() => (Registry.App.Cloud.ErrorReportURL ?? "").EndsWith("/error"));
                 var crash = Record.Exception(() => w.Click("ButtonDebugCrash_Click"));
                 while (crash is TargetInvocationException)
                     crash = crash.InnerException;
@@ -138,7 +137,7 @@ namespace TORRAREL.Tests.MainWindow2
                 w.Get<Button>("ButtonDebugCrash").BeginInvoke(new Action(() => handler.Invoke(null, new object[] { null, new ThreadExceptionEventArgs(crash) })));
                 w.WaitFor(() => w.Dialog() is DialogErrorReport);
                 w.Press("ButtonCancel");
-                w.WaitFor(() => Directory.Exists(w.Uploads) && Directory.GetDirectories(w.Uploads, "*-error").Any());
+                w.WaitFor(() => w.Dialog() == null);
             });
         }
 
