@@ -801,18 +801,7 @@ namespace TORRAREL.UI
             Notifier.Add(NotifyType.Detection, false);
 
             var report = new RealtimeReport();
-            report.DetectionObjects.Add(new DetectionObject
-            {
-                Id = detection.Id,
-                MD5 = detection.MD5,
-                FilePath = detection.FilePath,
-                Detection = detection.DetectionName,
-                Status = "Scanned",
-                Action = "Quarantine",
-                CleanResult = "-",
-                FileType = detection.FileType.ToString(),
-                DetectionSource = detection.DetectionSource.ToString()
-            });
+            report.DetectionObjects.Add(rtHandler.CreateScanReportDetectionObject(detection));
             new Thread(() => new CloudTelemetryService(CmdParamHandler.OnProxyAuthRequired).SendRTDetectionStats(report)) { IsBackground = true }.Start();
         }
 

@@ -116,7 +116,7 @@ namespace TORRAREL.UI.Services
         /// Status, action and clean result are fixed values, because real-time hits are recorded as
         /// quarantined without cleaning.
         /// </summary>
-        private Domain.Models.DetectionObject CreateScanReportDetectionObject(Detection detection)
+        internal Domain.Models.DetectionObject CreateScanReportDetectionObject(Detection detection)
         {
             return new Domain.Models.DetectionObject()
             {
