@@ -89,9 +89,9 @@ namespace TORRAREL.Maint
                 EventWaitHandle exitEvent;
                 if (EventWaitHandle.TryOpenExisting(MaintenanceManifest.ProductExitEventName, out exitEvent))
                     using (exitEvent) exitEvent.Set();
-                foreach (Process process in Process.GetProcessesByName(MaintenanceManifest.ProductProcessName))
+                foreach (Process process in ProductProcesses())
                     using (process)
-                        if (!process.WaitForExit(10000))
+                        if (!WaitForExit(process, 10000))
                         {
                             process.Kill();
                             process.WaitForExit(5000);
@@ -382,9 +382,44 @@ namespace TORRAREL.Maint
 
         static bool ProductRunning()
         {
-            Process[] processes = Process.GetProcessesByName(MaintenanceManifest.ProductProcessName);
+            Process[] processes = ProductProcesses();
             foreach (Process process in processes) process.Dispose();
             return processes.Length > 0;
+        }
+
+        /// <summary>
+        /// Off Windows, Mono runs the product under its own name: there the product is a mono
+        /// process whose program is TORRAREL.exe.
+        /// </summary>
+        static Process[] ProductProcesses()
+        {
+            if (Environment.OSVersion.Platform != PlatformID.Unix) return Process.GetProcessesByName(MaintenanceManifest.ProductProcessName);
+            return Process.GetProcesses().Where(process => RunsProduct(process.Id)).ToArray();
+        }
+
+        /// <summary>
+        /// Mono does not wait for a process that it did not start: there the wait watches the product's
+        /// command line.
+        /// </summary>
+        static bool WaitForExit(Process process, int milliseconds)
+        {
+            if (Environment.OSVersion.Platform != PlatformID.Unix) return process.WaitForExit(milliseconds);
+            return SpinWait.SpinUntil(() => !RunsProduct(process.Id), milliseconds);
+        }
+
+        static bool RunsProduct(int processId)
+        {
+            try
+            {
+                string[] args = File.ReadAllText("/proc/" + processId + "/cmdline").Split('\0');
+                string program = args.Skip(1).FirstOrDefault(arg => !arg.StartsWith("-"));
+                return Path.GetFileName(args[0]).StartsWith("mono") && program != null
+                    && string.Equals(Path.GetFileName(program), MaintenanceManifest.ProductProcessName + ".exe", StringComparison.OrdinalIgnoreCase);
+            }
+            catch (IOException)
+            {
+                return false;
+            }
         }
 
         static string[] ExistingTasks()

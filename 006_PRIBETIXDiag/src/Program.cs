@@ -46,7 +46,7 @@ namespace PRIBETIX.Diag
         {
             // This selects which product's path table and archive name the run uses;
             // PRIBETIXLogPaths is not read here.
-            var log_paths = TORRARELLogPaths;
+            var log_paths = TORRARELLogPaths.ToDictionary(p => p.Key, p => p.Value.Replace('\\', Path.DirectorySeparatorChar));
             var output_file_name = "TORRAREL-logs.zip";
             
             Console.WriteLine("Watchdog Anti-Malware Diagnostic Tool");

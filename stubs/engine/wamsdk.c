@@ -47,15 +47,6 @@ typedef struct { WCHAR Name[520], Path[520], Detection[260]; uint32_t DateTime; 
 typedef struct { WCHAR MD5[260], Publisher[520]; uint32_t Size, Source, FileType; } QUARANTINE_EXTRA;
 typedef struct { uint8_t UploadEnabled, LowPriorityEnabled; } SCAN_SETTINGS;
 typedef struct { WCHAR Path[520]; } EXCLUSION_ITEM;
-typedef struct { const WCHAR *HashURL, *FileURL, *FPReportURL; } ENDPOINTS;
-typedef struct
-{
-    uint32_t MaxFileScanSize, MaxHashPerRequest, MaxConcurrentUpload;
-    const WCHAR *ProxyServer;
-    uint32_t ProxyPort;
-    const WCHAR *ProxyUserName, *ProxyPassword;
-} NETWORK_SETTINGS;
-typedef struct { ENDPOINTS Endpoints; NETWORK_SETTINGS Network; } SDK_SETTINGS;
 typedef struct { uint32_t SDKVersion, EngineVersion; } VERSIONS;
 #pragma pack(pop)
 
@@ -81,10 +72,6 @@ static size_t eicarLength;
 typedef struct { uint32_t id; char *path; char md5[33]; } detection_t;
 static detection_t *detections;
 static size_t detectionCount;
-
-/* Settings given by SetSDKSettings: an unset field keeps the value it had. */
-static struct { char *hashUrl, *fileUrl, *fpUrl, *proxyServer, *proxyUser, *proxyPassword;
-    uint32_t maxFileScanSize, maxHashPerRequest, maxConcurrentUpload, proxyPort; } settings;
 
 static pthread_t rtThread;
 static volatile int rtRunning, rtStop;
@@ -592,13 +579,17 @@ static void *reap(void *pid)
     return NULL;
 }
 
+/* As a process that cannot be created, a program that cannot be run here (such as a downloaded file
+ * with no run bit) fails at once, so that the caller's own fallback starts it. */
 EXPORT BOOL RunAsUser(const WCHAR *commandLine)
 {
     char *command = dup_utf8(commandLine);
+    char *program = command ? strndup(command, strcspn(command, " \t")) : NULL;
     char *argv[] = { "sh", "-c", command, NULL };
     pid_t pid;
     pthread_t waiter;
-    int error = command ? posix_spawn(&pid, "/bin/sh", NULL, NULL, argv, environ) : EINVAL;
+    int error = !command ? EINVAL : access(program, X_OK) ? errno : posix_spawn(&pid, "/bin/sh", NULL, NULL, argv, environ);
+    free(program);
     free(command);
     if (error) { errno = error; return 0; }
     if (pthread_create(&waiter, NULL, reap, (void *)(intptr_t)pid) == 0) pthread_detach(waiter);
@@ -610,27 +601,9 @@ EXPORT void SetSDKExceptionHandler(ExceptionCallback callback)
     onException = callback;
 }
 
-static void keep(char **field, const WCHAR *value)
+/* The engine's cloud and network settings: nothing here uploads or goes through a proxy. */
+EXPORT BOOL SetSDKSettings(const void *value)
 {
-    if (!value) return;
-    free(*field);
-    *field = dup_utf8(value);
-}
-
-EXPORT BOOL SetSDKSettings(SDK_SETTINGS *value)
-{
-    pthread_mutex_lock(&lock);
-    keep(&settings.hashUrl, value->Endpoints.HashURL);
-    keep(&settings.fileUrl, value->Endpoints.FileURL);
-    keep(&settings.fpUrl, value->Endpoints.FPReportURL);
-    keep(&settings.proxyServer, value->Network.ProxyServer);
-    keep(&settings.proxyUser, value->Network.ProxyUserName);
-    keep(&settings.proxyPassword, value->Network.ProxyPassword);
-    if (value->Network.MaxFileScanSize) settings.maxFileScanSize = value->Network.MaxFileScanSize;
-    if (value->Network.MaxHashPerRequest) settings.maxHashPerRequest = value->Network.MaxHashPerRequest;
-    if (value->Network.MaxConcurrentUpload) settings.maxConcurrentUpload = value->Network.MaxConcurrentUpload;
-    if (value->Network.ProxyPort) settings.proxyPort = value->Network.ProxyPort;
-    pthread_mutex_unlock(&lock);
     return 1;
 }
 

@@ -7,7 +7,6 @@ using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.IO;
 using System.Net;
-using System.Reflection;
 using System.Security.Cryptography;
 using System.Text;
 using System.Text.RegularExpressions;
@@ -50,10 +49,10 @@ namespace TORRAREL.StandIn
     public class StandInServer : IDisposable
     {
         /// <summary>
-        /// The lines WebClient's connectivity probes compare exactly. The product's own marker line is
-        /// taken from the string literals of its WebClient, so that it is written in one place only.
+        /// The lines WebClient's connectivity probes compare exactly; the product's own is copied from
+        /// 004_TORRARELDomain/src/Http/WebClient.cs.
         /// </summary>
-        public static readonly string ProductMarker = FindProductMarker();
+        public const string ProductMarker = "<HTML><HEAD><TITLE>Success</TITLE></HEAD><BODY>Watchdog-e23f4d3c-db34-4f4f-8242-4354a4769bbb</BODY></HTML>";
         public const string CaptiveMarker = "<HTML><HEAD><TITLE>Success</TITLE></HEAD><BODY>Success</BODY></HTML>";
 
         /// <summary>
@@ -64,23 +63,6 @@ namespace TORRAREL.StandIn
         private readonly StandInSettings settings;
         private readonly HttpListener listener = new HttpListener();
         private int uploadCount;
-
-        private static string FindProductMarker()
-        {
-            const BindingFlags all = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
-            foreach (var method in typeof(TORRAREL.Domain.Http.WebClient).GetMethods(all))
-            {
-                var il = method.GetMethodBody()?.GetILAsByteArray() ?? new byte[0];
-                // ldstr (0x72) takes a user-string token, whose top byte is 0x70.
-                for (int i = 0; i + 4 < il.Length; i++)
-                {
-                    if (il[i] != 0x72 || il[i + 4] != 0x70) continue;
-                    var literal = method.Module.ResolveString(BitConverter.ToInt32(il, i + 1));
-                    if (literal.StartsWith("<HTML><HEAD><TITLE>Success</TITLE></HEAD><BODY>") && literal != CaptiveMarker) return literal;
-                }
-            }
-            return CaptiveMarker;
-        }
 
         public StandInServer(StandInSettings settings)
         {

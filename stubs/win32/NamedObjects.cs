@@ -2,7 +2,8 @@
 // its instances on Windows: the single-instance mutex of CmdParamHandler and the kill event of
 // InstanceKiller. Mono keeps named mutexes and events inside one process, so without this a second
 // start would open a second window and the kill switch would reach no other instance.
-// Compiled into TORRAREL.exe only when not building on Windows (see win32.targets).
+// Compiled into TORRAREL.exe (see win32.targets) and into the maintenance worker, whose exit event is
+// the same kill event, only when not building on Windows.
 // Both live as files in the temporary folder (TMPDIR), which is this stand-in's "session": processes
 // started with another TMPDIR do not see each other.
 using System;

@@ -18,9 +18,11 @@ namespace TORRAREL.Tests.AppStart
         private readonly string dir = Path.Combine(Path.GetTempPath(), "torrarel-app-" + Guid.NewGuid().ToString("N"));
         private readonly XDisplay x = new XDisplay();
 
-        private Process Start(params string[] args)
+        private Process Start(params string[] args) => StartProgram("TORRAREL.exe", args);
+
+        private Process StartProgram(string program, params string[] args)
         {
-            var info = new ProcessStartInfo("mono", "--debug \"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "TORRAREL.exe") + "\" " + string.Join(" ", args.Select(a => "\"" + a + "\"")))
+            var info = new ProcessStartInfo("mono", "--debug \"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, program) + "\" " + string.Join(" ", args.Select(a => "\"" + a + "\"")))
             {
                 UseShellExecute = false,
                 RedirectStandardInput = true,
@@ -35,6 +37,7 @@ namespace TORRAREL.Tests.AppStart
             info.EnvironmentVariables["WAMSDK_STATE_DIR"] = Path.Combine(dir, "engine");
             info.EnvironmentVariables["MONO_IOMAP"] = "all";
             info.EnvironmentVariables["DISPLAY"] = x.Name;
+            info.EnvironmentVariables["PATH"] = AppDomain.CurrentDomain.BaseDirectory + Path.PathSeparator + Environment.GetEnvironmentVariable("PATH");
             info.EnvironmentVariables["TORRAREL_PING_HOST"] = "127.0.0.1";
             foreach (var name in new[] { "TORRAREL_CAPTIVE_CHECK_URL", "TORRAREL_204_CHECK_URL", "TORRAREL_ANALYTICS_URL" })
                 info.EnvironmentVariables[name] = "http://127.0.0.1:9/";
@@ -89,6 +92,25 @@ namespace TORRAREL.Tests.AppStart
 
                 Assert.True(ui.WaitForExit(30000));
                 Assert.Equal(0, ui.ExitCode);
+            }
+        }
+
+        [Fact]
+        public void MaintenanceWorkerEndsTheRunningInstance()
+        {
+            var install = Path.Combine(dir, "install");
+            var report = Path.Combine(dir, "report.json");
+            Directory.CreateDirectory(install);
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "libWAMSDK.so"), Path.Combine(install, "WAMSDK.dll"));
+            using (var ui = Start())
+            {
+                x.Find(RebrandManager.BrandInfo.ProductName);
+                using (var worker = StartProgram("TORRAREL.Maint.exe", "--operation", "uninstall-sdk", "--install-dir", install, "--report-file", report))
+                    Assert.True(worker.WaitForExit(60000));
+
+                Assert.True(ui.WaitForExit(30000));
+                Assert.Equal(0, ui.ExitCode);
+                Assert.Contains("TORRAREL: not running", File.ReadAllText(report));
             }
         }
 

@@ -32,6 +32,15 @@ namespace TORRAREL.Tests.AppStart
         [DllImport("libX11.so.6")] private static extern byte XKeysymToKeycode(IntPtr display, IntPtr keysym);
         [DllImport("libX11.so.6")] private static extern int XSendEvent(IntPtr display, IntPtr window, int propagate, IntPtr mask, ref XInputEvent e);
         [DllImport("libX11.so.6")] private static extern int XSync(IntPtr display, int discard);
+        [DllImport("libX11.so.6")] private static extern IntPtr XSetErrorHandler(XErrorHandler handler);
+
+        private delegate int XErrorHandler(IntPtr display, IntPtr error);
+
+        /// <summary>
+        /// A window can go away between listing it and reading it: its error is ignored instead of
+        /// ending the test process.
+        /// </summary>
+        private static readonly XErrorHandler IgnoreError = (d, e) => 0;
 
         private readonly Process server;
         private readonly IntPtr display;
@@ -57,6 +66,7 @@ namespace TORRAREL.Tests.AppStart
             server.BeginErrorReadLine();
             Name = ":" + server.StandardOutput.ReadLine().Trim();
             display = XOpenDisplay(Name);
+            XSetErrorHandler(IgnoreError);
         }
 
         /// <summary>

@@ -3,6 +3,8 @@ using System.Diagnostics;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
+using TORRAREL.Domain.Rebrands;
+using TORRAREL.Tests.Domain;
 using Xunit;
 
 namespace TORRAREL.Tests.Diag
@@ -25,6 +27,17 @@ namespace TORRAREL.Tests.Diag
             var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static;
             var local = (string)program.GetField("LOCAL_APP_DATA_DIR", flags).GetValue(null);
             return ((string)program.GetField(field, flags).GetValue(null)).Substring(local.Length);
+        }
+
+        /// <summary>
+        /// Out: the app's log and reports folder below the local application data folder, as TORRAREL.exe
+        /// writes them.
+        /// </summary>
+        static void AppPaths()
+        {
+            Isolated.SeedSdk(186, "C-1");
+            var local = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
+            Isolated.Out(RebrandManager.Paths.LogFilePath.Substring(local.Length), RebrandManager.Paths.ReportFilesDir.Substring(local.Length));
         }
 
         static string[] Collect(string fileName, string[] args, Action<string, string> makeFiles)
@@ -71,12 +84,13 @@ namespace TORRAREL.Tests.Diag
         public void TorrarelCollectorZipsLogsRegistryAndNewestThreeReports()
         {
             var exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "TORRAREL.Diag.exe");
+            var app = Isolated.Run(Isolated.NewDir(), AppPaths);
             var entries = Collect("mono", new[] { exe }, (local, temp) =>
             {
-                Write(local + Rel("APP_LOG_PATH").Replace('\\', '/'), DateTime.Now);
+                Write(local + app[0], DateTime.Now);
                 Write(local + Rel("APP_REG_LM_GLB_DIR").Replace('\\', '/'), DateTime.Now);
                 Write(local + Rel("SDK_LOG_PATH").Replace('\\', '/'), DateTime.Now);
-                for (int i = 1; i <= 4; i++) Write(local + Rel("APP_SCAN_REPORT_DIR").Replace('\\', '/') + "/r" + i + ".json", DateTime.Now.AddHours(i));
+                for (int i = 1; i <= 4; i++) Write(local + app[1] + "/r" + i + ".json", DateTime.Now.AddHours(i));
                 Write(Path.Combine(temp, "Setup Log 2026-01-01 #001.txt"), DateTime.Now);
             });
 
@@ -84,21 +98,20 @@ namespace TORRAREL.Tests.Diag
         }
 
         [Fact]
-        public void PribetixCollectorZipsTheTorrarelTableUnderDotnet()
+        public void PribetixCollectorZipsTheAppsLogAndReportsUnderDotnet()
         {
             var dll = Directory.GetFiles(Path.Combine(REPO, "006_PRIBETIXDiag", "bin"), "PRIBETIX.Diag.dll", SearchOption.AllDirectories).First();
-            // Under .NET on Linux the code's backslash paths are plain file names beside the folder.
+            var app = Isolated.Run(Isolated.NewDir(), AppPaths);
             var entries = Collect("dotnet", new[] { dll }, (local, temp) =>
             {
-                Write(local + Rel("APP_LOG_PATH"), DateTime.Now);
-                Write(local + Rel("SDK_SETUP_LOG_PATH"), DateTime.Now);
-                var reports = local + Rel("APP_SCAN_REPORT_DIR");
-                for (int i = 1; i <= 4; i++) Write(Path.Combine(reports, "r" + i + ".json"), DateTime.Now.AddHours(i));
+                Write(local + app[0], DateTime.Now);
+                Write(local + Rel("SDK_SETUP_LOG_PATH").Replace('\\', '/'), DateTime.Now);
+                for (int i = 1; i <= 4; i++) Write(local + app[1] + "/r" + i + ".json", DateTime.Now.AddHours(i));
                 for (int i = 1; i <= 4; i++) Write(Path.Combine(temp, "Setup Log 2026-01-0" + i + ".txt"), DateTime.Now.AddHours(i));
             });
 
-            Assert.Equal(new[] { "Setup Log 2026-01-02.txt", "Setup Log 2026-01-03.txt", "Setup Log 2026-01-04.txt", "r2.json", "r3.json", "r4.json",
-                "share" + Rel("SDK_SETUP_LOG_PATH"), "share" + Rel("APP_LOG_PATH") }.OrderBy(n => n, StringComparer.Ordinal).ToArray(), entries);
+            Assert.Equal(new[] { "Setup Log 2026-01-02.txt", "Setup Log 2026-01-03.txt", "Setup Log 2026-01-04.txt", "TORRAREL_Setup.trace", "app.log",
+                "r2.json", "r3.json", "r4.json" }, entries);
         }
     }
 }

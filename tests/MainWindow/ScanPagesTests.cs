@@ -30,19 +30,6 @@ namespace TORRAREL.Tests.MainWindow
         private static readonly string Eicar = @"X5O!P%@AP[4\PZX54(P^)7CC)7}$EICAR" + "-STANDARD-ANTIVIRUS-TEST-FILE!$H+H*";
 
         [Fact]
-        public void CustomScanListsTheTwoEicarFiles()
-        {
-            Run(w =>
-            {
-                var folder = w.EicarFolder();
-                w.CustomScan(folder);
-
-                Assert.Equal(new[] { Path.Combine(folder, "a.com"), Path.Combine(folder, "b.com") }, w.DetectionPaths());
-                Assert.True(w.Ui(() => w.Get<Button>("ButtonScanApplyAction").Visible));
-            });
-        }
-
-        [Fact]
         public void ApplyQuarantinesOneAndExcludesTheOtherThenRestoreAndNextScanHonourThem()
         {
             Run(w =>

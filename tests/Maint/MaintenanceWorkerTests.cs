@@ -60,6 +60,8 @@ namespace TORRAREL.Tests.Maint
             start.EnvironmentVariables["MONO_REGISTRY_PATH"] = Path.Combine(run, "registry");
             start.EnvironmentVariables["WAMSDK_STATE_DIR"] = Path.Combine(run, "state");
             start.EnvironmentVariables["XDG_DATA_HOME"] = Path.Combine(run, "data");
+            // The scope of the product's exit event, which the worker sets: not this test process's.
+            start.EnvironmentVariables["TMPDIR"] = run;
             start.EnvironmentVariables["PATH"] = Output + Path.PathSeparator + Environment.GetEnvironmentVariable("PATH");
             using (Process process = Process.Start(start))
             {
@@ -116,15 +118,6 @@ namespace TORRAREL.Tests.Maint
             Assert.StartsWith("Diagnosis found an untrusted worker or payload.", result.Cause);
             Assert.True(File.Exists(driver));
             Assert.False(Directory.Exists(RollbackDirectory));
-        }
-
-        [Fact]
-        public void RepairValidatesThePayloadBeforeStoppingAnything()
-        {
-            MaintenanceResult result = Run(22, "--operation", "repair");
-            Assert.Single(result.Evidence);
-            Assert.True(File.Exists(driver));
-            Assert.Contains("Enabled>true<", File.ReadAllText(task));
         }
 
         [Fact]

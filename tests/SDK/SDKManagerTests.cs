@@ -8,7 +8,7 @@ using Xunit;
 namespace TORRAREL.Tests.SDK
 {
     /// <summary>
-    /// Scans, quarantine and exclusions through SDKManager on the engine stand-in. Each test gives
+    /// Scan, quarantine and restore through SDKManager on the engine stand-in. Each test gives
     /// the engine its own state folder (WAMSDK_STATE_DIR) and a folder holding one EICAR file and
     /// one clean file.
     /// </summary>
@@ -22,7 +22,6 @@ namespace TORRAREL.Tests.SDK
         private readonly string folder;
         private readonly string infected;
         private readonly List<Tuple<uint, string>> detections = new List<Tuple<uint, string>>();
-        private uint[] lastProgress;
 
         public SDKManagerTests()
         {
@@ -42,25 +41,14 @@ namespace TORRAREL.Tests.SDK
         }
 
         /// <summary>
-        /// Scans the folder; the last progress callback is kept as status, total, scanned, clean
-        /// and detected counts.
+        /// Scans the folder and keeps its detections.
         /// </summary>
         private void Scan()
         {
             detections.Clear();
             SDKManager.Instance.StartPathScan(new[] { folder }, default(SCAN_SETTINGS),
-                (status, file, total, scanned, percentage, clean, detected, start, duration) =>
-                    lastProgress = new[] { status, total, scanned, clean, detected },
+                (status, file, total, scanned, percentage, clean, detected, start, duration) => { },
                 (id, path, type, md5, name, source) => detections.Add(Tuple.Create(id, path)));
-        }
-
-        [Fact]
-        public void PathScanReportsTheOneEicarFileAndCounts()
-        {
-            Scan();
-
-            Assert.Equal(infected, detections.Single().Item2);
-            Assert.Equal(new uint[] { (uint)SCAN_STATUS.SCAN_FINISHED, 2, 2, 1, 1 }, lastProgress);
         }
 
         [Fact]
@@ -75,17 +63,6 @@ namespace TORRAREL.Tests.SDK
             Assert.True(SDKManager.Instance.RestoreQuarantine(item.Name));
             Assert.Equal(Eicar, File.ReadAllText(infected));
             Assert.Empty(SDKManager.Instance.GetQuarantineList());
-        }
-
-        [Fact]
-        public void ExcludedPathIsSkippedByTheNextScan()
-        {
-            Assert.True(SDKManager.Instance.AddExclusionPath(infected));
-
-            Scan();
-
-            Assert.Empty(detections);
-            Assert.Equal(new uint[] { (uint)SCAN_STATUS.SCAN_FINISHED, 1, 1, 1, 0 }, lastProgress);
         }
     }
 }

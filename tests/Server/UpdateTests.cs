@@ -1,5 +1,7 @@
 using System;
+using System.CodeDom.Compiler;
 using System.IO;
+using Microsoft.CSharp;
 using TORRAREL.Domain.Http;
 using TORRAREL.Domain.Models;
 using TORRAREL.Domain.Update;
@@ -31,17 +33,31 @@ namespace TORRAREL.Tests.Server
             Assert.Equal(new object[] { "failed", null, true }, result);
         }
 
-        private static object[] CheckUpdate(string version, string token)
+        [Fact]
+        public void ForcedUpdateRunsTheDownloadedSetupSilently()
         {
+            var ran = Path.Combine(Isolated.NewDir(), "ran.txt");
             var setup = Path.Combine(Isolated.NewDir(), "setup.exe");
-            File.WriteAllBytes(setup, Guid.NewGuid().ToByteArray());
-            using (var run = new StandInRun(s => { s.LatestVersion = version; s.SetupFile = setup; }))
+            new CSharpCodeProvider().CompileAssemblyFromSource(new CompilerParameters { GenerateExecutable = true, OutputAssembly = setup },
+                "class Setup { static void Main(string[] args) { System.IO.File.WriteAllText(@\"" + ran + "\", string.Join(\" \", args)); } }");
+
+            Assert.Equal(new object[] { "available", "/update/setup.exe", true }, CheckUpdate("99.0.0.3", null, setup));
+            Assert.Equal("/VERYSILENT", File.ReadAllText(ran));
+        }
+
+        private static object[] CheckUpdate(string version, string token, string forcedSetup = null)
+        {
+            var setup = forcedSetup ?? Path.Combine(Isolated.NewDir(), "setup.exe");
+            if (forcedSetup == null)
+                File.WriteAllBytes(setup, Guid.NewGuid().ToByteArray());
+            using (var run = new StandInRun(s => { s.LatestVersion = version; s.SetupFile = setup; s.ForcedUpdate = forcedSetup != null; }))
                 return run.Run(CheckUpdate, token);
         }
 
         /// <summary>
         /// Out: the event raised, the path of its download URL, and for "available" whether the file
-        /// is on disk, for "failed" IsVerificationError. Removes what it left in data/.
+        /// is on disk, for "failed" IsVerificationError; a forced update is then run as /UPDATE runs it.
+        /// Removes what it left in data/.
         /// </summary>
         private static void CheckUpdate()
         {
@@ -60,6 +76,8 @@ namespace TORRAREL.Tests.Server
             try
             {
                 handler.CheckUpdate(update);
+                if (update.Forced)
+                    handler.Update(false);
             }
             finally
             {

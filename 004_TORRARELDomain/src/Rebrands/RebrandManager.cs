@@ -10,7 +10,6 @@ using TORRAREL.Domain.Config;
 using TORRAREL.Domain.Models;
 using TORRAREL.Shared.Extensions;
 using TORRAREL.Shared.Logging;
-using TORRAREL.Shared.Model;
 
 namespace TORRAREL.Domain.Rebrands
 {

@@ -11,13 +11,5 @@ namespace TORRAREL.Shared.Exceptions
         public MissingCUIDException() : base("CUID is missing.")
         {
         }
-
-        public MissingCUIDException(string message) : base(message)
-        {
-        }
-
-        public MissingCUIDException(string message, Exception innerException) : base(message, innerException)
-        {
-        }
     }
 }

@@ -83,7 +83,7 @@ namespace TORRAREL.Shared.Logging
             Write("ERROR", exception, format, args);
         }
 
-        private static string Write(string level, Exception exception, string format, params object[] args)
+        private static void Write(string level, Exception exception, string format, params object[] args)
         {
             string message;
             try
@@ -97,7 +97,7 @@ namespace TORRAREL.Shared.Logging
 
             var path = logFilePath;
             if (path == null)
-                return message;
+                return;
 
             var line = string.Format(CultureInfo.InvariantCulture, "{0:yyyy-MM-dd HH:mm:ss.fff} [{1}] [{2}] {3}",
                 DateTime.Now, level, Thread.CurrentThread.ManagedThreadId, message);
@@ -113,8 +113,6 @@ namespace TORRAREL.Shared.Logging
             {
                 // A log line that cannot be written is dropped; logging never breaks the caller.
             }
-
-            return message;
         }
     }
 }

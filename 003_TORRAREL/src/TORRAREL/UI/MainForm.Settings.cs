@@ -264,10 +264,6 @@ namespace TORRAREL.UI
         /// </summary>
         private void Form_KeyDown(object sender, KeyEventArgs e)
         {
-            if (Registry.App.DebugMode && e.Control && e.Shift && e.KeyCode == Keys.D)
-            {
-                TabContainer.SelectedTab = TabDebug;
-            }
         }
 
         #endregion
@@ -666,7 +662,7 @@ namespace TORRAREL.UI
             string error = null;
             if (name.IsNullOrEmpty())
                 error = "Please enter your name.";
-            else if (!IsValidEmail(email))
+            else if (email.IsNullOrEmpty())
                 error = "Please enter a valid email address.";
             else if (email != TextSupportConfirmEmail.Text.Trim())
                 error = "Email addresses do not match.";
@@ -735,21 +731,6 @@ namespace TORRAREL.UI
                     Notifier.Add(NotifyType.FeedbackSent);
                 });
             }) { IsBackground = true }.Start();
-        }
-
-        private static bool IsValidEmail(string email)
-        {
-            if (email.IsNullOrEmpty())
-                return false;
-
-            try
-            {
-                return new System.Net.Mail.MailAddress(email).Address == email;
-            }
-            catch (FormatException)
-            {
-                return false;
-            }
         }
 
         #endregion
