@@ -1631,6 +1631,7 @@ namespace TORRAREL.UI {
             // the settings page ever resizes.
             this.ButtonUpdate.BackColor = System.Drawing.Color.FromArgb(18, 168, 86);
             this.ButtonUpdate.Cursor = System.Windows.Forms.Cursors.Hand;
+            this.ButtonUpdate.Enabled = false;
             this.ButtonUpdate.FlatAppearance.BorderSize = 0;
             this.ButtonUpdate.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
             this.ButtonUpdate.Font = new System.Drawing.Font("Lato", 9F, System.Drawing.FontStyle.Bold);

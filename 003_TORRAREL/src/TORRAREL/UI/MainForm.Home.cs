@@ -136,8 +136,8 @@ namespace TORRAREL.UI
 
         private void ButtonQuarantine_Click(object sender, EventArgs e)
         {
-            LoadQuarantine();
             ShowPage(TabQuarantine, "Quarantine");
+            LoadQuarantine();
         }
 
         private void LabelLastScan_Click(object sender, EventArgs e)
@@ -147,8 +147,8 @@ namespace TORRAREL.UI
 
         private void ButtonReports_Click(object sender, EventArgs e)
         {
-            LoadReports();
             ShowPage(TabReports, "Reports");
+            LoadReports();
         }
 
         private void LabelExclusions_Click(object sender, EventArgs e)
@@ -158,8 +158,8 @@ namespace TORRAREL.UI
 
         private void ButtonExclusions_Click(object sender, EventArgs e)
         {
-            LoadExclusions();
             ShowPage(TabExclusions, "Exclusion List");
+            LoadExclusions();
         }
 
         #endregion
@@ -177,7 +177,7 @@ namespace TORRAREL.UI
 
         private void ButtonCustomScan_Click(object sender, EventArgs e)
         {
-            if (ShowPendingScan() || folderBrowserDialog.ShowDialog(this) != DialogResult.OK)
+            if (ShowPendingScan() || folderBrowserDialog.ShowDialog(this) != DialogResult.OK || folderBrowserDialog.SelectedPath.IsNullOrWhiteSpace())
                 return;
 
             StartPathScan(folderBrowserDialog.SelectedPath);

@@ -954,9 +954,7 @@ namespace TORRAREL.UI
             if (barNotification == null)
                 return;
 
-            var notification = barNotification.NotificationType;
-            HideNotificationBar();
-            Notifier.Remove(notification);
+            Notifier.Remove(barNotification.NotificationType);
         }
 
         private void LabelNotificationRemove_MouseHover(object sender, EventArgs e)

@@ -634,7 +634,7 @@ namespace TORRAREL.UI.Properties {
         /// </summary>
         internal static System.Drawing.Bitmap imgStop_DM {
             get {
-                object obj = ResourceManager.GetObject("imgStop-DM", resourceCulture);
+                object obj = ResourceManager.GetObject("imgStop_DM", resourceCulture);
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
