@@ -42,6 +42,8 @@ namespace TORRAREL.UI
             BackColor = RebrandManager.Design.FormColor;
             if (RebrandManager.Design.HasBackgroundImage)
                 BackgroundImage = RebrandManager.Design.BackgroundImage;
+            if (Registry.App.Settings.Theme)
+                ApplyTheme(this);
             LabelVersion.Text = Utils.GetVersionString();
 
             // Designer texts are the lookup keys, so this runs before any code sets a text.
@@ -143,6 +145,36 @@ namespace TORRAREL.UI
                 if (item is ToolStripMenuItem menuItem)
                     ApplyLocalization(menuItem.DropDownItems);
                 item.Text = translator.Translate(item.Text);
+            }
+        }
+
+        /// <summary>
+        /// With the theme setting on, the designer's light backgrounds take the rebrand's tab colour
+        /// and its dark texts the rebrand's text colour, as the dialogs do; coloured tiles, bars and
+        /// status texts keep theirs. Buttons take the rebrand's border and mouse-over colours.
+        /// </summary>
+        private void ApplyTheme(Control parentControl)
+        {
+            foreach (Control c in parentControl.Controls)
+            {
+                ApplyTheme(c);
+                if (c.BackColor.A == 255 && c.BackColor.GetBrightness() > 0.9f)
+                    c.BackColor = RebrandManager.Design.TabBackColor;
+                if (c.ForeColor.GetBrightness() < 0.4f)
+                    c.ForeColor = RebrandManager.Design.TextColor;
+                if (c is Button button && button.BackColor == RebrandManager.Design.TabBackColor)
+                {
+                    button.FlatAppearance.BorderColor = RebrandManager.Design.LightBorderColor;
+                    button.FlatAppearance.MouseOverBackColor = RebrandManager.Design.LightButtonColor;
+                }
+                if (c is DataGridView grid)
+                {
+                    grid.BackgroundColor = RebrandManager.Design.TabBackColor;
+                    grid.DefaultCellStyle.BackColor = RebrandManager.Design.TabBackColor;
+                    grid.DefaultCellStyle.ForeColor = RebrandManager.Design.TextColor;
+                    grid.ColumnHeadersDefaultCellStyle.BackColor = RebrandManager.Design.LightButtonColor;
+                    grid.ColumnHeadersDefaultCellStyle.ForeColor = RebrandManager.Design.TextColor;
+                }
             }
         }
 
