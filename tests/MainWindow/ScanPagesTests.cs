@@ -139,6 +139,32 @@ namespace TORRAREL.Tests.MainWindow
             });
         }
 
+        [Fact]
+        public void CustomScanWithNoFolderChosenStartsNoScan()
+        {
+            Run(w =>
+            {
+                var previous = w.Ui(() => w.Scans.CurrentScanId);
+                w.Ui(() => w.Get<FolderBrowserDialog>("folderBrowserDialog").SelectedPath = string.Empty);
+                w.Open("ButtonCustomScan_Click");
+                w.Press("OK");
+                w.WaitFor(() => w.Dialog() == null);
+                Assert.Equal(new object[] { "TabHome", previous }, w.Ui(() => new object[] { w.Page, w.Scans.CurrentScanId }));
+            });
+        }
+
+        [Fact]
+        public void ExclusionsPageOpensWithNoRowSelected()
+        {
+            Run(w =>
+            {
+                w.Ui(() => w.Scans.AddExclusionPath(w.Quick));
+                w.Click("ButtonExclusions_Click");
+                Assert.Equal(new[] { w.Quick }, w.Cells("GridExclusions"));
+                Assert.Equal(0, w.Ui(() => w.Get<DataGridView>("GridExclusions").SelectedRows.Count));
+            });
+        }
+
         private static string JsonEscaped(string text)
         {
             return Newtonsoft.Json.JsonConvert.ToString(text).Trim('"');

@@ -9,6 +9,7 @@ using System.Windows.Forms;
 using TORRAREL.Domain.Config;
 using TORRAREL.Domain.Encryption;
 using TORRAREL.Domain.Localization;
+using TORRAREL.Domain.Notification;
 using TORRAREL.Domain.Rebrands;
 using TORRAREL.Tests.Domain;
 using TORRAREL.Tests.Server;
@@ -119,6 +120,42 @@ namespace TORRAREL.Tests.MainWindow2
                 w.WaitFor(() => status.Text.StartsWith("Update failed"));
                 w.Click("ButtonDebugEndUpdateSim_Click");
             }, s => { s.LatestVersion = "99.0.0.3"; s.SetupFile = setup; });
+        }
+
+        [Fact]
+        public void UpdateNowIsDisabledWhileNoUpdateIsKnown()
+        {
+            Run(w => Assert.False(w.Ui(() => w.Get<Button>("ButtonUpdate").Enabled)));
+        }
+
+        [Fact]
+        public void RemovingTheBarsNoticeShowsTheNextListedOne()
+        {
+            Run(w =>
+            {
+                var message = w.Get<Label>("LabelNotificationMessage");
+                w.WaitFor(() => message.Visible && message.Text.Contains("trial"));
+                var first = w.Ui(() => message.Text);
+                w.Ui(() => Notifier.Add(NotifyType.FeedbackSent));
+                w.Click("LabelNotificationRemove_Click");
+                Assert.Equal(first, w.Ui(() => message.Visible ? message.Text : null));
+            });
+        }
+
+        [Fact]
+        public void DarkThemeGivesThePagesTheBrandsColours()
+        {
+            ScanPagesTests.Store = Isolated.NewDir();
+            try
+            {
+                Run(w => { Registry.App.Settings.Theme = true; Registry.Save(); });
+                Run(w => Assert.Equal(new[] { RebrandManager.Design.TabBackColor, RebrandManager.Design.TextColor },
+                    w.Ui(() => new[] { w.Get<TabPage>("TabHome").BackColor, w.Get<Label>("LabelSettingsTheme").ForeColor })));
+            }
+            finally
+            {
+                ScanPagesTests.Store = null;
+            }
         }
 
         [Fact]
