@@ -62,8 +62,9 @@ namespace TORRAREL.UI
             Logger.Info("Setting SDK settings on startup...");
             scanService.SetSDKSettings(BuildSDKSettings());
 
-            // The kill switch of another instance ends this one; the tray icon is taken away first.
-            InstanceKiller.Register(() => TrayIcon.Visible = false);
+            // The kill switch of another instance ends this one; the tray icon is taken away first,
+            // on the window's thread.
+            InstanceKiller.Register(() => Invoke((MethodInvoker)(() => TrayIcon.Visible = false)));
         }
 
         /// <summary>
@@ -111,6 +112,23 @@ namespace TORRAREL.UI
                 WindowState = FormWindowState.Normal;
             Activate();
             BringToFront();
+        }
+
+        /// <summary>
+        /// A start with /MINIMIZE stays in the tray: its first show only makes the window's handle,
+        /// which takes the messages of later starts, and runs the work of Shown at once.
+        /// </summary>
+        protected override void SetVisibleCore(bool value)
+        {
+            if (value && !IsHandleCreated && CmdParamHandler.HasCmdLineArg("/MINIMIZE"))
+            {
+                CreateHandle();
+                Shown -= Form_Shown;
+                Form_Shown(this, EventArgs.Empty);
+                return;
+            }
+
+            base.SetVisibleCore(value);
         }
 
         private void Form_Shown(object sender, EventArgs e)

@@ -99,11 +99,13 @@ namespace TORRAREL.UI.Services
         public static void SwitchLanguage()
         {
             CreateNewUIInstance();
+            Program.ExitProcess(0u);
         }
 
         public static void SwitchTheme()
         {
             CreateNewUIInstance();
+            Program.ExitProcess(0u);
         }
 
         public static void RunPostInstallProcess()
@@ -303,6 +305,9 @@ namespace TORRAREL.UI.Services
             {
                 CreateNewUIInstance();
                 mtx.ReleaseMutex();
+                // The window has closed: the process ends here, not when Mono has waited for the
+                // background tasks (ConfigPullTask waits in a finally).
+                Program.ExitProcess(0u);
             }
             else
             {
