@@ -83,10 +83,10 @@ namespace TORRAREL.Domain.Config
             {
                 if (_pending.TryGetValue(keyPath, out var values) && values.TryGetValue(name, out value))
                     return (T)value;
-            }
 
-            using (var registryKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(keyPath))
-                value = registryKey?.GetValue(name);
+                using (var registryKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(keyPath))
+                    value = registryKey?.GetValue(name);
+            }
 
             if (value == null)
                 return default(T);

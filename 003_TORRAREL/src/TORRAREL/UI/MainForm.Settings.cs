@@ -41,6 +41,7 @@ namespace TORRAREL.UI
         private RTHandler rtHandler;
         private DialogRealtime dialogRealtime;
         private bool isRealtimeEnabled;
+        private bool isInstallationReported;
 
         /// <summary>
         /// Set while InitSettings fills the controls, so their change handlers save nothing.
@@ -85,12 +86,6 @@ namespace TORRAREL.UI
             BackgroundWorker.AddWork(new LicenseCheckTask(LicenseHandler_LicenseCheckCompleted, CmdParamHandler.OnProxyAuthRequired).Run);
             BackgroundWorker.AddWork(new ConnectionCheckTask().Run);
             BackgroundWorker.Start();
-
-            // The installer starts the program with the post-install switch once it is done.
-            if (CmdParamHandler.HasCmdLineArg(CmdParamHandler.PARAM_POSTINSTALL))
-            {
-                new Thread(() => new CloudTelemetryService(CmdParamHandler.OnProxyAuthRequired).SendInstallationStats()) { IsBackground = true }.Start();
-            }
         }
 
         /// <summary>
@@ -565,6 +560,14 @@ namespace TORRAREL.UI
 
         private void ConfigService_ConfigPullCompleted(object sender, EventArgs e)
         {
+            // The installer starts the program with the post-install switch once it is done; the
+            // installation is reported once, after the first pull has stored the stats address.
+            if (CmdParamHandler.HasCmdLineArg(CmdParamHandler.PARAM_POSTINSTALL) && !isInstallationReported)
+            {
+                isInstallationReported = true;
+                RunInBackground("sending installation stats", () => new CloudTelemetryService(CmdParamHandler.OnProxyAuthRequired).SendInstallationStats());
+            }
+
             UpdateUI(form =>
             {
                 LabelUpdateLatestVerVal.Text = Registry.App.Update.LatestVersion ?? Utils.GetVersionString();
@@ -802,7 +805,7 @@ namespace TORRAREL.UI
 
             var report = new RealtimeReport();
             report.DetectionObjects.Add(rtHandler.CreateScanReportDetectionObject(detection));
-            new Thread(() => new CloudTelemetryService(CmdParamHandler.OnProxyAuthRequired).SendRTDetectionStats(report)) { IsBackground = true }.Start();
+            RunInBackground("sending real-time detection stats", () => new CloudTelemetryService(CmdParamHandler.OnProxyAuthRequired).SendRTDetectionStats(report));
         }
 
         private void ShowRealtimeDialog(string name, string path)
