@@ -21,9 +21,6 @@ namespace TORRAREL.UI.Dialogs
             this.BackColor = TORRAREL.Shared.Constants.UI.Dialog.DEFAULT_INFO_COLOR;
             this.StartPosition = FormStartPosition.CenterScreen;
 
-            // The button sets OK before its Click handler runs. ShowValidationMessage resets the
-            // result to None, which keeps the modal dialog open after a failed check.
-            this.ButtonOK.DialogResult = DialogResult.OK;
             // Enter triggers OK and Esc triggers Cancel.
             this.AcceptButton = ButtonOK;
             this.CancelButton = ButtonCancel;
@@ -66,7 +63,7 @@ namespace TORRAREL.UI.Dialogs
 
         /// <summary>
         /// Empty fields are rejected before MonoController is consulted. Any failure leaves the
-        /// dialog open with a warning; passing both checks keeps the OK result and closes it.
+        /// dialog open with a warning; passing both checks sets the OK result, which closes it.
         /// </summary>
         private void ButtonOK_Click(object sender, EventArgs e)
         {
@@ -85,6 +82,10 @@ namespace TORRAREL.UI.Dialogs
                 ShowValidationMessage("Incorrect username or password");
                 return;
             }
+
+            // Set only once the checks pass, since Mono closes a modal form as soon as its
+            // DialogResult is set.
+            DialogResult = DialogResult.OK;
         }
 
         private void ButtonCancel_Click(object sender, EventArgs e)

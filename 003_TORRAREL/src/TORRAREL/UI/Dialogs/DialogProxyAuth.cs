@@ -23,7 +23,6 @@ namespace TORRAREL.UI.Dialogs
             InitializeComponent();
             BackColor = TORRAREL.Shared.Constants.UI.Dialog.DEFAULT_INFO_COLOR;
             StartPosition = FormStartPosition.CenterScreen;
-            ButtonOK.DialogResult = DialogResult.OK;
             AcceptButton = ButtonOK;
             CancelButton = ButtonCancel;
             ButtonOK.Select();
@@ -74,8 +73,7 @@ namespace TORRAREL.UI.Dialogs
                 LabelWarning.Text = translator.Translate("Username or password cannot be empty.");
                 LabelWarning.Font = new Font(LabelWarning.Font, FontStyle.Bold);
                 LabelWarning.ForeColor = Color.White;
-                // ButtonOK carries DialogResult.OK, which would close the form after this handler;
-                // resetting it to None keeps the dialog open and nothing is saved.
+                // None keeps the dialog open and nothing is saved.
                 DialogResult = DialogResult.None;
                 return;
             }
@@ -85,6 +83,9 @@ namespace TORRAREL.UI.Dialogs
             Registry.App.Proxy.Password = TextPassword.Text;
 
             Registry.Save();
+            // Set only once the checks pass, since Mono closes a modal form as soon as its
+            // DialogResult is set.
+            DialogResult = DialogResult.OK;
         }
         private void ButtonCancel_Click(object sender, EventArgs e)
         {

@@ -23,7 +23,6 @@ namespace TORRAREL.UI.Dialogs
             InitializeComponent();
             this.BackColor = TORRAREL.Shared.Constants.UI.Dialog.DEFAULT_INFO_COLOR;
             StartPosition = FormStartPosition.CenterScreen;
-            ButtonOK.DialogResult = DialogResult.OK;
             AcceptButton = ButtonOK;
             CancelButton = ButtonCancel;
             ButtonOK.Select();
@@ -84,6 +83,9 @@ namespace TORRAREL.UI.Dialogs
             MonoController.StSv($"{TextUsername.Text}:{TextPassword.Text}");
             // Only the event is logged, never the username or password.
             Logger.Info("Supervisor credentials has ben set.");
+            // Set only once the checks pass, since Mono closes a modal form as soon as its
+            // DialogResult is set.
+            DialogResult = DialogResult.OK;
         }
 
         private void ButtonCancel_Click(object sender, System.EventArgs e)
@@ -121,9 +123,7 @@ namespace TORRAREL.UI.Dialogs
             LabelWarning.Text = translator.Translate(message);
             LabelWarning.Font = new Font(LabelWarning.Font, FontStyle.Bold);
             LabelWarning.ForeColor = Color.White;
-            // Clicking OK has already set the form's DialogResult to OK before this handler runs,
-            // so resetting it to None keeps the modal dialog open and lets the user correct the
-            // input.
+            // None keeps the modal dialog open and lets the user correct the input.
             DialogResult = DialogResult.None;
         }
         private void ApplyLocalization(Control parentControl)
