@@ -79,6 +79,61 @@ namespace TORRAREL.Tests.AppStart
         }
 
         [Fact]
+        public void MinimizeSwitchStartsInTheTrayAndASecondStartShowsTheWindow()
+        {
+            using (var first = Start("/MINIMIZE"))
+            {
+                try
+                {
+                    // The hidden window's handle is made and named at once; the start-up work runs with it.
+                    var window = x.Find(RebrandManager.BrandInfo.ProductName);
+                    System.Threading.Thread.Sleep(5000);
+                    Assert.False(x.IsViewable(window));
+
+                    using (var second = Start())
+                        Assert.True(second.WaitForExit(30000));
+                    for (var i = 0; i < 100 && !x.IsViewable(window); i++)
+                        System.Threading.Thread.Sleep(100);
+                    Assert.True(x.IsViewable(window));
+                }
+                finally
+                {
+                    if (!first.HasExited)
+                        first.Kill();
+                }
+            }
+        }
+
+        [Fact]
+        public void PostInstallReportsTheInstallationOnceTheFirstConfigPullGaveTheStatsAddress()
+        {
+            using (var server = new TORRAREL.Tests.Server.StandInRun())
+            {
+                // A fresh registry as the installer leaves it: the engine's identity and the config address.
+                var software = Path.Combine(dir, "registry", "LocalMachine", "software");
+                foreach (var key in new[] { Tuple.Create("wamsdk", "CUID", "C-1"), Tuple.Create(RebrandManager.BrandInfo.DefaultDirName.ToLowerInvariant() + "/cloud", "ConfigURL", server.Url("/config")) })
+                    File.WriteAllText(Path.Combine(Directory.CreateDirectory(Path.Combine(software, key.Item1)).FullName, "values.xml"),
+                        "<values><value name=\"" + key.Item2 + "\" type=\"string\">" + key.Item3 + "</value></values>");
+
+                using (var ui = Start("/POSTINSTALL"))
+                {
+                    try
+                    {
+                        var uploads = Path.Combine(server.Settings.DataDir, "uploads");
+                        for (var i = 0; i < 300 && !(Directory.Exists(uploads) && Directory.GetDirectories(uploads, "*-stats").Any()); i++)
+                            System.Threading.Thread.Sleep(100);
+                        Assert.Contains("reportType=1", File.ReadAllText(Path.Combine(Path.GetDirectoryName(server.LastUpload("stats")), "request.txt")));
+                    }
+                    finally
+                    {
+                        if (!ui.HasExited)
+                            ui.Kill();
+                    }
+                }
+            }
+        }
+
+        [Fact]
         public void KillSwitchEndsTheRunningInstance()
         {
             using (var ui = Start())
@@ -142,7 +197,11 @@ namespace TORRAREL.Tests.AppStart
             // OK holds the focus; Tab goes on to the user name, then to the password.
             using (var proxy = Start("/PROXY"))
             {
-                x.Keys(x.Find("Authentication Required"), "Tab", "u", "s", "e", "r", "Tab", "p", "w", "Return");
+                // OK with empty fields keeps the dialog open with its warning.
+                var dialog = x.Find("Authentication Required");
+                x.Keys(dialog, "Return");
+                Assert.True(x.IsViewable(x.Find("Username or password cannot be empty.", dialog)));
+                x.Keys(dialog, "Tab", "u", "s", "e", "r", "Tab", "p", "w", "Return");
                 Assert.True(proxy.WaitForExit(30000));
                 Assert.Equal(0, proxy.ExitCode);
             }

@@ -196,8 +196,9 @@ namespace TORRAREL.Tests.MainWindow2
 
                     box.BeginInvoke(new Action(() => box.Checked = false));
                     Login(w, "sv", "wrong");
-                    // Mono ends the dialog on the button's result before its handler refuses: close it if still open.
-                    w.Ui(() => w.Dialog()?.Close());
+                    // A refusal keeps the dialog open with its warning; Cancel ends it.
+                    Assert.Equal("Incorrect username or password", w.Ui(() => w.Dialog().Controls.Find("LabelWarning", true)[0].Text));
+                    w.Press("ButtonCancel");
                     w.WaitFor(() => w.Dialog() == null && box.Checked);
                     Assert.Equal("sv:pw:1", DataProtection.Decrypt(Registry.App.SAC));
 
