@@ -85,6 +85,10 @@ namespace TORRAREL.Shared.Logging
 
         private static void Write(string level, Exception exception, string format, params object[] args)
         {
+            var path = logFilePath;
+            if (path == null)
+                return;
+
             string message;
             try
             {
@@ -94,10 +98,6 @@ namespace TORRAREL.Shared.Logging
             {
                 message = format;
             }
-
-            var path = logFilePath;
-            if (path == null)
-                return;
 
             var line = string.Format(CultureInfo.InvariantCulture, "{0:yyyy-MM-dd HH:mm:ss.fff} [{1}] [{2}] {3}",
                 DateTime.Now, level, Thread.CurrentThread.ManagedThreadId, message);
