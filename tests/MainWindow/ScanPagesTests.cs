@@ -220,6 +220,7 @@ namespace TORRAREL.Tests.MainWindow
             Logger.Initialize(RebrandManager.Paths.LogFilePath, Registry.App.DebugMode);
             Registry.App.Cloud.GenericStatsURL = baseUrl + "/stats";
             Registry.App.Cloud.FalsePositiveBaseURL = baseUrl + "/fp";
+            Registry.App.Cloud.SupportURL = baseUrl + "/support";
             Registry.Save();
             try
             {
