@@ -137,6 +137,31 @@ namespace TORRAREL.Tests.AppStart
         }
 
         [Fact]
+        public void WindowManagerCloseWithTheTrayIconDockedEndsTheProcess()
+        {
+            x.OwnTray();
+            using (var ui = Start())
+            {
+                try
+                {
+                    var window = x.Find(RebrandManager.BrandInfo.ProductName);
+                    x.DockTrayIcon();
+                    for (var i = 0; i < 100 && !x.IsViewable(x.Find("Scan Now", window)); i++)
+                        System.Threading.Thread.Sleep(100);
+                    x.Close(window);
+
+                    Assert.True(ui.WaitForExit(30000));
+                    Assert.Equal(0, ui.ExitCode);
+                }
+                finally
+                {
+                    if (!ui.HasExited)
+                        ui.Kill();
+                }
+            }
+        }
+
+        [Fact]
         public void KillSwitchEndsTheRunningInstance()
         {
             using (var ui = Start())

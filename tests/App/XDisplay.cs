@@ -33,6 +33,14 @@ namespace TORRAREL.Tests.AppStart
         [DllImport("libX11.so.6")] private static extern int XSendEvent(IntPtr display, IntPtr window, int propagate, IntPtr mask, ref XInputEvent e);
         [DllImport("libX11.so.6")] private static extern int XSync(IntPtr display, int discard);
         [DllImport("libX11.so.6")] private static extern IntPtr XSetErrorHandler(XErrorHandler handler);
+        [DllImport("libX11.so.6")] private static extern int XSendEvent(IntPtr display, IntPtr window, int propagate, IntPtr mask, long[] e);
+        [DllImport("libX11.so.6")] private static extern IntPtr XInternAtom(IntPtr display, string name, int onlyIfExists);
+        [DllImport("libX11.so.6")] private static extern IntPtr XCreateSimpleWindow(IntPtr display, IntPtr parent, int x, int y, uint width, uint height, uint border, IntPtr borderColor, IntPtr background);
+        [DllImport("libX11.so.6")] private static extern int XSetSelectionOwner(IntPtr display, IntPtr selection, IntPtr owner, IntPtr time);
+        [DllImport("libX11.so.6")] private static extern int XPending(IntPtr display);
+        [DllImport("libX11.so.6")] private static extern int XNextEvent(IntPtr display, long[] e);
+        [DllImport("libX11.so.6")] private static extern int XReparentWindow(IntPtr display, IntPtr window, IntPtr parent, int x, int y);
+        [DllImport("libX11.so.6")] private static extern int XMapWindow(IntPtr display, IntPtr window);
 
         private delegate int XErrorHandler(IntPtr display, IntPtr error);
 
@@ -44,6 +52,7 @@ namespace TORRAREL.Tests.AppStart
 
         private readonly Process server;
         private readonly IntPtr display;
+        private IntPtr tray;
 
         /// <summary>
         /// The display's name, as DISPLAY gives it to a process.
@@ -123,6 +132,53 @@ namespace TORRAREL.Tests.AppStart
                 window = client;
             Send(window, 4, 4, 1);
             Send(window, 5, 8, 1, 0x100);
+        }
+
+        /// <summary>
+        /// Owns the screen's system tray, as a desktop's tray does; start it before the program.
+        /// </summary>
+        public void OwnTray()
+        {
+            tray = XCreateSimpleWindow(display, XDefaultRootWindow(display), 0, 0, 100, 32, 0, IntPtr.Zero, IntPtr.Zero);
+            XSetSelectionOwner(display, XInternAtom(display, "_NET_SYSTEM_TRAY_S0", 0), tray, IntPtr.Zero);
+            XSync(display, 0);
+        }
+
+        /// <summary>
+        /// Docks the first icon that asks the tray for it (SYSTEM_TRAY_REQUEST_DOCK), waiting up to 30 s.
+        /// </summary>
+        public void DockTrayIcon()
+        {
+            var opcode = XInternAtom(display, "_NET_SYSTEM_TRAY_OPCODE", 0);
+            var e = new long[24];
+            for (var i = 0; i < 300; i++, Thread.Sleep(100))
+            {
+                while (XPending(display) > 0)
+                {
+                    XNextEvent(display, e);
+                    // XClientMessageEvent: type, message_type at 40, data.l[1] (the opcode) and l[2] (the icon) after it.
+                    if ((int)e[0] == 33 && e[5] == (long)opcode && e[8] == 0)
+                    {
+                        XReparentWindow(display, (IntPtr)e[9], tray, 4, 4);
+                        XMapWindow(display, (IntPtr)e[9]);
+                        XSync(display, 0);
+                        return;
+                    }
+                }
+            }
+            throw new TimeoutException("No tray icon");
+        }
+
+        /// <summary>
+        /// Asks a window to close as a window manager does for Alt+F4 (WM_PROTOCOLS / WM_DELETE_WINDOW).
+        /// </summary>
+        public void Close(IntPtr window)
+        {
+            var e = new long[24];
+            e[0] = 33; e[4] = (long)window; e[5] = (long)XInternAtom(display, "WM_PROTOCOLS", 0); e[6] = 32;
+            e[7] = (long)XInternAtom(display, "WM_DELETE_WINDOW", 0);
+            XSendEvent(display, window, 0, IntPtr.Zero, e);
+            XSync(display, 0);
         }
 
         /// <param name="state">The buttons held before the event (Button1Mask for a release).</param>

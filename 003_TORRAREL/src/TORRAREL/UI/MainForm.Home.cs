@@ -613,7 +613,7 @@ namespace TORRAREL.UI
 
         private void ButtonExclusionsAdd_Click(object sender, EventArgs e)
         {
-            if (folderBrowserDialog.ShowDialog(this) != DialogResult.OK)
+            if (folderBrowserDialog.ShowDialog(this) != DialogResult.OK || folderBrowserDialog.SelectedPath.IsNullOrWhiteSpace())
                 return;
 
             if (!scanService.AddExclusionPath(folderBrowserDialog.SelectedPath))

@@ -254,9 +254,6 @@ namespace TORRAREL.UI
             Utils.OpenURL(LinkAboutUrl.Text);
         }
 
-        /// <summary>
-        /// Ctrl+Shift+D opens the debug page while debug mode is on.
-        /// </summary>
         private void Form_KeyDown(object sender, KeyEventArgs e)
         {
         }

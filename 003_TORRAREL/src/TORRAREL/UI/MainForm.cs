@@ -67,6 +67,8 @@ namespace TORRAREL.UI
             // The kill switch of another instance ends this one; the tray icon is taken away first,
             // on the window's thread.
             InstanceKiller.Register(() => Invoke((MethodInvoker)(() => TrayIcon.Visible = false)));
+            // A window manager's close ends the window; the tray icon is taken away as on Exit.
+            FormClosed += (s, e) => TrayIcon.Visible = false;
         }
 
         /// <summary>
