@@ -51,8 +51,8 @@ namespace TORRAREL.SDK
         /// <return>Returns values on if initialization was successful or not.</return>
         public bool Init()
         {
-            // Only the first successful call reaches the native InitSDK. Later calls return true
-            // without touching the engine. A failed call leaves the flag false, so the next call
+            // Only the first successful call after a start or a Destroy reaches the native InitSDK.
+            // Later calls return true without touching the engine. A failed call leaves the flag false, so the next call
             // tries again.
             if (!isInitialized)
             {
@@ -86,9 +86,9 @@ namespace TORRAREL.SDK
         {
             Logger.Debug("Destroying SDK...");
 
-            // The isInitialized flag is not cleared here, so a later Init returns true without
-            // calling InitSDK again.
+            // The isInitialized flag is cleared here, so a later Init calls InitSDK again.
             SDKMethods.DestroySDK();
+            isInitialized = false;
         }
 
         /// <summary>
@@ -402,6 +402,7 @@ namespace TORRAREL.SDK
                     new SDKException("ListExclusions failed."),
                     $"Failed to list exclusions. " +
                     $"ErrorCode: {new Win32Exception(Marshal.GetLastWin32Error())}");
+                length = 0;
             }
 
             // The loop uses the length written back by the second call, not the one from the
@@ -526,6 +527,7 @@ namespace TORRAREL.SDK
                     new SDKException("ListQuarantines failed."),
                     $"Failed to list quarantine items. " +
                     $"ErrorCode: {new Win32Exception(Marshal.GetLastWin32Error())}");
+                length = 0;
             }
 
             // The count comes from the second call's write-back.

@@ -64,5 +64,16 @@ namespace TORRAREL.Tests.SDK
             Assert.Equal(Eicar, File.ReadAllText(infected));
             Assert.Empty(SDKManager.Instance.GetQuarantineList());
         }
+
+        [Fact]
+        public void InitAfterDestroyScansAgain()
+        {
+            SDKManager.Instance.Destroy();
+            SDKManager.Instance.Init();
+
+            Scan();
+
+            Assert.Equal(infected, detections.Single().Item2);
+        }
     }
 }
