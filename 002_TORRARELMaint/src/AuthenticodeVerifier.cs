@@ -7,7 +7,7 @@ namespace TORRAREL.Maint
 {
 	/// <summary>
 	/// Checks a file's Authenticode signature through WinVerifyTrust, then requires the signing
-	/// certificate's subject to contain the expected publisher text.
+	/// certificate's name to equal the expected publisher.
 	/// </summary>
 	internal sealed class AuthenticodeVerifier
 	{
@@ -116,11 +116,11 @@ namespace TORRAREL.Maint
 						string.Format("Authenticode validation failed for {0} (0x{1:X8}).", path, trustResult));
 				}
 
-				// The signer is read only after WinVerifyTrust succeeds. The subject match is a
-				// case-insensitive substring test, not an exact comparison.
+				// The signer is read only after WinVerifyTrust succeeds. Its name must equal the
+				// expected publisher, ignoring case.
 				var certificate = new X509Certificate2(X509Certificate.CreateFromSignedFile(path));
-				if (certificate.Subject.IndexOf(expectedPublisher,
-					StringComparison.OrdinalIgnoreCase) < 0)
+				if (!string.Equals(certificate.GetNameInfo(X509NameType.SimpleName, false), expectedPublisher,
+					StringComparison.OrdinalIgnoreCase))
 				{
 					return MaintenanceStepResult.VerificationFailure(
 						"Unexpected signer for " + path + ": " + certificate.Subject);

@@ -9,6 +9,7 @@ namespace TORRAREL.Maint
     public sealed class MaintenanceService
     {
         readonly IMaintenancePlatform platform;
+        bool stopped;
         public MaintenanceService(IMaintenancePlatform platform)
         {
             this.platform = platform ?? throw new ArgumentNullException(nameof(platform));
@@ -16,7 +17,8 @@ namespace TORRAREL.Maint
 
         /// <summary>
         /// Exceptions from any step are caught here: before mutation the result is a plain failure
-        /// with code 23, after MutationStarted is set a rollback is attempted first.
+        /// with code 23, once stopped tasks are restored and staging cleared; after MutationStarted
+        /// is set a rollback is attempted first.
         /// </summary>
         public MaintenanceResult Execute(MaintenanceOperation operation, bool requireSignedWorker)
         {
@@ -39,6 +41,11 @@ namespace TORRAREL.Maint
             catch (Exception exception)
             {
                 TORRAREL.Shared.Logging.Logger.Error(exception, "Maintenance operation raised an unexpected exception. Operation={0}; MutationStarted={1}", operation, result.MutationStarted);
+                if (stopped && !result.MutationStarted)
+                {
+                    RunStep(result, "restore-tasks-after-failure", platform.RestoreTasks);
+                    RunStep(result, "clear-rollback-state-after-failure", platform.ClearRollbackState);
+                }
                 result = result.MutationStarted
                     ? RollBack(result, 23, "Unexpected failure: " + exception.Message, false)
                     : Finish(result, 23, "unexpected-failure", exception.Message);
@@ -204,6 +211,7 @@ namespace TORRAREL.Maint
             if (platform.CancellationRequested) return Finish(result, 24, "canceled", "Cancellation requested before SDK mutation.");
             MaintenanceStepResult stop = RunStep(result, "stop-and-snapshot", platform.StopAndSnapshot);
             if (!stop.Succeeded) return Failure(result, stop, "TORRAREL processes or tasks could not be stopped and verified.");
+            stopped = true;
             return null;
         }
 
