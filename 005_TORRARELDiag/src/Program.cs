@@ -147,7 +147,7 @@ namespace TORRAREL.Diag
 
         /// <summary>
         /// Copies the whole file into memory in BUFFER_SIZE chunks. On any failure it prints the
-        /// path and error and returns null instead of throwing, so the caller still adds the entry.
+        /// path and error and returns null instead of throwing; the zip leaves such an entry out.
         /// </summary>
         public static byte[] ReadFile(string path)
         {
@@ -186,6 +186,7 @@ namespace TORRAREL.Diag
             {
                 foreach (KeyValuePair<string, byte[]> log in LOG_COLLECTION)
                 {
+                    if (log.Value == null) continue;
                     zip.AddEntry(log.Key, log.Value);
                 }
 

@@ -98,6 +98,20 @@ namespace TORRAREL.Tests.Diag
         }
 
         [Fact]
+        public void TorrarelCollectorLeavesOutAReportThatCannotBeRead()
+        {
+            var app = Isolated.Run(Isolated.NewDir(), AppPaths);
+            var entries = Collect("mono", new[] { Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "TORRAREL.Diag.exe") }, (local, temp) =>
+            {
+                Write(local + app[1] + "/r1.json", DateTime.Now);
+                // A report listed in the folder but gone when it is read.
+                Process.Start("ln", "-s /nonexistent/r2.json \"" + local + app[1] + "/r2.json\"").WaitForExit();
+            });
+
+            Assert.Equal(new[] { "r1.json" }, entries);
+        }
+
+        [Fact]
         public void PribetixCollectorZipsTheAppsLogAndReportsUnderDotnet()
         {
             var dll = Directory.GetFiles(Path.Combine(REPO, "006_PRIBETIXDiag", "bin"), "PRIBETIX.Diag.dll", SearchOption.AllDirectories).First();
