@@ -84,10 +84,9 @@ namespace UI.Components
                 currentScanAction = ScanAction.Delete;
             }
 
-            // The translation key is the enum member name here, while SetScanAction uses shorter
-            // keys such as "Exclude" and "Report", so the two can show different text for the same
-            // action.
-            var currentActioniString = translator.Translate(currentScanAction.ToString());
+            // The translation key is the enum member name, except "Exclude" and "Report", the
+            // shorter keys SetScanAction uses, so the same action shows the same text.
+            var currentActioniString = translator.Translate(currentScanAction == ScanAction.ExcludeItem ? "Exclude" : currentScanAction == ScanAction.ReportAsFP ? "Report" : currentScanAction.ToString());
 
             lblAction = new Button();
             lblAction.Name = "lblAction";

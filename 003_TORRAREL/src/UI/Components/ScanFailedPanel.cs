@@ -12,6 +12,8 @@ namespace UI.Components
     {
         private const string FONT = "Lato";
         private const float FONT_SIZE = 8.25F;
+        private static readonly Font REGULAR_FONT = new Font(FONT, FONT_SIZE);
+        private static readonly Font BOLD_FONT = new Font(FONT, FONT_SIZE, FontStyle.Bold);
 
         private Label lblObjectName;
         private Label lblDetectionName;
@@ -32,8 +34,8 @@ namespace UI.Components
             lblObjectName.AutoSize = false;
             lblObjectName.Width = 224;
             lblObjectName.Location = new System.Drawing.Point(10, 5);
-            // Each label creates its own Font; none is shared across rows.
-            lblObjectName.Font = new Font(FONT, FONT_SIZE);
+            // The two fonts are shared by all rows, since labels do not dispose assigned fonts.
+            lblObjectName.Font = REGULAR_FONT;
 
             lblDetectionName = new Label();
             lblDetectionName.Name = "LabelMessage";
@@ -41,7 +43,7 @@ namespace UI.Components
             lblDetectionName.AutoSize = false;
             lblDetectionName.Width = 204;
             lblDetectionName.Location = new System.Drawing.Point(238, 5);
-            lblDetectionName.Font = new Font(FONT, FONT_SIZE, FontStyle.Bold);
+            lblDetectionName.Font = BOLD_FONT;
             lblDetectionName.ForeColor = Color.DarkRed;
 
             lblFilePath = new Label();
@@ -51,7 +53,7 @@ namespace UI.Components
             // long paths to the anchored width.
             lblFilePath.Width = 434;
             lblFilePath.Location = new System.Drawing.Point(10, 30);
-            lblFilePath.Font = new Font(FONT, FONT_SIZE);
+            lblFilePath.Font = REGULAR_FONT;
             lblFilePath.ForeColor = Color.DimGray;
             lblFilePath.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
             lblFilePath.AutoEllipsis = true;

@@ -173,8 +173,8 @@ namespace UI.Dialogs
         {
             LabelWarning.Visible = true;
             LabelWarning.Text = translator.Translate(message);
-            LabelWarning.Font = new Font(LabelWarning.Font, FontStyle.Bold);
-            LabelWarning.ForeColor = Color.White;
+            if (!LabelWarning.Font.Bold) LabelWarning.Font = new Font(LabelWarning.Font, FontStyle.Bold);
+            LabelWarning.ForeColor = AppConfig.Settings.Theme ? Color.White : Color.Black;
             // None keeps the dialog open after the OK click instead of closing with OK.
             this.DialogResult = DialogResult.None;
         }

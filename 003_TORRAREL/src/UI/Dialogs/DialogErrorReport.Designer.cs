@@ -142,6 +142,7 @@ namespace UI.Dialogs
 
         private void ButtonCancel_Click(object sender, EventArgs e)
         {
+            this.Timer.Stop();
             Hide();
             this.DialogResult = System.Windows.Forms.DialogResult.Cancel;
         }
@@ -190,6 +191,7 @@ namespace UI.Dialogs
 
         private void ButtonExit_Click(object sender, EventArgs e)
         {
+            this.Timer.Stop();
             this.Hide();
             this.DialogResult = System.Windows.Forms.DialogResult.Cancel;
         }

@@ -118,11 +118,11 @@ namespace UI.Dialogs
                 this.TextPassword.Text.IsNullOrEmpty())
             {
                 this.LabelWarning.Visible = true;
-                // The warning's font and color are set only when it is first shown, not in the
-                // designer.
+                // The warning stays bold, and is white only on the themed form; otherwise it keeps
+                // the designer's black.
                 this.LabelWarning.Text = translator.Translate("Username or password cannot be empty.");
-                this.LabelWarning.Font = new Font(this.LabelWarning.Font, FontStyle.Bold);
-                this.LabelWarning.ForeColor = Color.White;
+                if (!this.LabelWarning.Font.Bold) this.LabelWarning.Font = new Font(this.LabelWarning.Font, FontStyle.Bold);
+                this.LabelWarning.ForeColor = AppConfig.Settings.Theme ? Color.White : Color.Black;
                 // This cancels the close requested by ButtonOK's DialogResult, so the user can
                 // correct the input.
                 this.DialogResult = DialogResult.None;

@@ -211,8 +211,8 @@ namespace UI.Dialogs
 
             this.LabelWarning.Text = this.translator.Translate(message);
 
-            this.LabelWarning.Font = new Font(this.LabelWarning.Font, FontStyle.Bold);
-            this.LabelWarning.ForeColor = Color.White;
+            if (!this.LabelWarning.Font.Bold) this.LabelWarning.Font = new Font(this.LabelWarning.Font, FontStyle.Bold);
+            this.LabelWarning.ForeColor = AppConfig.Settings.Theme ? Color.White : Color.Black;
 
             this.DialogResult = DialogResult.None;
         }

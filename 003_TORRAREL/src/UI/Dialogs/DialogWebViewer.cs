@@ -44,6 +44,8 @@ namespace UI.Dialogs
 
         public void WebBrowser_DocumentCompleted(object sender, WebBrowserDocumentCompletedEventArgs e)
         {
+            // Frames and redirects complete again while the dialog is shown; it opens only once.
+            if (documentCompleted) return;
             // Set before ShowDialog, which blocks, so navigations while the dialog is shown are
             // redirected.
             documentCompleted = true;

@@ -212,8 +212,8 @@ namespace UI.Services
         }
 
         /// <summary>
-        /// Runs a child TORRAREL.exe with /PROXY, which shows the proxy dialog; the result reports
-        /// whether the child process ran, not the dialog's answer.
+        /// Runs a child TORRAREL.exe with /PROXY, which shows the proxy dialog; the result is true
+        /// only when the child ran and exited 0, that is, the dialog was accepted.
         /// </summary>
         public static bool OnProxyAuthRequired()
         {
@@ -226,7 +226,7 @@ namespace UI.Services
             else
                 Logger.Debug($"OnProxyAuthenticationRequired failed. ExitCode: {exitCode}");
 
-            return status;
+            return status && exitCode == 0;
         }
 
         public static void OnUpdateSucceeded(object sender, EventArgs args)
@@ -251,8 +251,10 @@ namespace UI.Services
 
             Mutex m = new Mutex(false, "{8F6F0AC4-B9A1-45fd-A8CF-72F04E6BDE8F}", out var wasCreated, mutexSecurity);
             // A zero timeout polls without blocking. An AbandonedMutexException from a crashed
-            // owner is not handled.
-            var mutexAcquired = m.WaitOne(TimeSpan.Zero, true); // Is this the first instance?
+            // owner still hands the mutex to this instance.
+            bool mutexAcquired;
+            try { mutexAcquired = m.WaitOne(TimeSpan.Zero, true); } // Is this the first instance?
+            catch (AbandonedMutexException) { mutexAcquired = true; }
             var firstInstanceRunning =
                 mutexAcquired ||
                 HasCommandlineArg("/FORCEINSTANCE");

@@ -74,6 +74,8 @@ namespace UI.Services
             }
 
             detectionPanel.Controls.Clear();
+            detectionCount = scanFailedCount = totalPanelCount = 0;
+            yAxisStartPoint = 1;
         }
 
         private int CalculateYAxisStartPoint(int totalPanelCount, int autoScrollYPosition)

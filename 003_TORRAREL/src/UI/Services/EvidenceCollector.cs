@@ -299,7 +299,7 @@ namespace UI.Services
                 string regArgsQueryCurrentUserGlobalSdkRegistry = $@"reg export ""{currentUserGlobalSdkRegistry}"" ""{currentUserGlobalSdkRegFile}"" /y";
 
                 int exitCode;
-                bool succeeded = Utils.RunProcess("cmd.exe", regArgsQueryLocalMachinGlobalSdk + " && " + regArgsQueryCurrentUserAppRegedit + " && " + regArgsQueryCurrentUserGlobalSdkRegistry, out exitCode);
+                bool succeeded = Utils.RunProcess("cmd.exe", regArgsQueryLocalMachinGlobalSdk + " & " + regArgsQueryCurrentUserAppRegedit + " & " + regArgsQueryCurrentUserGlobalSdkRegistry, out exitCode);
 
                 if (succeeded)
                 {

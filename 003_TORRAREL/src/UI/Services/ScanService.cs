@@ -154,10 +154,10 @@ namespace UI.Services
                 }
             });
             scanThread.IsBackground = true;
-            scanThread.Start();
 
             scanReport = scanReporter.CreateNewScanReport();
 
+            scanTimer?.Dispose();
             scanTimer = new System.Windows.Forms.Timer();
             scanTimer.Interval = Constants.OneSecondInMilliSeconds;
             scanTimer.Tick += OnScanTimerTick;
@@ -165,6 +165,8 @@ namespace UI.Services
 
             scanDuration = 0;
             isScanFinalized = false;
+            // Started last: the first callback writes into the report and timer set above.
+            scanThread.Start();
         }
 
         public void StartPathScan(string[] paths, ScanSettings settings)
@@ -201,10 +203,10 @@ namespace UI.Services
                 }
             });
             scanThread.IsBackground = true;
-            scanThread.Start();
 
             scanReport = scanReporter.CreateNewScanReport();
 
+            scanTimer?.Dispose();
             scanTimer = new System.Windows.Forms.Timer();
             scanTimer.Interval = Constants.OneSecondInMilliSeconds;
             scanTimer.Tick += OnScanTimerTick;
@@ -212,6 +214,8 @@ namespace UI.Services
 
             scanDuration = 0;
             isScanFinalized = false;
+            // Started last: the first callback writes into the report and timer set above.
+            scanThread.Start();
         }
 
         public void StopScan()

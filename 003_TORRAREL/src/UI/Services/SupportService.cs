@@ -144,7 +144,7 @@ namespace UI.Services
                 return;
             }
 
-            feedbackDataList.Add(type, compressionUtils.GzipCompress(data, null));
+            feedbackDataList[type] = compressionUtils.GzipCompress(data, null);
         }
         private void AddDataToReport(Dictionary<string, byte[]> dataList)
         {
