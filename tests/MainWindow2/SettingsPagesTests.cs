@@ -192,7 +192,15 @@ namespace TORRAREL.Tests.MainWindow2
                 w.Press("ButtonAccept");
                 Assert.False(Directory.Exists(Path.Combine(w.Uploads)) && Directory.GetDirectories(w.Uploads, "*-support").Any());
 
-                w.Ui(() => w.Get<TextBox>("TextSupportEmail").Text = w.Get<TextBox>("TextSupportConfirmEmail").Text = "ada@example.org");
+                // An attachment named like the client info that the request collects itself.
+                var attachment = Path.Combine(Isolated.NewDir(), "ClientInfo.txt");
+                File.WriteAllText(attachment, "mine");
+                w.Ui(() =>
+                {
+                    w.Get<TextBox>("TextSupportEmail").Text = w.Get<TextBox>("TextSupportConfirmEmail").Text = "ada@example.org";
+                    w.Get<CheckBox>("CheckBoxSupportAttachment").Checked = true;
+                    w.Get<TextBox>("TextSupportAttachment").Text = attachment;
+                });
                 w.Click("ButtonSupportSend_Click");
                 w.WaitFor(() => Directory.Exists(w.Uploads) && Directory.GetDirectories(w.Uploads, "*-support").Any());
             });

@@ -135,6 +135,7 @@ namespace TORRAREL.UI.Dialogs
 
         private void ButtonCancel_Click(object sender, EventArgs e)
         {
+            Timer.Stop();
             this.Hide();
             DialogResult = DialogResult.Cancel;
         }
@@ -171,6 +172,7 @@ namespace TORRAREL.UI.Dialogs
 
         private void ButtonExit_Click(object sender, EventArgs e)
         {
+            Timer.Stop();
             this.Hide();
             DialogResult = DialogResult.Cancel;
         }

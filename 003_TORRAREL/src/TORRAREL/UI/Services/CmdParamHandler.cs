@@ -278,7 +278,7 @@ namespace TORRAREL.UI.Services
             int exitCode = 1;
             bool isProcessSuccessful = Utils.RunProcess("TORRAREL.exe", "/PROXY", out exitCode);
 
-            if (isProcessSuccessful)
+            if (isProcessSuccessful && exitCode == 0)
             {
                 Logger.Debug("OnProxyAuthenticationRequired succeeded. ExitCode: {0}", exitCode);
                 return true;
@@ -300,8 +300,12 @@ namespace TORRAREL.UI.Services
             bool createdNew;
             var mtx = new Mutex(false, "{A23EB0B0-4EFB-4FDA-904E-169EE340927C}", out createdNew, securitySettings);
 
-            //Wait Zero is retrieving true if current process is the only instance that has pemission to run
-            if (mtx.WaitOne(TimeSpan.Zero, true) || CmdParamHandler.HasCmdLineArg("/FORCEINSTANCE"))
+            //Wait Zero is retrieving true if current process is the only instance that has pemission to run;
+            //a mutex left by a crashed instance is handed to this one
+            bool acquired;
+            try { acquired = mtx.WaitOne(TimeSpan.Zero, true); }
+            catch (AbandonedMutexException) { acquired = true; }
+            if (acquired || CmdParamHandler.HasCmdLineArg("/FORCEINSTANCE"))
             {
                 CreateNewUIInstance();
                 mtx.ReleaseMutex();

@@ -266,9 +266,9 @@ namespace TORRAREL.UI.Services
                 var keyAll = "reg export \"" + appName + "\" \"" + appRegName + "\" /y";
 
                 int exitCode = 1;
-                if (Utils.RunProcess("cmd.exe", key64Bit + " && " + keyAll, out exitCode))
+                if (Utils.RunProcess("cmd.exe", key64Bit + " & " + keyAll, out exitCode))
                 {
-                    Logger.Debug("Registry export process completed. ExitCode: {0} RegKey: {1}", exitCode, key64Bit + " && " + keyAll);
+                    Logger.Debug("Registry export process completed. ExitCode: {0} RegKey: {1}", exitCode, key64Bit + " & " + keyAll);
                 }
                 else
                 {

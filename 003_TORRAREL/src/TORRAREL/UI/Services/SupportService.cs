@@ -126,7 +126,7 @@ namespace TORRAREL.UI.Services
                 return;
             }
 
-            this.feedbackDataList.Add(type, this.compressionUtils.GzipCompress(data, null));
+            this.feedbackDataList[type] = this.compressionUtils.GzipCompress(data, null);
         }
 
         private void AddDataToReport(Dictionary<string, byte[]> dataList)
