@@ -152,6 +152,17 @@ namespace TORRAREL.Tests.MainWindow
             });
         }
 
+        [Fact]
+        public void DetectionRowOfAPathWithACharacterInvalidInPathsShowsItsName()
+        {
+            Run(w =>
+            {
+                var detection = new TORRAREL.Domain.Models.Scan.Detection { FilePath = "/scan/a\0b.com" };
+                var row = w.Ui(() => (Control)Activator.CreateInstance(typeof(DetectionItemPanel), BindingFlags.Instance | BindingFlags.NonPublic, null, new object[] { detection }, null));
+                Assert.Equal("ab.com", w.Ui(() => row.Controls["lblObjectName"].Text));
+            });
+        }
+
         private static string JsonEscaped(string text)
         {
             return Newtonsoft.Json.JsonConvert.ToString(text).Trim('"');

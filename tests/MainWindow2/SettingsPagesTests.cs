@@ -250,6 +250,24 @@ namespace TORRAREL.Tests.MainWindow2
             }
         }
 
+        [Fact]
+        public void WebViewerWhoseDocumentCompletesTwiceShowsOnce()
+        {
+            Run(w =>
+            {
+                var viewer = w.Ui(() => new DialogWebViewer("Title"));
+                var completed = new Action(() => viewer.WebBrowser_DocumentCompleted(null, new WebBrowserDocumentCompletedEventArgs(new Uri("about:blank"))));
+                var page = w.Get<TabControl>("TabContainer");
+                page.BeginInvoke(completed);
+                w.WaitFor(() => w.Dialog() == viewer);
+                var again = page.BeginInvoke(completed);
+                again.AsyncWaitHandle.WaitOne(30000);
+                var error = Record.Exception(() => page.EndInvoke(again));
+                w.Ui(() => viewer.Close());
+                Assert.Null(error);
+            });
+        }
+
         private static void Login(Window w, string user, string password)
         {
             w.WaitFor(() => w.Dialog() != null);

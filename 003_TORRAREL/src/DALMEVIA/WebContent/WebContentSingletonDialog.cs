@@ -163,7 +163,8 @@ namespace DALMEVIA.WebContent
 
                 // If the dialog ends (for example by timeout or a user close) before the
                 // controller exists, setup is skipped and the recorded outcome is returned. Any
-                // controller that is still being created is not awaited in that case.
+                // controller that is still being created is not awaited in that case; it is closed
+                // once created, and a failure to create it is observed.
                 if (await Task.WhenAny(creation, finished.Task) != finished.Task)
                 {
                     controller = await creation;
@@ -276,6 +277,9 @@ namespace DALMEVIA.WebContent
                     if (isHtml) web.NavigateToString(options.Html);
                     else web.Navigate(options.Url.AbsoluteUri);
                 }
+                else
+                    _ = creation.ContinueWith(t => { if (t.Exception == null && !t.IsCanceled) t.Result.Close(); },
+                        TaskScheduler.FromCurrentSynchronizationContext());
 
                 return await finished.Task;
             }
@@ -334,7 +338,7 @@ namespace DALMEVIA.WebContent
         /// <summary>A close message longer than this is refused outright.</summary>
         public const int MaxMessageLength = 32768;
         private static readonly Regex ActionName =
-            new Regex(@"^[a-z0-9_]{1,64}$", RegexOptions.Compiled);
+            new Regex(@"^[a-z0-9_]{1,64}\z", RegexOptions.Compiled);
 
         /// <summary>What a navigation, the first one included, is permitted to be.</summary>
         public static NavigationDecision Decide(

@@ -64,7 +64,7 @@ namespace TORRAREL.UI.Components
             currentScanAction = (ScanAction)TORRAREL.Domain.Config.Registry.App.Settings.ScanAction;
             // The sanitized file name also becomes the panel's Name, so two detections of the same
             // file name share a Name.
-            var objectName = FixPath(Path.GetFileName(detection.FilePath));
+            var objectName = Path.GetFileName(FixPath(detection.FilePath));
             this.Name = objectName;
             this.Size = new System.Drawing.Size(548, 50);
             // Alternates row shading by detection Id, so the stripes only alternate when Ids are
@@ -108,9 +108,10 @@ namespace TORRAREL.UI.Components
             {
                 currentScanAction = ScanAction.Delete;
             }
-            // The enum name is the translation key here, while SetScanAction uses "Exclude" and
-            // "Report" for two of the values, so the initial and later labels can differ.
-            var translatedAction = translator.Translate(currentScanAction.ToString());
+            // The same translation keys as SetScanAction: "Exclude" and "Report" for two of the
+            // values, the enum name for the rest.
+            var translatedAction = translator.Translate(currentScanAction == ScanAction.ExcludeItem ? "Exclude"
+                : currentScanAction == ScanAction.ReportAsFP ? "Report" : currentScanAction.ToString());
             lblAction = new Button();
             lblAction.Name = "lblAction";
             lblAction.Text = translatedAction + " ▼";

@@ -75,9 +75,10 @@ namespace TORRAREL.UI.Components
                 currentScanAction = ScanAction.Delete;
             }
 
-            // The enum name is used as the translation key here, unlike SetScanAction, which uses
-            // fixed keys such as "Exclude" and "Report".
-            string actionText = translator.Translate(currentScanAction.ToString());
+            // The same translation keys as SetScanAction: "Exclude" and "Report" for two of the
+            // values, the enum name for the rest.
+            string actionText = translator.Translate(currentScanAction == ScanAction.ExcludeItem ? "Exclude"
+                : currentScanAction == ScanAction.ReportAsFP ? "Report" : currentScanAction.ToString());
             lblAction = new Button();
             lblAction.Name = "lblAction";
             // The trailing down-arrow marks the button as opening a choice of actions.

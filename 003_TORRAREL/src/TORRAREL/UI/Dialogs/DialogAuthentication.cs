@@ -125,7 +125,8 @@ namespace TORRAREL.UI.Dialogs
             LabelWarning.Visible = true;
             LabelWarning.Text = translator.Translate(message);
 
-            LabelWarning.Font = new Font(LabelWarning.Font, FontStyle.Bold);
+            using (var previous = LabelWarning.Font)
+                LabelWarning.Font = new Font(previous, FontStyle.Bold);
             LabelWarning.ForeColor = Color.White;
             DialogResult = DialogResult.None;
         }

@@ -298,7 +298,7 @@ namespace TORRAREL.UI.Dialogs
             LinkUrl.BackColor = Color.White;
             LinkUrl.Font = new Font("Lato", 9F, FontStyle.Bold);
             LinkUrl.ForeColor = Color.Black;
-            LinkUrl.LinkColor = Color.White;
+            LinkUrl.LinkColor = Color.Blue;
             LinkUrl.Location = new Point(70, 80);
             LinkUrl.MaximumSize = new Size(435, 13);
             LinkUrl.Name = "LinkUrl";

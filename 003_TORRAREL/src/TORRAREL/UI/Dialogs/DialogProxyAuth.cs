@@ -71,7 +71,8 @@ namespace TORRAREL.UI.Dialogs
             {
                 LabelWarning.Visible = true;
                 LabelWarning.Text = translator.Translate("Username or password cannot be empty.");
-                LabelWarning.Font = new Font(LabelWarning.Font, FontStyle.Bold);
+                using (var previous = LabelWarning.Font)
+                    LabelWarning.Font = new Font(previous, FontStyle.Bold);
                 LabelWarning.ForeColor = Color.White;
                 // None keeps the dialog open and nothing is saved.
                 DialogResult = DialogResult.None;

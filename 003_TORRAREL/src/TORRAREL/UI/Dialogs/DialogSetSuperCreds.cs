@@ -121,7 +121,8 @@ namespace TORRAREL.UI.Dialogs
             // The localization pass runs only once, in the constructor, so warning text set later
             // is translated here, each time it is shown.
             LabelWarning.Text = translator.Translate(message);
-            LabelWarning.Font = new Font(LabelWarning.Font, FontStyle.Bold);
+            using (var previous = LabelWarning.Font)
+                LabelWarning.Font = new Font(previous, FontStyle.Bold);
             LabelWarning.ForeColor = Color.White;
             // None keeps the modal dialog open and lets the user correct the input.
             DialogResult = DialogResult.None;

@@ -32,7 +32,8 @@ namespace TORRAREL.UI.Dialogs
 
         public DialogWebView(string html, string title, Size? size = null) : this(title)
         {
-            webView.NavigateToString(html);
+            // The browser core is null until initialization finishes, so the page waits for it.
+            webView.EnsureCoreWebView2Async().ContinueWith(t => webView.NavigateToString(html), TaskScheduler.FromCurrentSynchronizationContext());
 
             if (size != null)
             {

@@ -41,10 +41,14 @@ namespace TORRAREL.UI.Dialogs
 
         /// <summary>
         /// The form shows itself modally once the document completes, so callers only construct it.
-        /// This handler blocks until the dialog closes.
+        /// This handler blocks until the dialog closes; a later completion, as of a frame, does
+        /// nothing.
         /// </summary>
         public void WebBrowser_DocumentCompleted(object sender, WebBrowserDocumentCompletedEventArgs e)
         {
+            if (documentCompleted)
+                return;
+
             documentCompleted = true;
             ShowDialog();
         }
