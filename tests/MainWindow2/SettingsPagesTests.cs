@@ -241,8 +241,10 @@ namespace TORRAREL.Tests.MainWindow2
 
                     box.BeginInvoke(new Action(() => box.Checked = false));
                     Login(w, "sv", "wrong");
-                    // A refusal keeps the dialog open with its warning; Cancel ends it.
-                    Assert.Equal("Incorrect username or password", w.Ui(() => w.Dialog().Controls.Find("LabelWarning", true)[0].Text));
+                    // A refusal keeps the dialog open with its warning, readable on the form; Cancel ends it.
+                    var warning = w.Ui(() => w.Dialog().Controls.Find("LabelWarning", true)[0]);
+                    Assert.Equal("Incorrect username or password", w.Ui(() => warning.Text));
+                    Assert.NotEqual(w.Ui(() => w.Dialog().BackColor.ToArgb()), w.Ui(() => warning.ForeColor.ToArgb()));
                     w.Press("ButtonCancel");
                     w.WaitFor(() => w.Dialog() == null && box.Checked);
                     Assert.Equal("sv:pw:1", DataProtection.Decrypt(Registry.App.SAC));

@@ -127,7 +127,7 @@ namespace TORRAREL.UI.Dialogs
 
             using (var previous = LabelWarning.Font)
                 LabelWarning.Font = new Font(previous, FontStyle.Bold);
-            LabelWarning.ForeColor = Color.White;
+            LabelWarning.ForeColor = TORRAREL.Domain.Config.Registry.App.Settings.Theme ? Color.White : Color.Black;
             DialogResult = DialogResult.None;
         }
 

@@ -73,7 +73,7 @@ namespace TORRAREL.UI.Dialogs
                 LabelWarning.Text = translator.Translate("Username or password cannot be empty.");
                 using (var previous = LabelWarning.Font)
                     LabelWarning.Font = new Font(previous, FontStyle.Bold);
-                LabelWarning.ForeColor = Color.White;
+                LabelWarning.ForeColor = Registry.App.Settings.Theme ? Color.White : Color.Black;
                 // None keeps the dialog open and nothing is saved.
                 DialogResult = DialogResult.None;
                 return;

@@ -123,7 +123,7 @@ namespace TORRAREL.UI.Dialogs
             LabelWarning.Text = translator.Translate(message);
             using (var previous = LabelWarning.Font)
                 LabelWarning.Font = new Font(previous, FontStyle.Bold);
-            LabelWarning.ForeColor = Color.White;
+            LabelWarning.ForeColor = Registry.App.Settings.Theme ? Color.White : Color.Black;
             // None keeps the modal dialog open and lets the user correct the input.
             DialogResult = DialogResult.None;
         }

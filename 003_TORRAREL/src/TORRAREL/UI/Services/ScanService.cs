@@ -209,6 +209,7 @@ namespace TORRAREL.UI.Services
 
             scanReport = scanReporter.CreateNewScanReport();
 
+            scanTimer?.Dispose();
             scanTimer = new System.Windows.Forms.Timer();
             scanTimer.Interval = 1000;
             scanTimer.Tick += OnScanTimerTick;
@@ -266,6 +267,7 @@ namespace TORRAREL.UI.Services
 
             scanReport = scanReporter.CreateNewScanReport();
 
+            scanTimer?.Dispose();
             scanTimer = new System.Windows.Forms.Timer();
             scanTimer.Interval = 1000;
             scanTimer.Tick += OnScanTimerTick;
