@@ -110,7 +110,7 @@ namespace UI.Dialogs
             this.LinkUrl.BackColor = System.Drawing.Color.White;
             this.LinkUrl.Font = new System.Drawing.Font("Lato", 9F, System.Drawing.FontStyle.Bold);
             this.LinkUrl.ForeColor = System.Drawing.Color.Black;
-            this.LinkUrl.LinkColor = System.Drawing.Color.White;
+            this.LinkUrl.LinkColor = System.Drawing.Color.Blue;
             this.LinkUrl.Location = new System.Drawing.Point(70, 80);
             this.LinkUrl.MaximumSize = new System.Drawing.Size(435, 13);
             this.LinkUrl.Name = "LinkUrl";
