@@ -28,5 +28,22 @@ namespace TORRAREL.Tests.Domain
 
             Isolated.Out(rows.Count, rows[0].Id == report.Id, rows[0].Type, rows[0].Result, deleted, reporter.GetScanReports().Count);
         }
+
+        [Fact]
+        public void ScanStatsSumTheObjectsOfEveryReport()
+        {
+            Assert.Equal(new object[] { 10, 1, 9 }, Isolated.Run(Isolated.NewDir(), ScanStats, Isolated.NewDir()));
+        }
+
+        private static void ScanStats()
+        {
+            var reporter = ScanReporter.GetInstance((string)Isolated.In[0]);
+            var report = reporter.CreateNewScanReport();
+            report.AddScanInfo(new ScanInfo { ScanType = SCAN_TYPE.FULL_SCAN, ScannedObjects = 10, DetectedObjects = 1 });
+            reporter.GenerateReport(report);
+
+            var stats = reporter.GenerateScanStats();
+            Isolated.Out(stats.ScannedObjectCount, stats.DetectedObjectCount, stats.CleanObjectCount);
+        }
     }
 }

@@ -34,5 +34,23 @@ namespace TORRAREL.Tests.Domain
 
             Isolated.Out(german, translator.Translate("Found {0} threats", 3));
         }
+
+        [Fact]
+        public void TextMissingFromTheLanguageFileIsFormatted()
+        {
+            var languages = Isolated.NewDir();
+            File.WriteAllText(Path.Combine(languages, "de-DE.json"), "{\"LanguageCode\":\"de-DE\",\"Translations\":{}}");
+
+            Assert.Equal(new object[] { "Version 2" }, Isolated.Run(Isolated.NewDir(), TranslateMissing, languages));
+        }
+
+        private static void TranslateMissing()
+        {
+            Registry.App.Settings.ActiveLanguage = "de-DE";
+            var translator = new Translator((string)Isolated.In[0]);
+            translator.Init();
+
+            Isolated.Out(translator.Translate("Version {0}", 2));
+        }
     }
 }

@@ -135,9 +135,11 @@ namespace TORRAREL.Domain.Http
         {
             try
             {
-                var ping = new Ping();
-                var reply = ping.Send(Environment.GetEnvironmentVariable("TORRAREL_PING_HOST") ?? "8.8.8.8", 1000);
-                return reply != null && reply.Status == IPStatus.Success;
+                using (var ping = new Ping())
+                {
+                    var reply = ping.Send(Environment.GetEnvironmentVariable("TORRAREL_PING_HOST") ?? "8.8.8.8", 1000);
+                    return reply != null && reply.Status == IPStatus.Success;
+                }
             }
             catch
             {

@@ -248,11 +248,14 @@ namespace TORRAREL.Domain.Http
                 Logger.Debug("Getting data from: {0}", address);
                 DownloadCompleted = onDownloadDataCompleted;
                 DownloadProgressChanged = onDownloadDataProgressChanged;
-                // Handlers are added on every call and are not removed in this method.
+                // Handlers from an earlier call are removed first, so each fires once per download.
+                webClient.DownloadDataCompleted -= new DownloadDataCompletedEventHandler(DownloadDataCompleted);
+                webClient.DownloadProgressChanged -= new DownloadProgressChangedEventHandler(DownloadDataProgressChanged);
                 webClient.DownloadDataCompleted += new DownloadDataCompletedEventHandler(DownloadDataCompleted);
                 webClient.DownloadProgressChanged += new DownloadProgressChangedEventHandler(DownloadDataProgressChanged);
                 webClient.DownloadDataAsync(new Uri(address), new { Address = address, Waiter = waitHandle });
                 waitHandle.WaitOne();
+                waitHandle.Dispose();
                 // Raised after the wait whatever the outcome the completion handler recorded.
                 this.OnInternetConnection();
                 return downloadedDataResponse;
@@ -497,6 +500,10 @@ namespace TORRAREL.Domain.Http
             {
                 Logger.Warn("An error occurred while trying to check for internet form Apple. ErrorMsg: {0}, WebExceptionStatus: {1}, HttpStatusCode: {2}", ex.Message, ex.Status, ex.GetHttpStatusCode());
             }
+            catch (IOException ex)
+            {
+                Logger.Warn("An error occurred while trying to check for internet form Apple. ErrorMsg: {0}", ex.Message);
+            }
             return false;
         }
         private bool TryCheckConnectionToGoogle(out bool isConnected)
@@ -590,6 +597,9 @@ namespace TORRAREL.Domain.Http
                         }
                         return;
                     }
+
+                    downloadedDataResponse = HttpResponse.CreateError(HttpStatusCode.Unused, e.Error);
+                    return;
                 }
 
                 downloadedDataResponse = HttpResponse.CreateSuccess(e.Result);

@@ -106,8 +106,7 @@ namespace TORRAREL.Domain.Localization
 
         /// <summary>
         /// The text acts as both the lookup key and the fallback format string. Given "Hi {0}" with
-        /// no entry for it, the text comes back unformatted; with no table for the language it is
-        /// formatted with args.
+        /// no entry for it, or with no table for the language, the text is formatted with args.
         /// </summary>
         public string Translate(string text, params object[] args)
         {
@@ -121,7 +120,7 @@ namespace TORRAREL.Domain.Localization
                 if (!_translations[ActiveLanguageCode].TryGetValue(text, out translatedText))
                 {
                     Logger.Debug("Missing translation - \"{0}\" ", text);
-                    return text;
+                    return string.Format(CultureInfo.CurrentCulture, text, args);
                 }
 
                 // An empty translation falls back to formatting the source text.

@@ -13,10 +13,10 @@ namespace TORRAREL.Domain.Reporting
     public class ScanReport
     {
         /// <summary>
-        /// Day comes before an unpadded month, so Ids do not sort by date, and two reports made in
-        /// the same second get the same Id and file.
+        /// Day comes before an unpadded month, so Ids do not sort by date; the milliseconds keep
+        /// two reports made in the same second apart.
         /// </summary>
-        public const string ID_FORMAT = "yyyy-dd-M--HH-mm-ss";
+        public const string ID_FORMAT = "yyyy-dd-M--HH-mm-ss-fff";
 
         public ScanReport()
         {
@@ -62,11 +62,11 @@ namespace TORRAREL.Domain.Reporting
             Logger.Info("Updating scan action for detection... DetectionId: {0}", detectionId);
 
             var detection = DetectionObjects.FirstOrDefault(d => d.Id == detectionId);
+            var excluded = detection.Action == "Exclude";
             detection.Action = action;
 
-            // Only the exact string "Exclude" counts; setting it twice on the same detection
-            // counts twice.
-            if(action == "Exclude")
+            // Only the exact string "Exclude" counts, once per detection.
+            if(action == "Exclude" && !excluded)
                 ScanInfo.ExcludedObjects++;
         }
 

@@ -257,7 +257,7 @@ public class ScanReporter
     }
 
     /// <summary>
-    /// ScannedObjectCount is set to the number of report files, not the sum of scanned objects.
+    /// Sums the scanned, detected and clean object counts of every report file.
     /// </summary>
     public ScanTelemetry GenerateScanStats()
     {
@@ -268,7 +268,6 @@ public class ScanReporter
         try
         {
             var files = Directory.GetFiles(reportDirectoryPath);
-            scanTelemetry.ScannedObjectCount = files.Length;
 
             foreach (var file in files)
             {
@@ -279,6 +278,7 @@ public class ScanReporter
 
                     // A parse failure partway keeps the sums from the files already read and
                     // returns them.
+                    scanTelemetry.ScannedObjectCount += (int)scanReport.ScanInfo.ScannedObjects;
                     scanTelemetry.DetectedObjectCount += (int)scanReport.ScanInfo.DetectedObjects;
                     // Clean count is scanned minus detected; the uint subtraction is done before
                     // the cast, so detected above scanned wraps instead of going negative.

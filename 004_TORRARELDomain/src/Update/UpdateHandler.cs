@@ -86,6 +86,7 @@ namespace TORRAREL.Domain.Update
                 if (!VerifyUpdate(latestVersionInfo))
                 {
                     Logger.Error(new ArgumentException("Setup file MD5 is missing or corrupted!"), "Update could not be verifed!");
+                    DeleteUpdateConfigIfExists(configFilePath);
                     OnUpdateFailed(new UpdateFailedArgs
                     {
                         IsVerificationError = true,
@@ -186,7 +187,7 @@ namespace TORRAREL.Domain.Update
             try
             {
                 Logger.Info($"Cleaning temporary update files...");
-                var fileEntries = Directory.GetFiles(Path.Combine(Environment.CurrentDirectory, "data"));
+                var fileEntries = Directory.GetFiles(Path.Combine(App.BaseDirectoryPath, "data"));
                 Logger.Info($"There are {fileEntries.Count()} file(s) in temporary data directory.");
                 foreach (var fileEntry in fileEntries)
                 {
@@ -240,6 +241,7 @@ namespace TORRAREL.Domain.Update
                     if (!VerifyUpdate(latestVersionInfo))
                     {
                         Logger.Error(new ArgumentException("Setup file MD5 is missing or corrupted!"), "Update could not be verifed!");
+                        DeleteUpdateConfigIfExists(GetUpdateConfigFilePath());
                         OnUpdateFailed(new UpdateFailedArgs {
                             IsVerificationError = true,
                             LatestVersionInfo = latestVersionInfo

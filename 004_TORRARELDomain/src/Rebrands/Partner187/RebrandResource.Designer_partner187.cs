@@ -23,10 +23,8 @@ internal class Resource {
     internal static global::System.Resources.ResourceManager ResourceManager {
         get {
             if (object.ReferenceEquals(resourceMan, null)) {
-                // This base name lacks the root namespace and names Partner186, so it does not
-                // resolve to this partner's resources; RebrandManager builds its own
-                // ResourceManager instead.
-                global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("Domain.Rebrands.Partner186.Resource", typeof(Resource).Assembly);
+                // This base name must match the one RebrandManager builds for partner 187.
+                global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("TORRAREL.Domain.Rebrands.Partner187.Resource", typeof(Resource).Assembly);
                 resourceMan = temp;
             }
             return resourceMan;
