@@ -52,8 +52,8 @@ namespace TORRAREL.SDK
         public bool Init()
         {
             // Only the first successful call after a start or a Destroy reaches the native InitSDK.
-            // Later calls return true without touching the engine. A failed call leaves the flag false, so the next call
-            // tries again.
+            // Later calls return true without touching the engine. A failed call leaves the flag
+            // false, so the next call tries again.
             if (!isInitialized)
             {
                 lock (_lock)

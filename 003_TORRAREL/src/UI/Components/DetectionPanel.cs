@@ -84,15 +84,11 @@ namespace UI.Components
                 currentScanAction = ScanAction.Delete;
             }
 
-            // The translation key is the enum member name, except "Exclude" and "Report", the
-            // shorter keys SetScanAction uses, so the same action shows the same text.
-            var currentActioniString = translator.Translate(currentScanAction == ScanAction.ExcludeItem ? "Exclude" : currentScanAction == ScanAction.ReportAsFP ? "Report" : currentScanAction.ToString());
-
             lblAction = new Button();
             lblAction.Name = "lblAction";
-            // The trailing arrow marks the button as opening a choice; SetScanAction keeps the
-            // same suffix.
-            lblAction.Text = currentActioniString + " ▼";
+            // The first text, with its trailing arrow marking the button as opening a choice,
+            // comes from SetScanAction, so the same action shows the same text.
+            SetScanAction(currentScanAction);
             lblAction.AutoSize = false;
             lblAction.Width = 100;
             lblAction.Height = 30;

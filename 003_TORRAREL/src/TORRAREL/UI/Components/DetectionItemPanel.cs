@@ -108,13 +108,10 @@ namespace TORRAREL.UI.Components
             {
                 currentScanAction = ScanAction.Delete;
             }
-            // The same translation keys as SetScanAction: "Exclude" and "Report" for two of the
-            // values, the enum name for the rest.
-            var translatedAction = translator.Translate(currentScanAction == ScanAction.ExcludeItem ? "Exclude"
-                : currentScanAction == ScanAction.ReportAsFP ? "Report" : currentScanAction.ToString());
             lblAction = new Button();
             lblAction.Name = "lblAction";
-            lblAction.Text = translatedAction + " ▼";
+            // The first text comes from SetScanAction, so it takes the same translation keys.
+            SetScanAction(currentScanAction);
             lblAction.AutoSize = false;
             lblAction.Width = 100;
             lblAction.Height = 30;

@@ -75,14 +75,11 @@ namespace TORRAREL.UI.Components
                 currentScanAction = ScanAction.Delete;
             }
 
-            // The same translation keys as SetScanAction: "Exclude" and "Report" for two of the
-            // values, the enum name for the rest.
-            string actionText = translator.Translate(currentScanAction == ScanAction.ExcludeItem ? "Exclude"
-                : currentScanAction == ScanAction.ReportAsFP ? "Report" : currentScanAction.ToString());
             lblAction = new Button();
             lblAction.Name = "lblAction";
-            // The trailing down-arrow marks the button as opening a choice of actions.
-            lblAction.Text = actionText + " \u25BC";
+            // The first text comes from SetScanAction, so it takes the same translation keys; the
+            // trailing down-arrow marks the button as opening a choice of actions.
+            SetScanAction(currentScanAction);
             lblAction.AutoSize = false;
             lblAction.Width = 100;
             lblAction.Height = 30;
