@@ -124,18 +124,15 @@ namespace TORRAREL.SDK
         {
             Logger.Debug("Setting SDK settings...");
 
-            var result = true;
-
             // Settings go by reference so the native side reads the struct in place. Only this
             // method's local copy could see a write-back, never the caller's.
             if (!SDKMethods.SetSDKSettings(ref settings))
             {
-                result = false;
                 // Failure throws, so callers see either true or an SDKException.
                 throw new SDKException($"SetSDKSettings failed.", new Win32Exception(Marshal.GetLastWin32Error()));
             }
 
-            return result;
+            return true;
         }
 
         /// <summary>
@@ -213,18 +210,15 @@ namespace TORRAREL.SDK
             // parameters carry the marshalling attributes.
             var scanCallback = new SDKMethods.ScanCallback(scanCallbackEvt);
             var detectCallback = new SDKMethods.DetectionCallback(detectionCallbackEvt);
-            var result = true;
-
             if (!SDKMethods.StartScan(type, settings, scanCallback, detectCallback))
             {
-                result = false;
                 throw new SDKException(
                     $"StartScan failed. Type: {type}, " +
                     $"UploadEnabled: {settings.UploadEnabled}",
                     new Win32Exception(Marshal.GetLastWin32Error()));
             }
 
-            return result;
+            return true;
         }
 
         /// <summary>
@@ -246,20 +240,17 @@ namespace TORRAREL.SDK
 
             var scanCallback = new SDKMethods.ScanCallback(scanCallbackEvt);
             var detectCallback = new SDKMethods.DetectionCallback(detectionCallbackEvt);
-            var result = true;
-
             // The count is passed on its own because native code receives only a pointer to the
             // array of string pointers.
             if (!SDKMethods.StartPathScan(pathList, pathList.Length, settings, scanCallback, detectCallback))
             {
-                result = false;
                 throw new SDKException(
                     $"StartScan failed. Type: {pathList}, " +
                     $"UploadEnabled: {settings.UploadEnabled}",
                     new Win32Exception(Marshal.GetLastWin32Error()));
             }
 
-            return result;
+            return true;
         }
 
         /// <summary>
@@ -552,10 +543,9 @@ namespace TORRAREL.SDK
         /// <returns>Quarantine item extra data.</returns>
         public QUARANTINE_EXTRA GetQuarantineItemExtraData(string name)
         {
-            QUARANTINE_EXTRA item;
             // Starts as default, so on failure the struct comes back with null strings and zero
             // numbers.
-            item = default;
+            QUARANTINE_EXTRA item = default;
             if (!SDKMethods.GetQuarantineItemExtraData(name, ref item))
             {
                 Logger.ErrorAndSend(

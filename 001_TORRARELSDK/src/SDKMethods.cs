@@ -11,17 +11,17 @@ namespace TORRAREL.SDK
         /// Every entry point resolves from this library, which is loaded on the first call into any
         /// of them.
         /// </summary>
-        private const string DDL_NAME = "WAMSDK.dll";
+        private const string DLL_NAME = "WAMSDK.dll";
 
         /// <summary>
         /// SetLastError lets Marshal.GetLastWin32Error read the native error code after the call
         /// returns.
         /// </summary>
-        [DllImport(DDL_NAME, EntryPoint = "InstallSDK", SetLastError = true,
+        [DllImport(DLL_NAME, EntryPoint = "InstallSDK", SetLastError = true,
         CallingConvention = CallingConvention.StdCall)]
         internal static extern bool InstallSDK();
 
-        [DllImport(DDL_NAME, EntryPoint = "UninstallSDK", SetLastError = true,
+        [DllImport(DLL_NAME, EntryPoint = "UninstallSDK", SetLastError = true,
         CallingConvention = CallingConvention.StdCall)]
         internal static extern void UninstallSDK();
 
@@ -29,31 +29,31 @@ namespace TORRAREL.SDK
         /// A bool return is marshalled by default as a 4-byte Win32 BOOL, where any nonzero value
         /// means true.
         /// </summary>
-        [DllImport(DDL_NAME, EntryPoint = "InitSDK", SetLastError = true,
+        [DllImport(DLL_NAME, EntryPoint = "InitSDK", SetLastError = true,
         CallingConvention = CallingConvention.StdCall)]
         internal static extern bool InitSDK();
 
-        [DllImport(DDL_NAME, EntryPoint = "IsInitialized", SetLastError = true,
+        [DllImport(DLL_NAME, EntryPoint = "IsInitialized", SetLastError = true,
         CallingConvention = CallingConvention.StdCall)]
         internal static extern bool IsInitialized();
 
-        [DllImport(DDL_NAME, EntryPoint = "DestroySDK", SetLastError = true,
+        [DllImport(DLL_NAME, EntryPoint = "DestroySDK", SetLastError = true,
         CallingConvention = CallingConvention.StdCall)]
         internal static extern void DestroySDK();
 
-        [DllImport(DDL_NAME, EntryPoint = "GetSDKVersion", SetLastError = true,
+        [DllImport(DLL_NAME, EntryPoint = "GetSDKVersion", SetLastError = true,
         CallingConvention = CallingConvention.StdCall)]
         internal static extern VERSIONS GetSDKVersion();
 
         /// <summary>
         /// The command line is passed as a null-terminated UTF-16 string.
         /// </summary>
-        [DllImport(DDL_NAME, EntryPoint = "RunAsUser", SetLastError = true,
+        [DllImport(DLL_NAME, EntryPoint = "RunAsUser", SetLastError = true,
         CallingConvention = CallingConvention.StdCall)]
         internal static extern bool RunAsUser(
             [MarshalAs(UnmanagedType.LPWStr)] string commandLine);
 
-        [DllImport(DDL_NAME, EntryPoint = "SetSDKExceptionHandler", SetLastError = true,
+        [DllImport(DLL_NAME, EntryPoint = "SetSDKExceptionHandler", SetLastError = true,
         CharSet = CharSet.Auto, CallingConvention = CallingConvention.StdCall)]
         internal static extern void SetSDKExceptionHandler(
             ExceptionCallback Callback);
@@ -62,7 +62,7 @@ namespace TORRAREL.SDK
         /// The struct is passed as a pointer, so the native side works on the caller's memory
         /// during the call.
         /// </summary>
-        [DllImport(DDL_NAME, EntryPoint = "SetSDKSettings", SetLastError = true,
+        [DllImport(DLL_NAME, EntryPoint = "SetSDKSettings", SetLastError = true,
         CallingConvention = CallingConvention.StdCall)]
         internal static extern bool SetSDKSettings(
             ref SDK_SETTINGS settings);
@@ -71,7 +71,7 @@ namespace TORRAREL.SDK
         /// SCAN_SETTINGS is passed by value as a 2-byte struct. Error codes are not captured for
         /// this entry.
         /// </summary>
-        [DllImport(DDL_NAME, EntryPoint = "StartScan", SetLastError = false,
+        [DllImport(DLL_NAME, EntryPoint = "StartScan", SetLastError = false,
         CharSet = CharSet.Auto, CallingConvention = CallingConvention.StdCall)]
         internal static extern bool StartScan(
             SCAN_TYPE Type, SCAN_SETTINGS Settings,
@@ -81,35 +81,35 @@ namespace TORRAREL.SDK
         /// The string array is marshalled as an array of string pointers. With CharSet.Auto on
         /// Windows these are UTF-16. nPath must equal the array length.
         /// </summary>
-        [DllImport(DDL_NAME, EntryPoint = "StartPathScan", SetLastError = false,
+        [DllImport(DLL_NAME, EntryPoint = "StartPathScan", SetLastError = false,
         CharSet = CharSet.Auto, CallingConvention = CallingConvention.StdCall)]
         internal static extern bool StartPathScan(
             string[] Path, int nPath, SCAN_SETTINGS Settings,
             ScanCallback CallbackScan, DetectionCallback CallbackDetection);
 
-        [DllImport(DDL_NAME, EntryPoint = "StopScan", SetLastError = true,
+        [DllImport(DLL_NAME, EntryPoint = "StopScan", SetLastError = true,
         CharSet = CharSet.Auto, CallingConvention = CallingConvention.StdCall)]
         internal static extern void StopScan();
 
         /// <summary>
         /// U4 fixes the identifier as a 32-bit unsigned value on both sides.
         /// </summary>
-        [DllImport(DDL_NAME, EntryPoint = "CleanThreat", SetLastError = true,
+        [DllImport(DLL_NAME, EntryPoint = "CleanThreat", SetLastError = true,
         CharSet = CharSet.Auto, CallingConvention = CallingConvention.StdCall)]
         internal static extern CLEAN_RESULT CleanThreat(
             [MarshalAs(UnmanagedType.U4)] uint DetectionId);
 
-        [DllImport(DDL_NAME, EntryPoint = "AddExclusion", SetLastError = true,
+        [DllImport(DLL_NAME, EntryPoint = "AddExclusion", SetLastError = true,
         CharSet = CharSet.Auto, CallingConvention = CallingConvention.StdCall)]
         internal static extern bool AddExclusion(
             [MarshalAs(UnmanagedType.U4)] uint DetectionId);
 
-        [DllImport(DDL_NAME, EntryPoint = "AddExclusionPath", SetLastError = true,
+        [DllImport(DLL_NAME, EntryPoint = "AddExclusionPath", SetLastError = true,
         CharSet = CharSet.Auto, CallingConvention = CallingConvention.StdCall)]
         internal static extern bool AddExclusionPath(
             [MarshalAs(UnmanagedType.LPWStr)] string Path);
 
-        [DllImport(DDL_NAME, EntryPoint = "RemoveExclusionPath", SetLastError = true,
+        [DllImport(DLL_NAME, EntryPoint = "RemoveExclusionPath", SetLastError = true,
         CharSet = CharSet.Auto, CallingConvention = CallingConvention.StdCall)]
         internal static extern bool RemoveExclusionPath(
             [MarshalAs(UnmanagedType.LPWStr)] string Path);
@@ -118,27 +118,27 @@ namespace TORRAREL.SDK
         /// The pointer is passed by value, so native code writes into the memory it points to, not
         /// into ptr itself. length is read and written by the callee.
         /// </summary>
-        [DllImport(DDL_NAME, EntryPoint = "ListExclusions", SetLastError = true,
+        [DllImport(DLL_NAME, EntryPoint = "ListExclusions", SetLastError = true,
         CharSet = CharSet.Auto, CallingConvention = CallingConvention.StdCall)]
         internal static extern bool ListExclusions(
             IntPtr ptr, ref UInt32 length);
 
-        [DllImport(DDL_NAME, EntryPoint = "AddQuarantine", SetLastError = true,
+        [DllImport(DLL_NAME, EntryPoint = "AddQuarantine", SetLastError = true,
         CharSet = CharSet.Auto, CallingConvention = CallingConvention.StdCall)]
         internal static extern CLEAN_RESULT AddQuarantine(
             [MarshalAs(UnmanagedType.U4)] uint DetectionId);
 
-        [DllImport(DDL_NAME, EntryPoint = "RestoreQuarantine", SetLastError = true,
+        [DllImport(DLL_NAME, EntryPoint = "RestoreQuarantine", SetLastError = true,
         CharSet = CharSet.Auto, CallingConvention = CallingConvention.StdCall)]
         internal static extern bool RestoreQuarantine(
             [MarshalAs(UnmanagedType.LPWStr)] string Name);
 
-        [DllImport(DDL_NAME, EntryPoint = "DeleteQuarantine", SetLastError = true,
+        [DllImport(DLL_NAME, EntryPoint = "DeleteQuarantine", SetLastError = true,
         CharSet = CharSet.Auto, CallingConvention = CallingConvention.StdCall)]
         internal static extern bool DeleteQuarantine(
             [MarshalAs(UnmanagedType.LPWStr)] string Name);
 
-        [DllImport(DDL_NAME, EntryPoint = "ListQuarantines", SetLastError = true,
+        [DllImport(DLL_NAME, EntryPoint = "ListQuarantines", SetLastError = true,
         CharSet = CharSet.Auto, CallingConvention = CallingConvention.StdCall)]
         internal static extern bool ListQuarantines(
             IntPtr ptr, ref UInt32 length);
@@ -146,20 +146,20 @@ namespace TORRAREL.SDK
         /// <summary>
         /// With no MarshalAs, CharSet.Auto makes name a UTF-16 string on Windows.
         /// </summary>
-        [DllImport(DDL_NAME, EntryPoint = "GetQuarantineItemExtraData", SetLastError = true,
+        [DllImport(DLL_NAME, EntryPoint = "GetQuarantineItemExtraData", SetLastError = true,
         CharSet = CharSet.Auto, CallingConvention = CallingConvention.StdCall)]
         internal static extern bool GetQuarantineItemExtraData(
             string name, ref QUARANTINE_EXTRA extraData);
 
-        [DllImport(DDL_NAME, EntryPoint = "IsRealTimeEnabled", SetLastError = true,
+        [DllImport(DLL_NAME, EntryPoint = "IsRealTimeEnabled", SetLastError = true,
         CharSet = CharSet.Auto, CallingConvention = CallingConvention.StdCall)]
         internal static extern bool IsRealTimeEnabled();
 
-        [DllImport(DDL_NAME, EntryPoint = "EnableRealTime", SetLastError = true,
+        [DllImport(DLL_NAME, EntryPoint = "EnableRealTime", SetLastError = true,
         CharSet = CharSet.Auto, CallingConvention = CallingConvention.StdCall)]
         internal static extern bool EnableRealTime(DetectionCallback Callback);
 
-        [DllImport(DDL_NAME, EntryPoint = "DisableRealTime", SetLastError = true,
+        [DllImport(DLL_NAME, EntryPoint = "DisableRealTime", SetLastError = true,
         CharSet = CharSet.Auto, CallingConvention = CallingConvention.StdCall)]
         internal static extern void DisableRealTime();
 
@@ -306,7 +306,7 @@ namespace TORRAREL.SDK
         public bool UploadEnabled;
 
         [MarshalAs(UnmanagedType.I1)]
-        public bool LowProrityEnabled;
+        public bool LowPriorityEnabled;
     }
 
     /// <summary>
