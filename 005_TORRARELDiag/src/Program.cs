@@ -21,9 +21,9 @@ namespace TORRAREL.Diag
 
         static readonly string APP_LOG_PATH = LOCAL_APP_DATA_DIR + "\\Watchdog Anti-Malware\\app.log";
         static readonly string APP_SCAN_REPORT_DIR = LOCAL_APP_DATA_DIR + "\\Watchdog Anti-Malware\\reports";
-        static readonly string APP_REG_CU_APP_DIR = LOCAL_APP_DATA_DIR + "\\Watchdog Anti-Malware\\cu_app.reg";
-        static readonly string APP_REG_CU_GLB_DIR = LOCAL_APP_DATA_DIR + "\\Watchdog Anti-Malware\\cu_glb.reg";
-        static readonly string APP_REG_LM_GLB_DIR = LOCAL_APP_DATA_DIR + "\\Watchdog Anti-Malware\\lm_glb.reg";
+        static readonly string APP_REG_CU_APP_PATH = LOCAL_APP_DATA_DIR + "\\Watchdog Anti-Malware\\cu_app.reg";
+        static readonly string APP_REG_CU_GLB_PATH = LOCAL_APP_DATA_DIR + "\\Watchdog Anti-Malware\\cu_glb.reg";
+        static readonly string APP_REG_LM_GLB_PATH = LOCAL_APP_DATA_DIR + "\\Watchdog Anti-Malware\\lm_glb.reg";
 
         static readonly string SDK_LOG_PATH = LOCAL_APP_DATA_DIR + "\\WAMSDK\\TORRAREL.trace";
         static readonly string SDK_SETUP_LOG_PATH = LOCAL_APP_DATA_DIR + "\\WAMSDK\\TORRAREL_Setup.trace";
@@ -86,19 +86,19 @@ namespace TORRAREL.Diag
 
         static void CollectAppRegistry()
         {
-            if (File.Exists(APP_REG_CU_APP_DIR))
+            if (File.Exists(APP_REG_CU_APP_PATH))
             {
-                LOG_COLLECTION.Add(Path.GetFileName(APP_REG_CU_APP_DIR), ReadFile(APP_REG_CU_APP_DIR));
+                LOG_COLLECTION.Add(Path.GetFileName(APP_REG_CU_APP_PATH), ReadFile(APP_REG_CU_APP_PATH));
             }
 
-            if (File.Exists(APP_REG_CU_GLB_DIR))
+            if (File.Exists(APP_REG_CU_GLB_PATH))
             {
-                LOG_COLLECTION.Add(Path.GetFileName(APP_REG_CU_GLB_DIR), ReadFile(APP_REG_CU_GLB_DIR));
+                LOG_COLLECTION.Add(Path.GetFileName(APP_REG_CU_GLB_PATH), ReadFile(APP_REG_CU_GLB_PATH));
             }
 
-            if (File.Exists(APP_REG_LM_GLB_DIR))
+            if (File.Exists(APP_REG_LM_GLB_PATH))
             {
-                LOG_COLLECTION.Add(Path.GetFileName(APP_REG_LM_GLB_DIR), ReadFile(APP_REG_LM_GLB_DIR));
+                LOG_COLLECTION.Add(Path.GetFileName(APP_REG_LM_GLB_PATH), ReadFile(APP_REG_LM_GLB_PATH));
             }
         }
 

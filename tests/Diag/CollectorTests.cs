@@ -88,7 +88,7 @@ namespace TORRAREL.Tests.Diag
             var entries = Collect("mono", new[] { exe }, (local, temp) =>
             {
                 Write(local + app[0], DateTime.Now);
-                Write(local + Rel("APP_REG_LM_GLB_DIR").Replace('\\', '/'), DateTime.Now);
+                Write(local + Rel("APP_REG_LM_GLB_PATH").Replace('\\', '/'), DateTime.Now);
                 Write(local + Rel("SDK_LOG_PATH").Replace('\\', '/'), DateTime.Now);
                 for (int i = 1; i <= 4; i++) Write(local + app[1] + "/r" + i + ".json", DateTime.Now.AddHours(i));
                 Write(Path.Combine(temp, "Setup Log 2026-01-01 #001.txt"), DateTime.Now);
