@@ -40,7 +40,7 @@ namespace TORRAREL.Maint
 			return new MaintenanceResult
 			{
 				Operation = operation.ToString(),
-				ExitCode = 23,
+				ExitCode = MaintenanceExitCode.UnexpectedFailure,
 				Status = "unexpected-failure",
 				TimestampUtc = DateTime.UtcNow.ToString("o")
 			};

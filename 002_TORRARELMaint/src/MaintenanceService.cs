@@ -35,7 +35,7 @@ namespace TORRAREL.Maint
                     case MaintenanceOperation.UninstallSdk: result = Mutate(result, requireSignedWorker, false, false); break;
                     case MaintenanceOperation.Diagnose: result = Diagnose(result, requireSignedWorker); break;
                     case MaintenanceOperation.Repair: result = Mutate(result, requireSignedWorker, true, false); break;
-                    default: result = Finish(result, 20, "invalid-arguments", "Unsupported operation."); break;
+                    default: result = Finish(result, MaintenanceExitCode.InvalidArguments, "invalid-arguments", "Unsupported operation."); break;
                 }
             }
             catch (Exception exception)
@@ -47,8 +47,8 @@ namespace TORRAREL.Maint
                     RunStep(result, "clear-rollback-state-after-failure", platform.ClearRollbackState);
                 }
                 result = result.MutationStarted
-                    ? RollBack(result, 23, "Unexpected failure: " + exception.Message, false)
-                    : Finish(result, 23, "unexpected-failure", exception.Message);
+                    ? RollBack(result, MaintenanceExitCode.UnexpectedFailure, "Unexpected failure: " + exception.Message, false)
+                    : Finish(result, MaintenanceExitCode.UnexpectedFailure, "unexpected-failure", exception.Message);
             }
             TORRAREL.Shared.Logging.Logger.Info("Maintenance operation completed. Operation={0}; ExitCode={1}; Status={2}; Cause={3}; RollbackAttempted={4}; RollbackSucceeded={5}; FinalState={6}", operation, result.ExitCode, result.Status, result.Cause, result.RollbackAttempted, result.RollbackSucceeded, result.FinalState);
             return result;
@@ -75,7 +75,7 @@ namespace TORRAREL.Maint
             {
                 MaintenanceStepResult restoringHealthyExistingState = RunStep(result, "restore-tasks-existing", platform.RestoreTasks);
                 return restoringHealthyExistingState.Succeeded
-                    ? Finish(result, 0, "success", "The copied SDK and installed driver already form a verified healthy pair; native driver replacement was not required.")
+                    ? Finish(result, MaintenanceExitCode.Success, "success", "The copied SDK and installed driver already form a verified healthy pair; native driver replacement was not required.")
                     : Failure(result, restoringHealthyExistingState, "The SDK and driver are healthy, but scheduled-task restoration failed.");
             }
             // Set before the first destructive step so the exception handler in Execute chooses
@@ -103,7 +103,7 @@ namespace TORRAREL.Maint
             }
             // Cancellation is honoured only here, between removal and install; the flag true makes
             // RollBack report 24 instead of 25.
-            if (platform.CancellationRequested) return RollBack(result, 24, "Cancellation requested after SDK removal.", true);
+            if (platform.CancellationRequested) return RollBack(result, MaintenanceExitCode.Canceled, "Cancellation requested after SDK removal.", true);
             return install ? InstallAndVerify(result) : RemoveTasksAndVerify(result);
         }
 
@@ -119,7 +119,7 @@ namespace TORRAREL.Maint
             if (!tasks.Succeeded) return RollBack(result, ExitCodeFor(tasks), "SDK replacement succeeded but scheduled-task restoration failed: " + tasks.Message, false);
             // Rollback state is kept on success; FinalizeInstall clears it after the application
             // has launched, or rolls back if readiness fails.
-            return Finish(result, 0, "success", "SDK installation and readiness verification succeeded; post-launch TORRAREL and SDK readiness must still be finalized after TORRAREL launches.");
+            return Finish(result, MaintenanceExitCode.Success, "success", "SDK installation and readiness verification succeeded; post-launch TORRAREL and SDK readiness must still be finalized after TORRAREL launches.");
         }
 
         MaintenanceResult RemoveTasksAndVerify(MaintenanceResult result)
@@ -132,7 +132,7 @@ namespace TORRAREL.Maint
             // earlier can still roll back.
             MaintenanceStepResult cleanup = RunStep(result, "clear-rollback-state", platform.ClearRollbackState);
             if (!cleanup.Succeeded) return RollBack(result, ExitCodeFor(cleanup), "SDK removal succeeded but rollback cleanup failed: " + cleanup.Message, false);
-            return Finish(result, 0, "success", "SDK removal completed; driver service, driver file, and TORRAREL tasks are absent.");
+            return Finish(result, MaintenanceExitCode.Success, "success", "SDK removal completed; driver service, driver file, and TORRAREL tasks are absent.");
         }
 
         /// <summary>
@@ -145,7 +145,7 @@ namespace TORRAREL.Maint
             if (!deleteTasks.Succeeded) return Failure(result, deleteTasks, cause + " TORRAREL task removal failed before restart: " + deleteTasks.Message);
             MaintenanceStepResult cleanup = RunStep(result, "clear-rollback-state-before-reboot", platform.ClearRollbackState);
             if (!cleanup.Succeeded) return Failure(result, cleanup, cause + " Rollback cleanup failed before restart: " + cleanup.Message);
-            return Finish(result, 3010, "reboot-required", cause + " TORRAREL tasks were removed; restart Windows to complete driver removal.", true);
+            return Finish(result, MaintenanceExitCode.RebootRequired, "reboot-required", cause + " TORRAREL tasks were removed; restart Windows to complete driver removal.", true);
         }
 
         /// <summary>
@@ -162,7 +162,7 @@ namespace TORRAREL.Maint
             if (!readiness.Succeeded) return RollBackAfterFinalizeFailure(result, readiness);
             MaintenanceStepResult cleanup = RunStep(result, "clear-rollback-state-finalize", platform.ClearRollbackState);
             if (!cleanup.Succeeded) return Failure(result, cleanup, "Post-launch TORRAREL and SDK readiness were healthy but rollback staging could not be finalized.");
-            return Finish(result, 0, "success", requireSignedWorker ? "TORRAREL is running with SDK initialization verified and the SDK replacement is committed." : "TORRAREL is running, the local-test SDK installation is healthy, and the SDK replacement is committed.");
+            return Finish(result, MaintenanceExitCode.Success, "success", requireSignedWorker ? "TORRAREL is running with SDK initialization verified and the SDK replacement is committed." : "TORRAREL is running, the local-test SDK installation is healthy, and the SDK replacement is committed.");
         }
 
         /// <summary>
@@ -193,7 +193,7 @@ namespace TORRAREL.Maint
             if (!installed.Succeeded) return Failure(result, installed, "Diagnosis found an unhealthy TORRAREL SDK state.");
             MaintenanceStepResult readiness = RunStep(result, "verify-post-launch-readiness-diagnose", platform.VerifyActiveProtection);
             if (!readiness.Succeeded) return Failure(result, readiness, "Diagnosis found unhealthy TORRAREL application or SDK readiness.");
-            return Finish(result, 0, "success", "TORRAREL SDK and application readiness are healthy.");
+            return Finish(result, MaintenanceExitCode.Success, "success", "TORRAREL SDK and application readiness are healthy.");
         }
 
         /// <summary>
@@ -208,7 +208,7 @@ namespace TORRAREL.Maint
                 if (!validation.Succeeded) return Failure(result, validation, "Worker or SDK payload validation failed before mutation.");
             }
             // Checked before StopAndSnapshot, so a cancel here needs no task restoration.
-            if (platform.CancellationRequested) return Finish(result, 24, "canceled", "Cancellation requested before SDK mutation.");
+            if (platform.CancellationRequested) return Finish(result, MaintenanceExitCode.Canceled, "canceled", "Cancellation requested before SDK mutation.");
             MaintenanceStepResult stop = RunStep(result, "stop-and-snapshot", platform.StopAndSnapshot);
             if (!stop.Succeeded) return Failure(result, stop, "TORRAREL processes or tasks could not be stopped and verified.");
             stopped = true;
@@ -232,7 +232,7 @@ namespace TORRAREL.Maint
             if (!tasks.Succeeded) return Failure(result, tasks, "Cancellation was requested before SDK mutation, but stopped task/process state could not be restored.");
             MaintenanceStepResult cleanup = RunStep(result, "clear-rollback-state-after-cancellation", platform.ClearRollbackState);
             if (!cleanup.Succeeded) return Failure(result, cleanup, "Cancellation was requested before SDK mutation, but rollback cleanup failed.");
-            return Finish(result, 24, "canceled", "Cancellation requested before SDK mutation; TORRAREL task state was restored.");
+            return Finish(result, MaintenanceExitCode.Canceled, "canceled", "Cancellation requested before SDK mutation; TORRAREL task state was restored.");
         }
 
         /// <summary>
@@ -244,15 +244,15 @@ namespace TORRAREL.Maint
             result.RollbackAttempted = true;
             MaintenanceStepResult rollback = RunStep(result, "rollback", platform.Rollback);
             result.RollbackSucceeded = rollback.Succeeded;
-            if (!rollback.Succeeded) return Finish(result, 26, "rollback-failed", cause + " Rollback failed: " + rollback.Message);
-            if (cancellation) return Finish(result, 24, "canceled", cause + " The prior verified state was restored.");
-            if (originalCode == 3010) return Finish(result, 3010, "reboot-required", cause + " The prior verified state was restored.", true);
-            return Finish(result, 25, "rollback-complete", cause + " The prior verified state was restored.");
+            if (!rollback.Succeeded) return Finish(result, MaintenanceExitCode.RollbackFailed, "rollback-failed", cause + " Rollback failed: " + rollback.Message);
+            if (cancellation) return Finish(result, MaintenanceExitCode.Canceled, "canceled", cause + " The prior verified state was restored.");
+            if (originalCode == MaintenanceExitCode.RebootRequired) return Finish(result, MaintenanceExitCode.RebootRequired, "reboot-required", cause + " The prior verified state was restored.", true);
+            return Finish(result, MaintenanceExitCode.RollbackComplete, "rollback-complete", cause + " The prior verified state was restored.");
         }
 
         MaintenanceResult RebootToContinue(MaintenanceResult result, string cause)
         {
-            return Finish(result, 3010, "reboot-required", cause + " Rollback state is preserved; restart Windows and run the operation again.", true);
+            return Finish(result, MaintenanceExitCode.RebootRequired, "reboot-required", cause + " Rollback state is preserved; restart Windows and run the operation again.", true);
         }
 
         MaintenanceResult Failure(MaintenanceResult result, MaintenanceStepResult step, string cause)
@@ -266,7 +266,7 @@ namespace TORRAREL.Maint
         {
             // RebootRequired gives 3010, NativeFailure gives 21, and every other failing status
             // gives 22.
-            return step.Status == MaintenanceStepStatus.RebootRequired ? 3010 : (step.Status == MaintenanceStepStatus.NativeFailure ? 21 : 22);
+            return step.Status == MaintenanceStepStatus.RebootRequired ? MaintenanceExitCode.RebootRequired : (step.Status == MaintenanceStepStatus.NativeFailure ? MaintenanceExitCode.NativeOperationFailure : MaintenanceExitCode.VerificationFailure);
         }
 
         /// <summary>

@@ -25,7 +25,7 @@ namespace TORRAREL.Maint
                 TORRAREL.Shared.Logging.Logger.Warn("Maintenance worker received invalid command-line arguments.");
                 MaintenanceResult invalid = MaintenanceResult.Create(MaintenanceOperation.Diagnose);
                 invalid.Operation = "invalid";
-                invalid.ExitCode = 20;
+                invalid.ExitCode = MaintenanceExitCode.InvalidArguments;
                 invalid.Status = "invalid-arguments";
                 invalid.Cause = "Command-line arguments are invalid.";
                 invalid.FinalState = "State unchanged.";
