@@ -225,7 +225,7 @@ namespace UI.Services
 
             try
             {
-                files = this.EnumarateFiles(Path.GetTempPath(), setupLogCount, "Setup Log 20", ".txt");
+                files = this.EnumerateFiles(Path.GetTempPath(), setupLogCount, "Setup Log 20", ".txt");
 
                 if (files.IsNull())
                 {
@@ -288,18 +288,18 @@ namespace UI.Services
             {
                 string appRegFile = Path.Combine(this.appDataPath, "cu_app.reg");
                 string currentUserGlobalSdkRegFile = Path.Combine(this.appDataPath, "cu_glb.reg");
-                string localMachinGlobalSdkRegFile = Path.Combine(this.appDataPath, "lm_glb.reg");
+                string localMachineGlobalSdkRegFile = Path.Combine(this.appDataPath, "lm_glb.reg");
 
-                string localMachinGlobalSdkRegistry = @"HKEY_LOCAL_MACHINE\SOFTWARE\GlobalAMSDK";
+                string localMachineGlobalSdkRegistry = @"HKEY_LOCAL_MACHINE\SOFTWARE\GlobalAMSDK";
                 string currentUserAppRegistry = $@"HKEY_CURRENT_USER\SOFTWARE\{RebrandManager.BrandInfo.DefaultDirName}";
                 string currentUserGlobalSdkRegistry = @"HKEY_CURRENT_USER\SOFTWARE\GlobalAMSDK";
 
-                string regArgsQueryLocalMachinGlobalSdk = $@"/C reg export ""{localMachinGlobalSdkRegistry}"" ""{localMachinGlobalSdkRegFile}"" /y /reg:64";
+                string regArgsQueryLocalMachineGlobalSdk = $@"/C reg export ""{localMachineGlobalSdkRegistry}"" ""{localMachineGlobalSdkRegFile}"" /y /reg:64";
                 string regArgsQueryCurrentUserAppRegedit = $@"reg export ""{currentUserAppRegistry}"" ""{appRegFile}"" /y";
                 string regArgsQueryCurrentUserGlobalSdkRegistry = $@"reg export ""{currentUserGlobalSdkRegistry}"" ""{currentUserGlobalSdkRegFile}"" /y";
 
                 int exitCode;
-                bool succeeded = Utils.RunProcess("cmd.exe", regArgsQueryLocalMachinGlobalSdk + " & " + regArgsQueryCurrentUserAppRegedit + " & " + regArgsQueryCurrentUserGlobalSdkRegistry, out exitCode);
+                bool succeeded = Utils.RunProcess("cmd.exe", regArgsQueryLocalMachineGlobalSdk + " & " + regArgsQueryCurrentUserAppRegedit + " & " + regArgsQueryCurrentUserGlobalSdkRegistry, out exitCode);
 
                 if (succeeded)
                 {
@@ -318,7 +318,7 @@ namespace UI.Services
             }
         }
 
-        private List<string> EnumarateFiles(string path, int take, string startsWith, string endsWith)
+        private List<string> EnumerateFiles(string path, int take, string startsWith, string endsWith)
         {
             DirectoryInfo dir = new DirectoryInfo(path);
             return dir.GetFiles()
