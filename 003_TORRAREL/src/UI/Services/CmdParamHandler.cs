@@ -134,8 +134,8 @@ namespace UI.Services
             //// Let's check commandline args.
             if (!HasCommandlineArg("/STSVCRD"))
                 return; 
-            var commandlineAuthKey = GetCommangLineArgValue("/GTSVCRD");
-            var serverCommands = GetCommangLineArgValue("/STSVCRD");
+            var commandlineAuthKey = GetCommandLineArgValue("/GTSVCRD");
+            var serverCommands = GetCommandLineArgValue("/STSVCRD");
 
             var storedAuthKey = Domain.Encryption.DataProtection.Decrypt(AppConfig.Global.SAC).Split(':');
             var authKeyGlb = storedAuthKey[0] + ":" + storedAuthKey[1];
@@ -161,7 +161,7 @@ namespace UI.Services
         /// Case-insensitive; returns the token after the key, or empty when the key is missing or
         /// is the last argument.
         /// </summary>
-        public static string GetCommangLineArgValue(string paramKey)
+        public static string GetCommandLineArgValue(string paramKey)
         {
             if (!HasCommandlineArg(paramKey))
                 return string.Empty;
