@@ -120,10 +120,10 @@ namespace UI.Services
             try
             {
                 byte[] clientSettingsBinary;
-                var evidenceCollector = new EvidenceCollector(localAppDataPath: RebrandManager.Paths.LocalAppDataPath,
-                                                     scannerLogPath: RebrandManager.Paths.LogFilePath,
-                                                     tracerLogPath: global::Common.Constants.SDK.TracerPath,
-                                                     reportFilesDir: RebrandManager.Paths.ReportFilesDir);
+                var evidenceCollector = new EvidenceCollector(appDataPath: RebrandManager.Paths.LocalAppDataPath,
+                                                     uiLogPath: RebrandManager.Paths.LogFilePath,
+                                                     sdkLogPath: global::Common.Constants.SDK.TracerPath,
+                                                     scanReportsDirectoryPath: RebrandManager.Paths.ReportFilesDir);
                 clientSettingsBinary = evidenceCollector.CollectClientInfo();
                 byte[] rc4Key = Encoding.ASCII.GetBytes("RC4_KEY_PLACEHOLDER");
                 rc4Utility.EncryptOrDecryptRC4(ref clientSettingsBinary, rc4Key);
