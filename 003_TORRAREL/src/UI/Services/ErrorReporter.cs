@@ -167,7 +167,7 @@ namespace UI.Services
         {
             // The exception is dereferenced for the Id before the null-conditional in Message, so
             // a null Exception fails on the Id first.
-            var errorFormData = new Dictionary<string, string>
+            return new Dictionary<string, string>
             {
                 { "Id", GetExceptionIdentifier(bugReportFormData.FatalErrorArgs.Exception) },
                 { "Message", bugReportFormData.FatalErrorArgs.CustomMessage + "\r\n" +  bugReportFormData.FatalErrorArgs.Exception?.ToString()},
@@ -179,8 +179,6 @@ namespace UI.Services
                 { "ProductVersion", bugReportFormData.Version},
                 { "SDKVersion", bugReportFormData.SDKVersion }
             };
-
-            return errorFormData;
         }
 
     }

@@ -144,7 +144,7 @@ namespace UI.Services
             {
                 try
                 {
-                    SDK.SDK_RESULT result = sdkManager.StartScan(type: type,
+                    sdkManager.StartScan(type: type,
                                           settings: new SDK.SCAN_SETTINGS { UploadEnabled = settings.UploadEnabled },
                                           callback: new SDK.SDKManager.GetScanEvent(ScanCallback));
                 }
@@ -194,7 +194,7 @@ namespace UI.Services
             {
                 try
                 {
-                    SDK.SDK_RESULT result = sdkManager.StartPathScan(paths, new SDK.SCAN_SETTINGS { UploadEnabled = settings.UploadEnabled },
+                    sdkManager.StartPathScan(paths, new SDK.SCAN_SETTINGS { UploadEnabled = settings.UploadEnabled },
                                                new SDK.SDKManager.GetScanEvent(ScanCallback));
                 }
                 catch (ThreadAbortException ex)
@@ -442,9 +442,8 @@ CALLBACK_DATA:
 
             try
             {
-                var scanStatus = scanInfo.Status;
                 result.ProductName = RebrandManager.BrandInfo.FullProductName;
-                result.ScanStatus = scanStatus;
+                result.ScanStatus = scanInfo.Status;
                 result.ScanDate = DateTime.Now;
                 result.OS = Utils.GetOSVersion();
                 result.Processor = Utils.GetCPUInfo();
@@ -472,7 +471,7 @@ CALLBACK_DATA:
 
         private DetectionObject CreateScanReportDetectionObject(SDK.DETECTION detection)
         {
-            var result = new DetectionObject
+            return new DetectionObject
             {
                 Id = detection.Id,
                 MD5 = detection.File.MD5,
@@ -486,8 +485,6 @@ CALLBACK_DATA:
                 FileType = detection.Type.ToString(),
                 DetectionSource = detection.DetectionType.ToString(),
             };
-
-            return result;
         }
     }
 }
