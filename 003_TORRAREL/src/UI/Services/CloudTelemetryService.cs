@@ -71,7 +71,7 @@ namespace UI.Services
         /// </summary>
         public void SendUninstallationStats()
         {
-            var builder = URLBuilder
+            var sendStatsURL = URLBuilder
                .AddQueryParam(URLBuilder.BuildCloudTelemetryProviderURL(AppConfig.Cloud.GenericStatsURL), "reportType", ((int)StatsReportType.Uninstallation).ToString())
                .AddVersionString()
                .AddIsPremium()
@@ -94,7 +94,7 @@ namespace UI.Services
                     Logger.Debug("Sending uninstallation stats to cloud...");
                     // The URL is not logged here, unlike the other sends, since it carries license
                     // data.
-                    var response = manager.GetData(builder);
+                    var response = manager.GetData(sendStatsURL);
                     Logger.Debug($"Response received from uninstallation stats cloud. HttpStatusCode: {response.StatusCode} Response: {response.StringResponseAsUTF8}");
                 }
             }
