@@ -16,7 +16,7 @@ namespace UI.Components
         private static readonly Font BOLD_FONT = new Font(FONT, FONT_SIZE, FontStyle.Bold);
 
         private Label lblObjectName;
-        private Label lblDetectionName;
+        private Label lblMessage;
         private Label lblFilePath;
 
         /// <summary>
@@ -37,14 +37,14 @@ namespace UI.Components
             // The two fonts are shared by all rows, since labels do not dispose assigned fonts.
             lblObjectName.Font = REGULAR_FONT;
 
-            lblDetectionName = new Label();
-            lblDetectionName.Name = "LabelMessage";
-            lblDetectionName.Text = message;
-            lblDetectionName.AutoSize = false;
-            lblDetectionName.Width = 204;
-            lblDetectionName.Location = new System.Drawing.Point(238, 5);
-            lblDetectionName.Font = BOLD_FONT;
-            lblDetectionName.ForeColor = Color.DarkRed;
+            lblMessage = new Label();
+            lblMessage.Name = "LabelMessage";
+            lblMessage.Text = message;
+            lblMessage.AutoSize = false;
+            lblMessage.Width = 204;
+            lblMessage.Location = new System.Drawing.Point(238, 5);
+            lblMessage.Font = BOLD_FONT;
+            lblMessage.ForeColor = Color.DarkRed;
 
             lblFilePath = new Label();
             lblFilePath.Name = "lblPath";
@@ -59,7 +59,7 @@ namespace UI.Components
             lblFilePath.AutoEllipsis = true;
 
             Controls.Add(lblObjectName);
-            Controls.Add(lblDetectionName);
+            Controls.Add(lblMessage);
             Controls.Add(lblFilePath);
         }
     }
