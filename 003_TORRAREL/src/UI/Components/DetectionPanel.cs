@@ -4,6 +4,7 @@ using Domain.Rebrands;
 using SDK;
 using System.Drawing;
 using System.Windows.Forms;
+using UI.Common;
 
 namespace UI.Components
 {
@@ -69,12 +70,12 @@ namespace UI.Components
             lblDetectionName.Width = 204;
             lblDetectionName.Location = new System.Drawing.Point(238, 5);
             lblDetectionName.Font = DEFAULT_FONT;
-            lblDetectionName.ForeColor = Color.FromArgb(217, 10, 59);
+            lblDetectionName.ForeColor = UIConstants.TORRARELColorPalette.RED;
 
             // The red set above is the default; DANGER items are drawn in orange instead.
             if (detection.Type == FILE_TYPE.DANGER)
             {
-                lblDetectionName.ForeColor = Color.FromArgb(222, 145, 24);
+                lblDetectionName.ForeColor = UIConstants.TORRARELColorPalette.ORANGE;
             }
 
             // Anything not found on the file system is forced to Delete, overriding the configured

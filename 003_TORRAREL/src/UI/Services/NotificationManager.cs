@@ -134,7 +134,7 @@ namespace UI.Services
                 case MsgType.Loading:
                     break;
                 case MsgType.Success:
-                    notification.BarBackColor = Color.FromArgb(18, 168, 86);
+                    notification.BarBackColor = TORRARELColorPalette.GREEN;
                     notification.BarForeColor = Color.White;
                     notification.BarIcon = Properties.Resources.imgNotSuccess;
                     break;
@@ -154,7 +154,7 @@ namespace UI.Services
                     notification.BarIcon = Properties.Resources.imgNotError;
                     break;
                 case MsgType.Connecting:
-                    notification.BarBackColor = Color.FromArgb(252, 210, 9);
+                    notification.BarBackColor = TORRARELColorPalette.YELLOW;
                     notification.BarForeColor = Color.Black;
                     notification.BarIcon = msgIcon;
                     break;
