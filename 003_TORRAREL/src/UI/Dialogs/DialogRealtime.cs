@@ -121,26 +121,26 @@ namespace UI.Dialogs
         {
             Logger.Info(@"Opening realtime detection item file location...");
 
-            string filePath = string.Empty;
+            string directoryPath = string.Empty;
 
             try
             {
                 // The label must hold a full file path. A root path yields null, which
                 // Directory.Exists treats as missing, so nothing opens.
-                filePath = Path.GetDirectoryName(this.LabelRealtimePath.Text);
+                directoryPath = Path.GetDirectoryName(this.LabelRealtimePath.Text);
 
-                if (System.IO.Directory.Exists(filePath))
+                if (System.IO.Directory.Exists(directoryPath))
                 {
                     int exitCode = 1;
                     // Quotes keep a folder path containing spaces as a single argument to
                     // Explorer.
-                    string fileDirectory = "\"" + filePath + "\"";
+                    string fileDirectory = "\"" + directoryPath + "\"";
                     Utils.RunProcess("explorer.exe", fileDirectory, out exitCode);
                 }
             }
             catch (ArgumentException ex)
             {
-                Logger.ErrorAndSend(ex, @"Reported Error: An argument exception occured while trying to open file location for realtime detection. FilePath: {0}", filePath);
+                Logger.ErrorAndSend(ex, @"Reported Error: An argument exception occured while trying to open file location for realtime detection. FilePath: {0}", directoryPath);
             }
         }
 
