@@ -18,7 +18,7 @@ namespace UI.Services
         public static NotifyMsg Handle(NotifyType notification, int notificationCount)
         {
             string notifyMsg = string.Empty;
-            MsgType notifyType = MsgType.Loading;
+            MsgType notifyMsgType = MsgType.Loading;
             List<string> msgParams = new List<string>();
             Bitmap msgIcon = null;
 
@@ -31,98 +31,98 @@ namespace UI.Services
                     break;
                 case NotifyType.NoInternetConnection:
                     notifyMsg = "No Internet Connection";
-                    notifyType = MsgType.Warning;
+                    notifyMsgType = MsgType.Warning;
                     break;
                 case NotifyType.ProxyAuthNeeded:
                     notifyMsg = "Proxy Authentication Required";
-                    notifyType = MsgType.Warning;
+                    notifyMsgType = MsgType.Warning;
                     break;
                 case NotifyType.ConnectingToCloud:
                     notifyMsg = "Connecting to Scan Cloud...";
-                    notifyType = MsgType.Connecting;
+                    notifyMsgType = MsgType.Connecting;
                     msgIcon = Properties.Resources.imgNotWifiLoader;
                     break;
                 case NotifyType.NewVersionAvailable:
                     notifyMsg = "There is a new version available!";
                     msgParams.Add("AntiMalware");
-                    notifyType = MsgType.Info;
+                    notifyMsgType = MsgType.Info;
                     showInTray = true;
                     break;
                 case NotifyType.UpdateFailed:
                     notifyMsg = "Update Failed";
-                    notifyType = MsgType.Error;
+                    notifyMsgType = MsgType.Error;
                     break;
                 case NotifyType.SuccessfullyUpdated:
                     notifyMsg = "You have successfully updated to version {0}";
                     msgParams.Add(AppConfig.Update.LatestVersion);
-                    notifyType = MsgType.Info;
+                    notifyMsgType = MsgType.Info;
                     break;
                 case NotifyType.InstanceAlreadyRunning:
                     notifyMsg = $"{RebrandManager.BrandInfo.FullProductName} is still running...";
-                    notifyType = MsgType.Info;
+                    notifyMsgType = MsgType.Info;
                     showInBar = false;
                     showInTray = true;
                     break;
                 case NotifyType.WarnAboutLicense:
                     notifyMsg = "Your license will expire soon. Click here to extend your license.";
-                    notifyType = MsgType.Warning;
+                    notifyMsgType = MsgType.Warning;
                     showInTray = true;
                     break;
                 case NotifyType.LicenseExpiration:
                     notifyMsg = "Your license has expired. Click here to purchase a license.";
-                    notifyType = MsgType.Error;
+                    notifyMsgType = MsgType.Error;
                     showInTray = true;
                     break;
                 case NotifyType.RTProtectionDisabled:
                     notifyMsg = "Real Time Protection is disabled";
-                    notifyType = MsgType.Warning;
+                    notifyMsgType = MsgType.Warning;
                     showInBar = false;
                     showInTray = true;
                     break;
                 case NotifyType.StopRunningInRTMode:
                     notifyMsg = "Potentially harmful software detected";
-                    notifyType = MsgType.Warning;
+                    notifyMsgType = MsgType.Warning;
                     showInBar = false;
                     showInTray = true;
                     break;
                 case NotifyType.CompletedInRealtime:
                     notifyMsg = "Scan completed";
-                    notifyType = MsgType.Info;
+                    notifyMsgType = MsgType.Info;
                     showInBar = false;
                     showInTray = true;
                     break;
                 case NotifyType.RTProtectionEnabled:
                     notifyMsg = "Protection started";
-                    notifyType = MsgType.Info;
+                    notifyMsgType = MsgType.Info;
                     showInBar = false;
                     showInTray = true;
                     break;
                 case NotifyType.WarnAboutTrialExpiration:
                     notifyMsg = "Your trial period has expired. Click here to purchase a license.";
-                    notifyType = MsgType.Error;
+                    notifyMsgType = MsgType.Error;
                     showInTray = true;
                     break;
                 case NotifyType.WarnAboutTrialVersion:
                     notifyMsg = "Your trial period will expire soon. Click here to purchase a license.";
-                    notifyType = MsgType.Warning;
+                    notifyMsgType = MsgType.Warning;
                     showInTray = true;
                     break;
                 case NotifyType.FeedbackSending:
                     notifyMsg = "Please wait while your feedback is being sent...";
-                    notifyType = MsgType.Connecting;
+                    notifyMsgType = MsgType.Connecting;
                     msgIcon = Properties.Resources.imgNotWifiLoader;
                     break;
                 case NotifyType.FeedbackSent:
                     notifyMsg = "Thank you for your feedback";
-                    notifyType = MsgType.Success;
+                    notifyMsgType = MsgType.Success;
                     break;
                 case NotifyType.TrialVersion:
                     notifyMsg = "You are using trial version. Click here to purchase a license.";
-                    notifyType = MsgType.Info;
+                    notifyMsgType = MsgType.Info;
                     break;
             }
 
-            return BuildNotification(notifyMsg, notifyType, notification, notificationCount, showInBar, showInTray, msgParams.ToArray(), msgIcon);
+            return BuildNotification(notifyMsg, notifyMsgType, notification, notificationCount, showInBar, showInTray, msgParams.ToArray(), msgIcon);
         }
 
         private static NotifyMsg BuildNotification(string msg, MsgType msgType, NotifyType notifyType, int notifyCount, bool showInBar, bool showInTray, string[] msgParams = null, Bitmap msgIcon = null)
