@@ -35,7 +35,7 @@ namespace UI.Services
             detectionCount++;
             DetectionPanel PanelDetectionItem = new DetectionPanel(detection)
             {
-                Location = new Point(5, yAxisStartPoint)
+                Location = new Point(ITEM_SPACING, yAxisStartPoint)
             };
             PanelDetectionItem.SetActionEventHandler(LabelDetectionItemAction_Click);
             PanelDetectionItem.SetSelectionEventHandler(PanelDetectionItem_Click);
@@ -53,7 +53,7 @@ namespace UI.Services
             scanFailedCount++;
             ScanFailedPanel PanelScanFailed = new ScanFailedPanel(objectName, path, message, scanFailedCount)
             {
-                Location = new Point(5, yAxisStartPoint)
+                Location = new Point(ITEM_SPACING, yAxisStartPoint)
             };
 
             detectionPanel.SafeUpdateUI(pnl =>
