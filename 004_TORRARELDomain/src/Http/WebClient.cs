@@ -555,7 +555,7 @@ namespace TORRAREL.Domain.Http
 
         private void DownloadDataProgressChanged(object sender, DownloadProgressChangedEventArgs e)
         {
-            DownloadProgressChanged?.Invoke((int)e.ProgressPercentage);
+            DownloadProgressChanged?.Invoke(e.ProgressPercentage);
         }
 
         private void DownloadDataCompleted(object sender, DownloadDataCompletedEventArgs e)
