@@ -35,16 +35,16 @@ namespace TORRAREL.Domain.Rebrands
         /// </summary>
         static RebrandManager()
         {
-            resourceManager = CreateResourceAssemblyByPartnerId(Registry.SDK.PartnerId);
+            resourceManager = CreateResourceManagerByPartnerId(Registry.SDK.PartnerId);
 
             if (!resourceManager.TryGetObject("brand", out var resourceObj) || resourceObj == null)
-                resourceManager = CreateResourceAssemblyByPartnerId(186);
+                resourceManager = CreateResourceManagerByPartnerId(186);
 
             // The "brand" resource holds UTF-8 JSON bytes that map to AssociateInfo.
             partnerInfo = JsonConvert.DeserializeObject<AssociateInfo>(Encoding.UTF8.GetString((byte[]) resourceManager.GetObject("brand")));
         }
 
-        private static ResourceManager CreateResourceAssemblyByPartnerId(int partnerId)
+        private static ResourceManager CreateResourceManagerByPartnerId(int partnerId)
         {
             // The base name must match the embedded resource's namespace path, for example partner
             // 187 gives "TORRAREL.Domain.Rebrands.Partner187.Resource".
@@ -55,13 +55,13 @@ namespace TORRAREL.Domain.Rebrands
         /// Only a missing resource set is caught and reported as false; other exceptions still
         /// throw.
         /// </summary>
-        private static bool TryGetObject(this ResourceManager resourceManager, string brand, out object resourceObj)
+        private static bool TryGetObject(this ResourceManager resourceManager, string name, out object resourceObj)
         {
             resourceObj = null;
 
             try
             {
-                resourceObj = resourceManager.GetObject(brand);
+                resourceObj = resourceManager.GetObject(name);
                 return true;
             }
             catch (MissingManifestResourceException ex)
