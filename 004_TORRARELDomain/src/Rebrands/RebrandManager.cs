@@ -225,7 +225,7 @@ namespace TORRAREL.Domain.Rebrands
             /// <summary>
             /// return shield image (warn) for the app color scheme
             /// </summary>
-            public static Bitmap ShieldSafeWarnImage => (Bitmap)resourceManager.GetObject("imgShieldWarn");
+            public static Bitmap ShieldWarnImage => (Bitmap)resourceManager.GetObject("imgShieldWarn");
 
             /// <summary>
             /// return shield image (error) for the app color scheme

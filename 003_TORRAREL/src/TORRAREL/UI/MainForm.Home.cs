@@ -104,7 +104,7 @@ namespace TORRAREL.UI
             {
                 LabelProtectionState.Text = translator.Translate("SCAN REQUIRED");
                 LabelProtectionState.ForeColor = TORRARELColorPalette.YELLOW;
-                PicBoxHomeShield.Image = RebrandManager.Design.ShieldSafeWarnImage;
+                PicBoxHomeShield.Image = RebrandManager.Design.ShieldWarnImage;
             }
             else
             {
