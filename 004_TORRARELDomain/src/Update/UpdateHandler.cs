@@ -157,7 +157,7 @@ namespace TORRAREL.Domain.Update
             {
                 Logger.Warn($"Update scheduled task could not be run. Trying to run our self as administrator to update.");
                 success = Utils.RunProcess(filePath: GetSetupFilePath(updateConfig.LatestVersion), parameters: updateConfig.Params, ref exitCode, ref output, resultRequired: true, runas: true);
-                Logger.Info($"Update has been run by user. {string.Format("Result: {0}, ", success)}{string.Format("ExitCode: {0}, ", exitCode)}Output: {output}");
+                Logger.Info($"Update has been run by user. Result: {success}, ExitCode: {exitCode}, Output: {output}");
                 return exitCode;
             }
 
@@ -167,7 +167,7 @@ namespace TORRAREL.Domain.Update
 
             if (SDKManager.Instance.RunAsUser(updateCommand))
             {
-                Logger.Info($"Update has been run by system. Method: RunAsUser, {string.Format("Result: {0}, ", true)}{string.Format("ExitCode: {0}", UPDATE_SUCCEEDED_CODE)}");
+                Logger.Info($"Update has been run by system. Method: RunAsUser, Result: True, ExitCode: {UPDATE_SUCCEEDED_CODE}");
                 return UPDATE_SUCCEEDED_CODE;
             }
             
@@ -175,7 +175,7 @@ namespace TORRAREL.Domain.Update
 
             Logger.Warn($"Scheduled task could not execute RunAsUser on update file. Scheduled task will now attempt to RunProcess as the last resort...");
             success = Utils.RunProcess(filePath: GetSetupFilePath(updateConfig.LatestVersion), parameters: updateConfig.Params, ref exitCode, ref output, resultRequired: true, runas: true);
-            Logger.Info($"Update has been run by system. Method: RunProcess, {string.Format("Result: {0}, ", success)}{string.Format("ExitCode: {0}, ", exitCode)}Output: {output}");
+            Logger.Info($"Update has been run by system. Method: RunProcess, Result: {success}, ExitCode: {exitCode}, Output: {output}");
             return exitCode;
         }
 
