@@ -70,7 +70,6 @@ namespace TORRAREL.Domain.Encryption
         {
             byte[] toEncryptArray = Encoding.UTF8.GetBytes(strToEncrypt);
             byte[] saltArray = Encoding.UTF8.GetBytes(salt);
-            string encrypted = String.Empty;
 
             using (Aes aes = new AesManaged())
             {
@@ -91,8 +90,7 @@ namespace TORRAREL.Domain.Encryption
                                 cs.Flush();
                                 cs.Close();
 
-                                encrypted = Convert.ToBase64String(ms.ToArray());
-                                return encrypted;
+                                return Convert.ToBase64String(ms.ToArray());
                             }
                         }
                     }
@@ -110,7 +108,6 @@ namespace TORRAREL.Domain.Encryption
         {
             byte[] toDecryptArray = Convert.FromBase64String(strToDecrypt);
             byte[] saltArray = Encoding.UTF8.GetBytes(salt);
-            string decrypted = String.Empty;
 
             using (Aes aes = new AesManaged())
             {
@@ -132,9 +129,7 @@ namespace TORRAREL.Domain.Encryption
                                 cs.Close();
 
                                 var resultArray = ms.ToArray();
-                                decrypted = Encoding.UTF8.GetString(resultArray, 0, resultArray.Length);
-
-                                return decrypted;
+                                return Encoding.UTF8.GetString(resultArray, 0, resultArray.Length);
                             }
                         }
                     }
