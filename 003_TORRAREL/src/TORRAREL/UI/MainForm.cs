@@ -13,7 +13,7 @@ using TORRAREL.UI.Services;
 namespace TORRAREL.UI
 {
     /// <summary>
-    /// The main window. Form.cs builds its controls in InitializeComponent; this part holds the
+    /// The main window. MainForm.Designer.cs builds its controls; this part holds the
     /// fields, the start-up and the window messages. The handlers of the scan, result, quarantine,
     /// exclusion and report pages are in MainForm.Home.cs, all others in MainForm.Settings.cs.
     /// </summary>
