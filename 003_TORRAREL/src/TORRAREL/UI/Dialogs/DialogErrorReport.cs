@@ -78,7 +78,7 @@ namespace TORRAREL.UI.Dialogs
             {
                 // Every Include flag is set, so all log and report categories are attached; a
                 // missing email becomes an empty string.
-                var builder = new ErrorReportFormData()
+                var formData = new ErrorReportFormData()
                 {
                     FatalErrorArgs = args,
                     ComputerName = Environment.MachineName,
@@ -97,7 +97,7 @@ namespace TORRAREL.UI.Dialogs
                 };
 
                 EvidenceCollector customEvidenceCollector = new EvidenceCollector(RebrandManager.Paths.LocalAppDataPath, RebrandManager.Paths.LogFilePath, Sdk.TracerPath, RebrandManager.Paths.ReportFilesDir);
-                ErrorReporter errorReporter = new ErrorReporter(OnProxyAuthenticationRequired, builder, customEvidenceCollector);
+                ErrorReporter errorReporter = new ErrorReporter(OnProxyAuthenticationRequired, formData, customEvidenceCollector);
 
                 errorReporter.Submit();
             }

@@ -68,24 +68,24 @@ namespace TORRAREL.UI.Dialogs
         private void LabelRealtimePath_Click(object sender, EventArgs e)
         {
             Logger.Info("Opening realtime detection item file location...");
-            string filePath = string.Empty;
+            string folderPath = string.Empty;
             try
             {
                 // The label holds the file's full path, and its parent folder is opened. An empty
                 // label or invalid path characters throw ArgumentException, which is logged below.
-                filePath = Path.GetDirectoryName(LabelRealtimePath.Text);
+                folderPath = Path.GetDirectoryName(LabelRealtimePath.Text);
                 // A missing folder is silently ignored.
-                if (Directory.Exists(filePath))
+                if (Directory.Exists(folderPath))
                 {
                     int result = 1;
                     // Quotes keep a path with spaces as one argument.
-                    string argument = "\"" + filePath + "\"";
+                    string argument = "\"" + folderPath + "\"";
                     Utils.RunProcess("explorer.exe", argument, out result);
                 }
             }
             catch (ArgumentException ex)
             {
-                Logger.ErrorAndSend(ex, "Reported Error: An argument exception occured while trying to open file location for realtime detection. FilePath: {0}", filePath);
+                Logger.ErrorAndSend(ex, "Reported Error: An argument exception occured while trying to open file location for realtime detection. FilePath: {0}", folderPath);
             }
         }
         /// <summary>

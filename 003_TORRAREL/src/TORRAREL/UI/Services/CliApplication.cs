@@ -220,12 +220,12 @@ namespace TORRAREL.UI.Services
         }
 
         /// <summary>
-        /// _skip keeps transient text out of the log while still showing it on screen.
+        /// skip keeps transient text out of the log while still showing it on screen.
         /// </summary>
-        private void ConsoleWrite(string text, bool _skip = false)
+        private void ConsoleWrite(string text, bool skip = false)
         {
             Console.Write(text);
-            if (_log && !_skip)
+            if (_log && !skip)
                 _output += text;
         }
 

@@ -49,7 +49,7 @@ namespace TORRAREL.UI.Services
         {
             result = null;
 
-            var clientInfoBinary = CreateSettingsBinary();
+            CreateSettingsBinary();
             var response = GetSettings(settingsURL);
 
             if (!response.IsSuccessStatusCode)

@@ -44,7 +44,7 @@ namespace TORRAREL.UI.Services
             this.detectionPanel = detectionPanel;
         }
 
-        public void AddDetectionItem(Detection detection, EventHandler LabelDetectionItemAction_Click, EventHandler PanelDetectionItem_Click)
+        public void AddDetectionItem(Detection detection, EventHandler actionClickHandler, EventHandler selectionClickHandler)
         {
             if (Registry.App.DebugMode)
                 Logger.Info($"Adding item to detection panel. Detection: {detection}");
@@ -61,17 +61,17 @@ namespace TORRAREL.UI.Services
                 return;
             }
 
-            var PanelDetectionItem = new DetectionItemPanel(detection);
-            PanelDetectionItem.Location = new Point(ITEM_SPACING, yAxisStartPoint);
+            var detectionItemPanel = new DetectionItemPanel(detection);
+            detectionItemPanel.Location = new Point(ITEM_SPACING, yAxisStartPoint);
 
-            PanelDetectionItem.SetActionEventHandler(LabelDetectionItemAction_Click);
-            PanelDetectionItem.SetSelectionEventHandler(PanelDetectionItem_Click);
+            detectionItemPanel.SetActionEventHandler(actionClickHandler);
+            detectionItemPanel.SetSelectionEventHandler(selectionClickHandler);
 
             // Items may arrive from scan threads. SafeUpdateUI adds the control on the panel's
             // owning thread.
             detectionPanel.SafeUpdateUI(pnl =>
             {
-                pnl.Controls.Add(PanelDetectionItem);
+                pnl.Controls.Add(detectionItemPanel);
             });
 
             // AutoScrollPosition.Y is zero or negative when scrolled. Adding it keeps new rows
@@ -95,12 +95,12 @@ namespace TORRAREL.UI.Services
             }
 
             // The running failed-count is passed so each failed row shows its sequence number.
-            var PanelScanFailed = new ScanFailedItemPanel(scanItem.ObjectName, scanItem.Path, scanItem.Message, scanFailedCount);
-            PanelScanFailed.Location = new Point(ITEM_SPACING, yAxisStartPoint);
+            var failedItemPanel = new ScanFailedItemPanel(scanItem.ObjectName, scanItem.Path, scanItem.Message, scanFailedCount);
+            failedItemPanel.Location = new Point(ITEM_SPACING, yAxisStartPoint);
 
             detectionPanel.SafeUpdateUI(pnl =>
             {
-                pnl.Controls.Add(PanelScanFailed);
+                pnl.Controls.Add(failedItemPanel);
             });
 
             yAxisStartPoint = CalculateYAxisStartPoint(totalPanelCount, detectionPanel.AutoScrollPosition.Y);

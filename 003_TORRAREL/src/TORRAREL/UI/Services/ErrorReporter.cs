@@ -20,26 +20,26 @@ namespace TORRAREL.UI.Services
         private readonly ErrorReportFormData bugReportFormData;
         public Func<bool> OnProxyAuthenticationRequired;
 
-        public ErrorReporter(Func<bool> ProxyAuthenticationRequiredEventHandler, ErrorReportFormData _bugReportFormData, EvidenceCollector debugDumpFileCollector)
+        public ErrorReporter(Func<bool> ProxyAuthenticationRequiredEventHandler, ErrorReportFormData bugReportFormData, EvidenceCollector debugDumpFileCollector)
         {
             OnProxyAuthenticationRequired += ProxyAuthenticationRequiredEventHandler;
-            bugReportFormData = _bugReportFormData;
+            this.bugReportFormData = bugReportFormData;
             compressionUtils = new CompressionUtils();
             errorReportDataList = new Dictionary<string, byte[]>();
 
             // Each flag adds its item. Collectors that return null or empty data are skipped by
             // AppendData.
-            if (_bugReportFormData.IncludeClientInfo)
+            if (bugReportFormData.IncludeClientInfo)
                 AppendData("ClientInfo.txt.gz", debugDumpFileCollector.CollectClientInfo());
-            if (_bugReportFormData.IncludeUILogs)
+            if (bugReportFormData.IncludeUILogs)
                 AppendData("app.log.gz", debugDumpFileCollector.CollectUILogs());
-            if (_bugReportFormData.IncludeSDKLogs)
+            if (bugReportFormData.IncludeSDKLogs)
                 AppendData(debugDumpFileCollector.CollectSDKLogs(true, 1));
-            if (_bugReportFormData.IncludeSetupLogs)
+            if (bugReportFormData.IncludeSetupLogs)
                 AppendData(debugDumpFileCollector.CollectSetupLogs(1));
-            if (_bugReportFormData.IncludeScanReports)
+            if (bugReportFormData.IncludeScanReports)
                 AppendData(debugDumpFileCollector.CollectScanReport(1));            
-            if (_bugReportFormData.IncludeRegistryFiles)
+            if (bugReportFormData.IncludeRegistryFiles)
             {
                 AppendData("lm_app.reg.gz", debugDumpFileCollector.CollectAppRegistry("lm_app.reg"));
                 AppendData("lm_sdk.reg.gz", debugDumpFileCollector.CollectAppRegistry("lm_sdk.reg"));
@@ -145,7 +145,7 @@ namespace TORRAREL.UI.Services
 
         private Dictionary<string, string> CollectErrorFormData()
         {
-            var dict = new Dictionary<string, string>()
+            return new Dictionary<string, string>()
                 {
                     { "Id", GetExceptionIdentifier(bugReportFormData.FatalErrorArgs.Exception)},
                     { "Message", bugReportFormData.FatalErrorArgs.CustomMessage + "\r\n" + bugReportFormData.FatalErrorArgs.Exception?.ToString()},
@@ -157,8 +157,6 @@ namespace TORRAREL.UI.Services
                     { "ProductVersion", bugReportFormData.Version },
                     { "SDKVersion", bugReportFormData.SDKVersion }
                 };
-
-            return dict;
         }
     }
 }

@@ -201,7 +201,7 @@ namespace TORRAREL.UI.Services
 
             try
             {
-                setupLogPaths = EnumarateFiles(Path.GetTempPath(), setupLogCount, "Setup Log 20", ".txt");
+                setupLogPaths = EnumerateFiles(Path.GetTempPath(), setupLogCount, "Setup Log 20", ".txt");
 
                 if (setupLogPaths.IsNull())
                 {
@@ -283,7 +283,7 @@ namespace TORRAREL.UI.Services
             }
         }
 
-        private List<string> EnumarateFiles(string path, int take, string startsWith, string endsWith)
+        private List<string> EnumerateFiles(string path, int take, string startsWith, string endsWith)
         {
             var directoryInfo = new DirectoryInfo(path);
 

@@ -68,7 +68,7 @@ namespace TORRAREL.UI.Services
         private string currentScanId = string.Empty;
         private bool isScanFinalized = true;
 
-        #region Propeties
+        #region Properties
 
         public SCAN_TYPE Type { get; private set; } = SCAN_TYPE.SMART_SCAN;
         
