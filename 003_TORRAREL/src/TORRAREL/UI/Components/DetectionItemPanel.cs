@@ -7,6 +7,7 @@ using TORRAREL.Domain.Localization;
 using TORRAREL.Domain.Models.Scan;
 using TORRAREL.Domain.Rebrands;
 using TORRAREL.SDK;
+using TORRAREL.Shared.Constants.UI;
 
 namespace TORRAREL.UI.Components
 {
@@ -92,7 +93,7 @@ namespace TORRAREL.UI.Components
             lblDetectionName.Height = 14;
             lblDetectionName.Location = new System.Drawing.Point(238, 10);
             lblDetectionName.Font = DEFAULT_FONT;
-            lblDetectionName.ForeColor = Color.FromArgb(217, 10, 59);
+            lblDetectionName.ForeColor = TORRARELColorPalette.RED;
             // PUP detections use an amber colour instead of the red used for every other file
             // type.
             if (detection.FileType == FILE_TYPE.FILE_SUSPICIOUS)

@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using TORRAREL.Domain.Localization;
 using TORRAREL.Domain.Rebrands;
 using TORRAREL.SDK;
+using TORRAREL.Shared.Constants.UI;
 
 namespace TORRAREL.UI.Components
 {
@@ -60,7 +61,7 @@ namespace TORRAREL.UI.Components
             lblDetectionName.Width = 204;
             lblDetectionName.Location = new Point(238, 5);
             lblDetectionName.Font = DEFAULT_FONT;
-            lblDetectionName.ForeColor = Color.FromArgb(217, 10, 59);
+            lblDetectionName.ForeColor = TORRARELColorPalette.RED;
             // DAT-type detections use an amber threat name instead of the red used for everything
             // else.
             if (detection.Type == FILE_TYPE.DAT)

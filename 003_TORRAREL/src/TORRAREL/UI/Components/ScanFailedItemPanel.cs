@@ -2,6 +2,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using TORRAREL.Domain.Localization;
 using TORRAREL.Domain.Rebrands;
+using TORRAREL.Shared.Constants.UI;
 
 namespace TORRAREL.UI.Components
 {
@@ -61,7 +62,7 @@ namespace TORRAREL.UI.Components
             lblDetectionName.Height = 14;
             lblDetectionName.Location = new System.Drawing.Point(238, 10);
             lblDetectionName.Font = DEFAULT_FONT;
-            lblDetectionName.ForeColor = Color.FromArgb(217, 10, 59);
+            lblDetectionName.ForeColor = TORRARELColorPalette.RED;
             #endregion
 
             #region lblFilePath

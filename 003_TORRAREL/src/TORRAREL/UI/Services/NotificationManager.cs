@@ -192,7 +192,7 @@ namespace TORRAREL.UI.Services
                     break;
 
                 case MsgType.Custom:
-                    notifyMsg.BarBackColor = Color.FromArgb(252, 210, 9);
+                    notifyMsg.BarBackColor = TORRARELColorPalette.YELLOW;
                     notifyMsg.BarForeColor = Color.Black;
                     notifyMsg.BarIcon = msgIcon;
                     break;
