@@ -27,7 +27,7 @@ namespace TORRAREL.UI.Dialogs
 
         private Label LabelTitle;
 
-        private PictureBox PicBoxProxy;
+        private PictureBox PicBoxIcon;
 
         private Button ButtonExit;
 
@@ -54,11 +54,11 @@ namespace TORRAREL.UI.Dialogs
             this.LabelPassword = new System.Windows.Forms.Label();
             this.LabelUsername = new System.Windows.Forms.Label();
             this.LabelTitle = new System.Windows.Forms.Label();
-            this.PicBoxProxy = new System.Windows.Forms.PictureBox();
+            this.PicBoxIcon = new System.Windows.Forms.PictureBox();
             this.ButtonExit = new System.Windows.Forms.Button();
             this.LabelWarning = new System.Windows.Forms.Label();
             this.GroupLogin.SuspendLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.PicBoxProxy)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.PicBoxIcon)).BeginInit();
             this.SuspendLayout();
             this.LabelMessage.Font = new System.Drawing.Font("Lato", 8.25F, System.Drawing.FontStyle.Bold);
             this.LabelMessage.ForeColor = System.Drawing.Color.Black;
@@ -137,13 +137,13 @@ namespace TORRAREL.UI.Dialogs
             this.LabelTitle.Size = new System.Drawing.Size(345, 20);
             this.LabelTitle.TabIndex = 13;
             this.LabelTitle.Text = "Authentication Required";
-            this.PicBoxProxy.Image = Resources.imgInfo;
-            this.PicBoxProxy.Location = new System.Drawing.Point(15, 30);
-            this.PicBoxProxy.Name = "PicBoxProxy";
-            this.PicBoxProxy.Size = new System.Drawing.Size(42, 42);
-            this.PicBoxProxy.SizeMode = System.Windows.Forms.PictureBoxSizeMode.AutoSize;
-            this.PicBoxProxy.TabIndex = 14;
-            this.PicBoxProxy.TabStop = false;
+            this.PicBoxIcon.Image = Resources.imgInfo;
+            this.PicBoxIcon.Location = new System.Drawing.Point(15, 30);
+            this.PicBoxIcon.Name = "PicBoxIcon";
+            this.PicBoxIcon.Size = new System.Drawing.Size(42, 42);
+            this.PicBoxIcon.SizeMode = System.Windows.Forms.PictureBoxSizeMode.AutoSize;
+            this.PicBoxIcon.TabIndex = 14;
+            this.PicBoxIcon.TabStop = false;
             this.ButtonExit.Cursor = System.Windows.Forms.Cursors.Hand;
             this.ButtonExit.FlatAppearance.BorderSize = 0;
             this.ButtonExit.FlatAppearance.MouseOverBackColor = System.Drawing.Color.WhiteSmoke;
@@ -172,7 +172,7 @@ namespace TORRAREL.UI.Dialogs
             this.BackColor = System.Drawing.Color.White;
             this.ClientSize = new System.Drawing.Size(425, 280);
             this.Controls.Add(this.ButtonExit);
-            this.Controls.Add(this.PicBoxProxy);
+            this.Controls.Add(this.PicBoxIcon);
             this.Controls.Add(this.LabelTitle);
             this.Controls.Add(this.LabelWarning);
             this.Controls.Add(this.GroupLogin);
@@ -189,7 +189,7 @@ namespace TORRAREL.UI.Dialogs
             this.Paint += new System.Windows.Forms.PaintEventHandler(this.DialogSupervisor_Paint);
             this.GroupLogin.ResumeLayout(false);
             this.GroupLogin.PerformLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.PicBoxProxy)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.PicBoxIcon)).EndInit();
             this.ResumeLayout(false);
             this.PerformLayout();
         }

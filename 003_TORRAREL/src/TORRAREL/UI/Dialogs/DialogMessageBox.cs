@@ -25,7 +25,7 @@ namespace TORRAREL.UI.Dialogs
         private Label LabelTitle;
         private Button ButtonAccept;
         private Label LabelMessage;
-        private PictureBox PicBoxProxy;
+        private PictureBox PicBoxIcon;
         private LinkLabel LinkUrl;
         private Button ButtonExit;
 
@@ -88,7 +88,7 @@ namespace TORRAREL.UI.Dialogs
 
         public void SetCustomIcon(Image image)
         {
-            PicBoxProxy.Image = image;
+            PicBoxIcon.Image = image;
         }
 
         /// <summary>
@@ -99,28 +99,28 @@ namespace TORRAREL.UI.Dialogs
             switch (messageType)
             {
                 case MsgType.Success:
-                    PicBoxProxy.Image = Resources.imgSuccess;
+                    PicBoxIcon.Image = Resources.imgSuccess;
                     BackColor = Dialog.DEFAULT_INFO_COLOR;
                     ButtonAccept.BackColor = Dialog.DEFAULT_INFO_COLOR;
                     ButtonReject.BackColor = Dialog.DEFAULT_INFO_COLOR;
                     break;
 
                 case MsgType.Information:
-                    PicBoxProxy.Image = Resources.imgInfo;
+                    PicBoxIcon.Image = Resources.imgInfo;
                     BackColor = Dialog.DEFAULT_INFO_COLOR;
                     ButtonAccept.BackColor = Dialog.DEFAULT_INFO_COLOR;
                     ButtonReject.BackColor = Dialog.DEFAULT_INFO_COLOR;
                     break;
 
                 case MsgType.Warning:
-                    PicBoxProxy.Image = Resources.imgWarning;
+                    PicBoxIcon.Image = Resources.imgWarning;
                     BackColor = Dialog.DEFAULT_ERROR_COLOR;
                     ButtonAccept.BackColor = Dialog.DEFAULT_ERROR_COLOR;
                     ButtonReject.BackColor = Dialog.DEFAULT_ERROR_COLOR;
                     break;
 
                 case MsgType.Error:
-                    PicBoxProxy.Image = Resources.imgError;
+                    PicBoxIcon.Image = Resources.imgError;
                     BackColor = Dialog.DEFAULT_ERROR_COLOR;
                     ButtonAccept.BackColor = Dialog.DEFAULT_ERROR_COLOR;
                     ButtonReject.BackColor = Dialog.DEFAULT_ERROR_COLOR;
@@ -233,10 +233,10 @@ namespace TORRAREL.UI.Dialogs
             LabelTitle = new Label();
             ButtonAccept = new Button();
             LabelMessage = new Label();
-            PicBoxProxy = new PictureBox();
+            PicBoxIcon = new PictureBox();
             LinkUrl = new LinkLabel();
             ButtonExit = new Button();
-            ((ISupportInitialize)PicBoxProxy).BeginInit();
+            ((ISupportInitialize)PicBoxIcon).BeginInit();
             SuspendLayout();
 
             ButtonReject.BackColor = Color.White;
@@ -287,12 +287,12 @@ namespace TORRAREL.UI.Dialogs
             LabelMessage.TabIndex = 9;
             LabelMessage.Text = "LabelMessage";
 
-            PicBoxProxy.Location = new Point(15, 30);
-            PicBoxProxy.Name = "PicBoxProxy";
-            PicBoxProxy.Size = new Size(40, 40);
-            PicBoxProxy.SizeMode = PictureBoxSizeMode.AutoSize;
-            PicBoxProxy.TabIndex = 10;
-            PicBoxProxy.TabStop = false;
+            PicBoxIcon.Location = new Point(15, 30);
+            PicBoxIcon.Name = "PicBoxIcon";
+            PicBoxIcon.Size = new Size(40, 40);
+            PicBoxIcon.SizeMode = PictureBoxSizeMode.AutoSize;
+            PicBoxIcon.TabIndex = 10;
+            PicBoxIcon.TabStop = false;
 
             LinkUrl.AutoSize = true;
             LinkUrl.BackColor = Color.White;
@@ -332,7 +332,7 @@ namespace TORRAREL.UI.Dialogs
             ClientSize = new Size(520, 250);
             Controls.Add(ButtonExit);
             Controls.Add(LinkUrl);
-            Controls.Add(PicBoxProxy);
+            Controls.Add(PicBoxIcon);
             Controls.Add(LabelMessage);
             Controls.Add(ButtonAccept);
             Controls.Add(ButtonReject);
@@ -345,7 +345,7 @@ namespace TORRAREL.UI.Dialogs
             Text = "AntiMalware";
             Paint += DialogMessageBox_Paint;
             MouseDown += DialogMessageBox_MouseDown;
-            ((ISupportInitialize)PicBoxProxy).EndInit();
+            ((ISupportInitialize)PicBoxIcon).EndInit();
             ResumeLayout(false);
             PerformLayout();
         }

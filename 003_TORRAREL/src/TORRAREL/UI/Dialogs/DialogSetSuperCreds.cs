@@ -159,11 +159,11 @@ namespace TORRAREL.UI.Dialogs
             this.LabelPassword = new System.Windows.Forms.Label();
             this.LabelUsername = new System.Windows.Forms.Label();
             this.LabelTitle = new System.Windows.Forms.Label();
-            this.PicBoxProxy = new System.Windows.Forms.PictureBox();
+            this.PicBoxIcon = new System.Windows.Forms.PictureBox();
             this.ButtonExit = new System.Windows.Forms.Button();
             this.LabelWarning = new System.Windows.Forms.Label();
             this.GroupLogin.SuspendLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.PicBoxProxy)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.PicBoxIcon)).BeginInit();
             this.SuspendLayout();
             // 
             // LabelMessage
@@ -291,15 +291,15 @@ namespace TORRAREL.UI.Dialogs
             this.LabelTitle.TabIndex = 13;
             this.LabelTitle.Text = "Set Supervisor Credentials";
             // 
-            // PicBoxProxy
+            // PicBoxIcon
             // 
-            this.PicBoxProxy.Image = global::TORRAREL.UI.Properties.Resources.imgInfo;
-            this.PicBoxProxy.Location = new System.Drawing.Point(15, 30);
-            this.PicBoxProxy.Name = "PicBoxProxy";
-            this.PicBoxProxy.Size = new System.Drawing.Size(42, 42);
-            this.PicBoxProxy.SizeMode = System.Windows.Forms.PictureBoxSizeMode.AutoSize;
-            this.PicBoxProxy.TabIndex = 14;
-            this.PicBoxProxy.TabStop = false;
+            this.PicBoxIcon.Image = global::TORRAREL.UI.Properties.Resources.imgInfo;
+            this.PicBoxIcon.Location = new System.Drawing.Point(15, 30);
+            this.PicBoxIcon.Name = "PicBoxIcon";
+            this.PicBoxIcon.Size = new System.Drawing.Size(42, 42);
+            this.PicBoxIcon.SizeMode = System.Windows.Forms.PictureBoxSizeMode.AutoSize;
+            this.PicBoxIcon.TabIndex = 14;
+            this.PicBoxIcon.TabStop = false;
             // 
             // ButtonExit
             // 
@@ -337,7 +337,7 @@ namespace TORRAREL.UI.Dialogs
             this.BackColor = System.Drawing.Color.White;
             this.ClientSize = new System.Drawing.Size(425, 270);
             this.Controls.Add(this.ButtonExit);
-            this.Controls.Add(this.PicBoxProxy);
+            this.Controls.Add(this.PicBoxIcon);
             this.Controls.Add(this.LabelTitle);
             this.Controls.Add(this.LabelWarning);
             this.Controls.Add(this.GroupLogin);
@@ -354,7 +354,7 @@ namespace TORRAREL.UI.Dialogs
             this.Paint += new System.Windows.Forms.PaintEventHandler(this.DialogSupervisor_Paint);
             this.GroupLogin.ResumeLayout(false);
             this.GroupLogin.PerformLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.PicBoxProxy)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.PicBoxIcon)).EndInit();
             this.ResumeLayout(false);
             this.PerformLayout();
 
@@ -371,7 +371,7 @@ namespace TORRAREL.UI.Dialogs
         private System.Windows.Forms.Label LabelPassword;
         private System.Windows.Forms.Label LabelUsername;
         private System.Windows.Forms.Label LabelTitle;
-        private System.Windows.Forms.PictureBox PicBoxProxy;
+        private System.Windows.Forms.PictureBox PicBoxIcon;
         private System.Windows.Forms.Button ButtonExit;
         private System.Windows.Forms.Label LabelWarning;
         private System.Windows.Forms.TextBox TextPasswordConf;
